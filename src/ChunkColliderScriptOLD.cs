@@ -1,0 +1,10 @@
+using UnityEngine;
+using SyderRetro;
+using telvaTro.Events;
+
+/// <summary>
+/// Has no members.
+/// </summary>
+public class ChunkColliderScriptOLD : MonoBehaviour {
+	
+}

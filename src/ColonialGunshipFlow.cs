@@ -1,0 +1,66 @@
+using UnityEngine;
+
+/// <summary>
+/// Flies this object along the children of originWaypointTransform, restarting each time a run
+/// ends.
+/// </summary>
+public class ColonialGunshipFlow : MonoBehaviour {
+	// Duration of flow in seconds
+	public int sceneDurationInSec = 0;
+	
+	// Position from origin waypoints
+	public Transform originWaypointTransform;
+	public Vector3 deltaPos;
+	
+	// Possibil start delay
+	public float startDelay = .0f;
+	
+	private Transform[] myTrans;
+	private bool again;
+	
+	private Vector3 restPosition = new Vector3(-10000, 0, 10000);
+	
+	void Start () {
+		myTrans = new Transform[originWaypointTransform.GetChildCount()];
+		
+		// Each waypoint transform is shifted by deltaPos once, in place, at start.
+		for(int it=0; it<originWaypointTransform.GetChildCount();it++){
+			myTrans[it] = originWaypointTransform.GetChild(it);
+			myTrans[it].position = myTrans[it].position + deltaPos;
+		}
+	
+		GO();
+	}
+	
+	/// <summary>
+	/// On completion or removal, the object is parked at restPosition and again is set. FixedUpdate
+	/// then restarts the path on the next step.
+	/// </summary>
+	private void GO(){
+		again = false;
+		Easing.easePath(transform, myTrans, sceneDurationInSec,"BATTLE_FLOW")
+			.alignPathWithSpeed(true).setDelay(startDelay).alignPathWithSpeed(true)
+			.setOnEasingComplete(() => {
+				again = true;
+				transform.position = restPosition;
+			})
+			.setOnEasingremoved((Easing es) => { 
+				again = true;
+				transform.position = restPosition;
+			});
+	}
+	
+	private void FixedUpdate(){
+		if (again){
+			GO();
+		}
+	}
+	
+	/// <summary>
+	/// Removes every easing in the BATTLE_FLOW group, not only this object's.
+	/// </summary>
+	private void OnDestroy(){
+		EasingManager.removeEasingGroup("BATTLE_FLOW");
+	}
+	
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+
+public class EasingCameraHelper : MonoBehaviour {
+	
+	private void Fixedpdate(){
+		
+	}
+	
+	/// <summary>
+	/// Serializable pair of a position and an Euler rotation.
+	/// </summary>
+	[System.Serializable]
+	public class myCoords {
+		public Vector3 position;
+		public Vector3 rotation;
+	}
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+
+namespace SyderRetro
+{
+	public class Bullet_BullTurretCannonBall : Bullet_BeamTurretCannonBall
+	{
+		public Bullet_BullTurretCannonBall()
+		{
+		}
+		
+		/// <summary>
+		/// Does not call base.Initialize, so CreateCollider is not run from here.
+		/// </summary>
+		public override void Initialize ()
+		{
+			CreateGameObjects();
+		}
+		
+		protected override void CreateGameObjects ()
+		{
+			CreateGameObjectFromSinglePrefab("bullet_bio_spike");
+		}
+		
+		public override void ReleaseBullet ()
+		{
+			BulletFactory.Self.ReleaseBullet<Bullet_BullTurretCannonBall>(this);
+		}
+		
+		protected Transform _spike;
+		
+		protected override void Move ()
+		{
+			base.Move ();
+		}
+	}
+}

@@ -1,0 +1,15 @@
+namespace SyderRetro
+{
+	/// <summary>
+	/// Holds no state or behaviour.
+	/// </summary>
+	public class SyderRetroLogicElement
+	{
+		public SyderRetroLogicElement ()
+		{
+			
+		}
+		
+		
+	}
+}
