@@ -1,0 +1,89 @@
+// Stand-in for the Unity engine (UnityEngine): the host's side of the player. The host (example/Play, the tests)
+// steps frames, sets the input for each frame and reads back what is on screen.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine.Hosting
+{
+    public static class Player
+    {
+        static readonly HashSet<string> _next = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+
+        public static bool QuitRequested { get { return Application._quit; } }
+
+        /// <summary>Forgets every object and asset, for a fresh start in the same process.</summary>
+        public static void Reset()
+        {
+            foreach (GameObject go in Scene.Live()) Object.DestroyImmediate(go);
+            Scene.Reset();
+            Resources.Reset();
+            UnityEngine.Random.Reset();
+            Input._held.Clear(); Input._previous.Clear(); Input._axes.Clear(); Input._typed = "";
+            Time._time = 0; Time._frame = 0;
+            Application._quit = false;
+            Screen._width = 1024; Screen._height = 768;
+        }
+
+        /// <summary>Holds a key (a KeyCode name such as Return or UpArrow, or Mouse0) or a virtual button for the next frame.</summary>
+        public static void Hold(string name) { _next.Add(name); }
+        public static void SetAxis(string name, float value) { Input._axes[name] = value; }
+        public static void ClearAxis(string name) { Input._axes.Remove(name); }
+        public static void SetMouse(float x, float y) { Input._mouse = new Vector3(x, y, 0); }
+        public static void Type(string text) { Input._typed += text; }
+
+        /// <summary>Runs one frame with the input held for it.</summary>
+        public static void Step()
+        {
+            Input._previous.Clear();
+            foreach (string k in Input._held) Input._previous.Add(k);
+            Input._held.Clear();
+            foreach (string k in _next) Input._held.Add(k);
+            _next.Clear();
+            Time._frame++;
+            Time._time += Time.Step;
+            Scene.Frame();
+            Input._typed = "";
+        }
+
+        public static void Step(int frames) { for (int i = 0; i < frames && !QuitRequested; i++) Step(); }
+
+        /// <summary>What is on screen: the GUI drawn this frame and the visible TextMesh and GUIText objects,
+        /// top to bottom, each with its screen position (x from the left, y from the top).</summary>
+        public static List<string> ScreenText()
+        {
+            List<KeyValuePair<Vector2, string>> items = new List<KeyValuePair<Vector2, string>>(GUI._drawn);
+            foreach (GameObject go in Scene.Live())
+            {
+                if (!go.activeInHierarchy) continue;
+                Renderer r = go.GetComponent<Renderer>();
+                if (r != null && !r.enabled) continue;
+                TextMesh tm = go.GetComponent<TextMesh>();
+                GUIText gt = go.GetComponent<GUIText>();
+                if (tm != null && !string.IsNullOrEmpty(tm.text))
+                {
+                    Camera cam = CameraFor(go.layer);
+                    if (cam == null) continue;
+                    Vector3 p = cam.WorldToScreenPoint(go.transform.position);
+                    if (p.z < 0 || p.x < 0 || p.x > Screen.width || p.y < 0 || p.y > Screen.height) continue;
+                    items.Add(new KeyValuePair<Vector2, string>(new Vector2(p.x, Screen.height - p.y), tm.text));
+                }
+                if (gt != null && gt.enabled && !string.IsNullOrEmpty(gt.text))
+                {
+                    Vector3 v = go.transform.position;
+                    items.Add(new KeyValuePair<Vector2, string>(new Vector2(v.x * Screen.width + gt.pixelOffset.x, Screen.height - (v.y * Screen.height + gt.pixelOffset.y)), gt.text));
+                }
+            }
+            return items.OrderBy(i => Math.Round(i.Key.y)).ThenBy(i => i.Key.x)
+                .Select(i => string.Format("{0,5:0} {1,5:0}  {2}", i.Key.x, i.Key.y, i.Value.Replace("\n", " / "))).ToList();
+        }
+
+        static Camera CameraFor(int layer)
+        {
+            Camera best = null;
+            foreach (Camera c in Camera.allCameras)
+                if ((c.cullingMask & (1 << layer)) != 0 && (best == null || c.depth > best.depth)) best = c;
+            return best;
+        }
+    }
+}
