@@ -10,3 +10,4 @@ namespace telvaTro.Locale { internal static class NamespaceAnchor { } }
 namespace telvaTro.Processes.General { internal static class NamespaceAnchor { } }
 namespace syder { internal static class NamespaceAnchor { } }
 namespace SyderThings { internal static class NamespaceAnchor { } }
+namespace SyderRetro.AttributeModifierDefEffect { internal static class NamespaceAnchor { } }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using SyderRetro;
 using telvaTro.Events;
 
 /// <summary>

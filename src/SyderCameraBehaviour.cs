@@ -116,10 +116,10 @@ public class SyderCameraBehaviour : MonoBehaviour {
 		if(primaryTarget == null)
 			return;
 		
-		float zoom = Input.GetAxis ("Mouse ScrollWheel");
-		if(zoom != 0) {
+		float wheel = Input.GetAxis ("Mouse ScrollWheel");
+		if(wheel != 0) {
 			SyderCameraBehaviour myCam = Camera.main.GetComponent<SyderCameraBehaviour>();
-			myCam.zoom (zoom);
+			myCam.zoom (wheel);
 		}
 		
 		playerPos = myCamera.WorldToViewportPoint(primaryTarget.position);

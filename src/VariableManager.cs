@@ -2,11 +2,13 @@ using System.Collections.Generic;
 using System.Globalization;
 
 /// <summary>
-/// The variables that a logic's scripts set and test.
+/// The variables that a logic's scripts set and test, and the events they have read.
 /// </summary>
 public class VariableManager
 {
 	private Dictionary<string, string> _values = new Dictionary<string, string>();
+	
+	public HashSet<object> readEvents = new HashSet<object>();
 	
 	public IEnumerable<KeyValuePair<string, string>> All
 	{

@@ -10,7 +10,7 @@ namespace  SyderRetro{
 		/// Raised only when the value actually changes, with the old and new values.
 		/// </summary>
 		public	delegate	void						AttributeEvent(float oldValue, float newValue);
-		public				event AttributeEvent 		OnValueChange;
+		public				AttributeEvent 		OnValueChange;
 		
 		public AttributeDef def;
 		public string name;

@@ -35,6 +35,16 @@ namespace SyderRetro
 			}
 		}
 
+		/// <returns>the group of that ID in the array, or null</returns>
+		public static AttributeModifierGroupDef FindByID(AttributeModifierGroupDef[] groups, string groupID){
+			if(groups!=null){
+				foreach(AttributeModifierGroupDef groupDef in groups){
+					if(groupDef.ID==groupID) return groupDef;
+				}
+			}
+			return null;
+		}
+
 
 	}
 }

@@ -109,8 +109,8 @@ public class Bullet_Seeker : Bullet
             float minDistance = float.MaxValue;
             GenericViewShip target = null;
             Vector3 currPos = owner.ownerShip.shipGameObject.transform.position;
-            System.Collections.Generic.List<LevelDef.WaveLogic> waves = LevelLogic.current.waves;
-            foreach (LevelDef.WaveLogic wave in waves)
+            System.Collections.Generic.List<WaveLogic> waves = LevelLogic.current.waves;
+            foreach (WaveLogic wave in waves)
             {
                 foreach (GenericViewShip ship in wave.view.shipViews)
                 {

@@ -94,7 +94,7 @@ public class SyderRetroViewState_Options : SyderRetroViewState
 		List<MenuButton> buttons;
 		// The web build shows no screen or quality rows, so its selections stay at their starting
 		// values and are saved unchanged.
-		if(OptionsManager.getPlatform()== Platform.WEB) {
+		if(Platforms.platform == Platform.WEB) {
 			buttons = new List<MenuButton>();	
 			
 			buttons.Add(MenuButton.create("difficulty: " + this.actualDifficultyName,

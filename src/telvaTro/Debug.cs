@@ -1,27 +1,9 @@
-namespace telvaTro
+namespace telvaTro.Debug
 {
 	/// <summary>
-	/// The framework's logging, forwarded to the engine console.
+	/// The framework's logger; only named by an alias so far.
 	/// </summary>
-	public static class Debug
+	public class Logger
 	{
-		public class Logger
-		{
-		}
-		
-		public static void Log(object message)
-		{
-			UnityEngine.Debug.Log(message);
-		}
-		
-		public static void LogWarning(object message)
-		{
-			UnityEngine.Debug.LogWarning(message);
-		}
-		
-		public static void LogError(object message)
-		{
-			UnityEngine.Debug.LogError(message);
-		}
 	}
 }

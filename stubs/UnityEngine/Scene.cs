@@ -152,12 +152,19 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            foreach (Component c in _pendingStart.ToArray())
+            // Behaviours added by a Start start in the same frame too.
+            bool started = true;
+            while (started)
             {
-                if (c._destroyed || !((Behaviour)c).isActiveAndEnabled) continue;
-                _pendingStart.Remove(c);
-                _started.Add(c);
-                Send(c, "Start");
+                started = false;
+                foreach (Component c in _pendingStart.ToArray())
+                {
+                    if (c._destroyed || !((Behaviour)c).isActiveAndEnabled) continue;
+                    _pendingStart.Remove(c);
+                    _started.Add(c);
+                    Send(c, "Start");
+                    started = true;
+                }
             }
             foreach (Behaviour b in Running()) Send(b, "FixedUpdate");
             Triggers();

@@ -58,6 +58,6 @@ public class ScriptTests
         Assert.Equal(new[] { "started+0" }, locator.target.calls);
         Assert.Equal("Open", logic.CurrentStateID);
         Assert.Equal(2f, logic.Variables.GetFloat("n"));
-        Assert.False(((EventManager)ApplicationManager.Services.Get<IEventManager>()).HasEvent(null, "OPENED"));
+
     }
 }

@@ -71,9 +71,14 @@ namespace telvaTro
 				}
 			}
 			
+			/// <summary>
+			/// Ticks the processes, then the easings and the GUI keyboard, which run while paused too.
+			/// </summary>
 			public static void Update()
 			{
 				_processes.Update(PAUSE_PROCESSES);
+				EasingManager.Update();
+				telvaTro.Accessibiliy.AccessibilityManager.Self.Update();
 			}
 		}
 		

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace telvaTro.Events
 {
 	/// <summary>
-	/// Keeps each event until a script reads it or the manager is cleared.
+	/// Keeps the events until the manager is cleared; each reader keeps which ones it has read.
 	/// </summary>
 	public class EventManager : IEventManager
 	{
@@ -38,23 +38,12 @@ namespace telvaTro.Events
 			WriteEvent(source, eventName);
 		}
 		
-		public bool HasEvent(object source, string eventName)
-		{
-			return _events.Exists(e => e.name == eventName && SameSource(source, e.source));
-		}
-		
 		/// <summary>
-		/// Takes the first pending event of that name and source; false when there is none.
+		/// The first event of that name and source that is not among those already read; null when none is.
 		/// </summary>
-		public bool ReadEvent(object source, string eventName)
+		public object FindEvent(object source, string eventName, ICollection<object> alreadyRead)
 		{
-			int index = _events.FindIndex(e => e.name == eventName && SameSource(source, e.source));
-			if(index < 0)
-			{
-				return false;
-			}
-			_events.RemoveAt(index);
-			return true;
+			return _events.Find(e => e.name == eventName && SameSource(source, e.source) && !alreadyRead.Contains(e));
 		}
 		
 		/// <summary>

@@ -254,7 +254,8 @@ namespace telvaTro.XMLScript
 	}
 	
 	/// <summary>
-	/// Passes while an event of that name from Source is pending, and reads it when the rule runs. Source is
+	/// Passes while an event of that name from Source is there that the logic has not read, and reads it when
+	/// the rule runs. Source is
 	/// THIS (the default), PARENT, ANY, an object name, or else the name of a named source.
 	/// </summary>
 	public class ScriptOn : ScriptStep
@@ -273,14 +274,19 @@ namespace telvaTro.XMLScript
 			}
 		}
 		
+		protected object Find(Script script)
+		{
+			return ScriptManager.Events == null ? null : ScriptManager.Events.FindEvent(ScriptManager.FindSource(Source, script.Owner), Event, script.Variables.readEvents);
+		}
+		
 		public override bool Test(Script script)
 		{
-			return ScriptManager.Events != null && ScriptManager.Events.HasEvent(ScriptManager.FindSource(Source, script.Owner), Event);
+			return Find(script) != null;
 		}
 		
 		public override void Consume(Script script)
 		{
-			ScriptManager.Events.ReadEvent(ScriptManager.FindSource(Source, script.Owner), Event);
+			script.Variables.readEvents.Add(Find(script));
 		}
 	}
 	

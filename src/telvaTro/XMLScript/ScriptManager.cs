@@ -7,7 +7,7 @@
 //   <State ID="Wait">
 //     <Script>
 //       <Rule Once="true">
-//         <On Event="START"/>                              pending event from the owner state (read when the rule runs)
+//         <On Event="START"/>                              an event from the owner state, not read yet by its logic
 //         <If Call="Delay" Args="2"/>                      bool method; Not="true" negates it
 //         <IfVar Var="kills" AtLeast="3"/>                 variable test: Is="text" or AtLeast="number"
 //         <Do Call="ChangeState" Args="Next"/>             method call with string arguments
@@ -27,7 +27,8 @@
 // ".member" after a name follows fields and properties. For events, Source="ANY" matches any source, and a
 // name no locator knows is a named source such as THE_PLAYER_SHIP.
 // Variables belong to the first object up the owner's Parent chain that has Variables (a logic's), else to
-// the script.
+// the script; so does the memory of the events read: each logic reads an event once, other logics still see it.
+// Events stay until the event manager is cleared.
 // Alias.xml: <Aliases><Alias Name="LEVEL" Value="CURRENT_LEVEL"/></Aliases>.
 using System.Collections.Generic;
 using System.IO;

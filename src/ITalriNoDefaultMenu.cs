@@ -1,0 +1,7 @@
+/// <summary>
+/// A menu built on screen; Destroy removes it.
+/// </summary>
+public interface ITalriNoDefaultMenu
+{
+	void Destroy();
+}

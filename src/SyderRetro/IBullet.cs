@@ -1,0 +1,11 @@
+using telvaTro.Pools;
+
+namespace SyderRetro
+{
+	/// <summary>
+	/// A pooled bullet.
+	/// </summary>
+	public interface IBullet : IPoolable
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace SyderRetro
+{
+	/// <summary>
+	/// Marks the game's logic objects.
+	/// </summary>
+	public interface ISyderRetroLogic
+	{
+	}
+}

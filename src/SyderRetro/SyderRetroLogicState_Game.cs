@@ -1,0 +1,55 @@
+using UnityEngine;
+
+namespace SyderRetro
+{
+	/// <summary>
+	/// Plays the level named LEVELNAME: the level logic is made when the state starts and stopped when it ends.
+	/// </summary>
+	public class SyderRetroLogicState_Game : SyderRetroLogicState
+	{
+		public static string LEVELNAME = string.Empty;
+		
+		protected LevelLogic _level;
+		
+		public SyderRetroLogicState_Game(SyderRetroLogic parentGameLogic) : base(parentGameLogic)
+		{
+		}
+		
+		public LevelLogic level
+		{
+			get
+			{
+				return _level;
+			}
+		}
+		
+		public override void Initialize()
+		{
+			base.Initialize();
+			_level = LevelLogic.CreateFromXML(LEVELNAME);
+			if(_parentGamelogic.player != null && _parentGamelogic.player.ship != null)
+			{
+				_parentGamelogic.metrics.InitGame(LEVELNAME, _parentGamelogic.player.ship.Def.ID);
+			}
+			LevelDef levelDef = SyderRetroDef.Self.GetLevelDef(LEVELNAME);
+			if(!string.IsNullOrEmpty(levelDef.Music))
+			{
+				SyderRetroAudio.Self.PlayMusic(levelDef.Music);
+			}
+		}
+		
+		public override void Destroy()
+		{
+			ApplicationManager.Stop(_level);
+			base.Destroy();
+		}
+		
+		/// <summary>
+		/// Leaves the level for the level selection.
+		/// </summary>
+		public override void Back()
+		{
+			Change(new SyderRetroLogicState_LevelSelection(_parentGamelogic));
+		}
+	}
+}

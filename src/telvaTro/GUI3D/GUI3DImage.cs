@@ -1,0 +1,9 @@
+namespace telvaTro.GUI3D
+{
+	/// <summary>
+	/// A textured quad.
+	/// </summary>
+	public class GUI3DImage : GUI3DGadget
+	{
+	}
+}
