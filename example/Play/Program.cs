@@ -28,7 +28,7 @@ public static class Program
         switch (w[0])
         {
             case "wait": Player.Step(int.Parse(w[1])); break;
-            case "press": Player.Hold(w[1]); Player.Step(); break;
+            case "press": Player.Hold(w[1]); Player.Step(); Player.Step(); break;
             case "hold":
                 for (int i = 0; i < int.Parse(w[2]) && !Player.QuitRequested; i++) { Player.Hold(w[1]); Player.Step(); }
                 break;

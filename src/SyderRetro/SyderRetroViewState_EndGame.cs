@@ -89,19 +89,12 @@ namespace SyderRetro
         
         }
         /// <summary>
-        /// Initialize the state.
+        /// The credit lines, in the order they are shown; the credits screen shows them too.
         /// </summary>
-        public override void Initialize()
+        public static List<string> CreditLines()
         {
-        	base.Initialize();
+			List<string> credits = new List<string>();
 
-			credits = new List<string>();
-
-			ResourcesManager.Self.DestroyViewLevelPrefab();
-			// Created under the "EndScreen" name prefix so destroyGui("EndScreen") removes it with
-			// the rest of the screen.
-			creditsLabel =  TalriNoLabel.create("EndScreen.creditsLabel", string.Empty,64, 128, null, TalriNoComponent.Align.Top, TalriNoComponent.Align.Right);
-            creditsLabel.setSkin("EndGameCredits");
             
 			
 				// The blank first entry gives an empty fade cycle before the title appears.
@@ -130,6 +123,23 @@ namespace SyderRetro
 				// it.
 				credits.Add(string.Empty);
 			credits.Add("see you space cowboy");
+			return credits;
+        }
+
+        /// <summary>
+        /// Initialize the state.
+        /// </summary>
+        public override void Initialize()
+        {
+        	base.Initialize();
+
+			credits = CreditLines();
+
+			ResourcesManager.Self.DestroyViewLevelPrefab();
+			// Created under the "EndScreen" name prefix so destroyGui("EndScreen") removes it with
+			// the rest of the screen.
+			creditsLabel =  TalriNoLabel.create("EndScreen.creditsLabel", string.Empty,64, 128, null, TalriNoComponent.Align.Top, TalriNoComponent.Align.Right);
+            creditsLabel.setSkin("EndGameCredits");
 
             
             SyderRetroAudio.Self.PlayMusic("Outer space pilot");
