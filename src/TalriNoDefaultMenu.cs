@@ -2,8 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A titled column of buttons in the middle of the screen, in its own group. The buttons are selectable with
-/// the keyboard: Up and Down move, OK clicks, Left and Right run the row's own handlers.
+/// A titled column of buttons at the left of the screen, its right half left for what the menu shows, in its
+/// own group. The buttons are selectable with the keyboard: Up and Down move, OK clicks, Left and Right run the
+/// row's own handlers.
 /// </summary>
 public class TalriNoDefaultMenu : ITalriNoDefaultMenu
 {
@@ -11,6 +12,7 @@ public class TalriNoDefaultMenu : ITalriNoDefaultMenu
 	public const int BUTTON_HEIGHT = 48;
 	public const int BUTTON_SPACING = 8;
 	public const int TITLE_HEIGHT = 80;
+	public const int LEFT_MARGIN = 64;
 	
 	private static int _count = 0;
 	
@@ -22,7 +24,7 @@ public class TalriNoDefaultMenu : ITalriNoDefaultMenu
 		TalriNoDefaultMenu menu = new TalriNoDefaultMenu();
 		menu._group = "DefaultMenu" + (++_count);
 		int height = TITLE_HEIGHT + items.Count * (BUTTON_HEIGHT + BUTTON_SPACING);
-		TalriNoPanel panel = TalriNoPanel.create(menu._group + ".panel", 0, 0, BUTTON_WIDTH, height, null, TalriNoComponent.Align.Middle, TalriNoComponent.Align.Middle);
+		TalriNoPanel panel = TalriNoPanel.create(menu._group + ".panel", LEFT_MARGIN, 0, BUTTON_WIDTH, height, null, TalriNoComponent.Align.Middle, TalriNoComponent.Align.Left);
 		panel.gatherClicks = false;
 		panel.setSkin("PanelSimple");
 		TalriNoLabel titleLabel = TalriNoLabel.create(menu._group + ".title", title, 0, 16, panel, TalriNoComponent.Align.Top, TalriNoComponent.Align.Middle);

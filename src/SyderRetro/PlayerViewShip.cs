@@ -21,6 +21,18 @@ namespace SyderRetro
 			return view;
 		}
 		
+		/// <summary>
+		/// In a level, the ship starts where the level view puts the player.
+		/// </summary>
+		protected override void SetUpLogic()
+		{
+			base.SetUpLogic();
+			if(LevelView.current != null && SyderRetroGame.current.logic.StateManager.Current is SyderRetroLogicState_Game)
+			{
+				myTransform.position = LevelView.current.startPosition;
+			}
+		}
+		
 		protected override GameObject GetPrefab(string shipPrefabName)
 		{
 			return ResourcesManager.Self.LoadViewPlayerShipPreafab(shipPrefabName);

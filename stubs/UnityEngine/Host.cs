@@ -48,8 +48,8 @@ namespace UnityEngine.Hosting
 
         public static void Step(int frames) { for (int i = 0; i < frames && !QuitRequested; i++) Step(); }
 
-        /// <summary>What is on screen: the GUI drawn this frame and the visible TextMesh and GUIText objects,
-        /// top to bottom, each with its screen position (x from the left, y from the top).</summary>
+        /// <summary>What is on screen: the GUI drawn this frame and the visible TextMesh (not fully transparent)
+        /// and GUIText objects, top to bottom, each with its screen position (x from the left, y from the top).</summary>
         public static List<string> ScreenText()
         {
             List<KeyValuePair<Vector2, string>> items = new List<KeyValuePair<Vector2, string>>(GUI._drawn);
@@ -60,7 +60,7 @@ namespace UnityEngine.Hosting
                 if (r != null && !r.enabled) continue;
                 TextMesh tm = go.GetComponent<TextMesh>();
                 GUIText gt = go.GetComponent<GUIText>();
-                if (tm != null && !string.IsNullOrEmpty(tm.text))
+                if (tm != null && !string.IsNullOrEmpty(tm.text) && tm.color.a > 0.01f)
                 {
                     Camera cam = CameraFor(go.layer);
                     if (cam == null) continue;

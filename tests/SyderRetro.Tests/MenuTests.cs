@@ -21,7 +21,7 @@ public class MenuTests
         Host.Boot("wait 30", "press DownArrow", "press Return", "wait 3");
         Assert.IsType<SyderRetroLogicState_Options>(Logic);
         // New Game is the first row: 256 to 304 pixels from the top, that is 464 to 512 from the bottom.
-        Host.Restart("wait 30", "click 512 490", "wait 3");
+        Host.Restart("wait 30", "click 274 490", "wait 3");
         Assert.IsType<SyderRetroLogicState_MainMenu_CampaignSelection>(Logic);
         Assert.Contains("Select Campaign", Host.Screen());
     }
