@@ -9,6 +9,10 @@ namespace SyderRetro
 	/// </summary>
 	public class LevelView : ISyderRetroView
 	{
+		/// <summary>
+		/// The last level view made; kept after it is destroyed, for the objects that go with it at the end of the
+		/// frame.
+		/// </summary>
 		public static LevelView current;
 		
 		public LevelLogic logic;
@@ -151,10 +155,6 @@ namespace SyderRetro
 				Object.Destroy(_chunksObject);
 			}
 			ResourcesManager.Self.DestroyViewLevelPrefab();
-			if(current == this)
-			{
-				current = null;
-			}
 		}
 	}
 }

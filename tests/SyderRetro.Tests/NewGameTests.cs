@@ -102,6 +102,9 @@ public class NewGameTests
         Assert.Equal(area.y + area.height, ship.position.z);
         Host.Run("wait 300");
         Assert.True(Mathf.Abs(Camera.main.transform.position.x - ship.position.x) < 15);
+        int direction = PlayerViewShip.current.horizontalDirection;
+        Host.Run("press Flip");
+        Assert.Equal(-direction, PlayerViewShip.current.horizontalDirection);
     }
 
     [Fact]
