@@ -140,7 +140,7 @@ public class Easing
 	/// <summary>
 	/// The eased share of the way, for a share t of the time.
 	/// </summary>
-	public float Ease(float t)
+	protected float Ease(float t)
 	{
 		switch(_type)
 		{

@@ -132,14 +132,6 @@ public class TalriNo : MonoBehaviour
 		_focused = field;
 	}
 	
-	public TalriNoText focused
-	{
-		get
-		{
-			return _focused;
-		}
-	}
-	
 	/// <summary>
 	/// The component that takes a click at a screen point (y from the top): the one of highest zorder, the
 	/// latest made among equals, that gathers clicks, is shown, and whose master's rectangle holds the point.

@@ -57,14 +57,6 @@ public class TalriNoComponent : MonoBehaviour
 		}
 	}
 	
-	public TalriNoComponent parentComponent
-	{
-		get
-		{
-			return _parentComponent;
-		}
-	}
-	
 	/// <summary>
 	/// "Group.short": the group is what comes before the first '.'.
 	/// </summary>

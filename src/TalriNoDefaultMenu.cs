@@ -17,7 +17,6 @@ public class TalriNoDefaultMenu : ITalriNoDefaultMenu
 	private static int _count = 0;
 	
 	protected string _group;
-	protected List<TalriNoButton> _buttons = new List<TalriNoButton>();
 	
 	public static ITalriNoDefaultMenu Create(string title, List<MenuButton> items)
 	{
@@ -40,17 +39,8 @@ public class TalriNoDefaultMenu : ITalriNoDefaultMenu
 				button.registerDelegate("onMouseUp", item.onClick);
 			}
 			telvaTro.Accessibiliy.AccessibilityManager.Self.Add(button, i == 0, item.onLeft, item.onRight);
-			menu._buttons.Add(button);
 		}
 		return menu;
-	}
-	
-	public List<TalriNoButton> buttons
-	{
-		get
-		{
-			return _buttons;
-		}
 	}
 	
 	/// <summary>

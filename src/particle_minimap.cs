@@ -38,12 +38,4 @@ public class particle_minimap : MonoBehaviour
 			_positions.Remove(slot);
 		}
 	}
-	
-	public int count
-	{
-		get
-		{
-			return _positions.Count;
-		}
-	}
 }

@@ -36,7 +36,7 @@ namespace SyderRetro
 			return view;
 		}
 		
-		public IntroStep currentStep
+		protected IntroStep currentStep
 		{
 			get
 			{

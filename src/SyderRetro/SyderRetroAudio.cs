@@ -32,14 +32,6 @@ namespace SyderRetro
 			_music.loop = true;
 		}
 		
-		public AudioClip music
-		{
-			get
-			{
-				return _music.clip;
-			}
-		}
-		
 		/// <summary>
 		/// Replaces the current track, unless it is that one already.
 		/// </summary>

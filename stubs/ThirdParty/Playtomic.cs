@@ -52,11 +52,6 @@ public static class Playtomic
         static readonly Dictionary<string, List<Playtomic_PlayerScore>> _tables = new Dictionary<string, List<Playtomic_PlayerScore>>();
         static readonly Dictionary<string, Playtomic_Response> _responses = new Dictionary<string, Playtomic_Response>();
 
-        /// <summary>Set by a test to make the next requests fail.</summary>
-        public static bool Unavailable;
-
-        public static void Clear() { _tables.Clear(); _responses.Clear(); Unavailable = false; }
-
         static List<Playtomic_PlayerScore> Table(string name)
         {
             if (!_tables.TryGetValue(name ?? "", out List<Playtomic_PlayerScore> t)) _tables[name ?? ""] = t = new List<Playtomic_PlayerScore>();
@@ -65,7 +60,6 @@ public static class Playtomic
 
         static Playtomic_Response Answer(string table, bool highest, int page, int perpage)
         {
-            if (Unavailable) return new Playtomic_Response { Success = false, ErrorCode = 1, ErrorDescription = "General error", ErrorMessage = "The leaderboard cannot be reached" };
             List<Playtomic_PlayerScore> rows = (highest ? Table(table).OrderByDescending(s => s.Points) : Table(table).OrderBy(s => s.Points)).ToList();
             List<Playtomic_PlayerScore> scores = new List<Playtomic_PlayerScore>();
             for (int i = (page - 1) * perpage; i < rows.Count && i < page * perpage; i++)
@@ -76,13 +70,10 @@ public static class Playtomic
         public static IEnumerator SaveAndList(string table, Playtomic_PlayerScore score, bool highest, string mode, int perpage, bool isglobal)
         {
             yield return null;
-            if (!Unavailable)
-            {
-                List<Playtomic_PlayerScore> t = Table(table);
-                Playtomic_PlayerScore old = t.FirstOrDefault(s => s.Name == score.Name);
-                if (old == null) t.Add(new Playtomic_PlayerScore { Name = score.Name, Points = score.Points, CustomData = new Dictionary<string, string>(score.CustomData ?? new Dictionary<string, string>()) });
-                else if (highest ? score.Points > old.Points : score.Points < old.Points) { old.Points = score.Points; old.CustomData = new Dictionary<string, string>(score.CustomData ?? new Dictionary<string, string>()); }
-            }
+            List<Playtomic_PlayerScore> t = Table(table);
+            Playtomic_PlayerScore old = t.FirstOrDefault(s => s.Name == score.Name);
+            if (old == null) t.Add(new Playtomic_PlayerScore { Name = score.Name, Points = score.Points, CustomData = new Dictionary<string, string>(score.CustomData ?? new Dictionary<string, string>()) });
+            else if (highest ? score.Points > old.Points : score.Points < old.Points) { old.Points = score.Points; old.CustomData = new Dictionary<string, string>(score.CustomData ?? new Dictionary<string, string>()); }
             _responses["SaveAndList"] = Answer(table, highest, 1, perpage);
         }
 

@@ -12,13 +12,10 @@ namespace UnityEngine
         public float orthographicSize = 5f;
         public float depth;
         public int cullingMask = -1;
-        public Color backgroundColor;
-        public RenderTexture targetTexture;
         public float fov { get { return fieldOfView; } set { fieldOfView = value; } }
         public float aspect { get { return (float)Screen.width / Screen.height; } }
         public float pixelWidth { get { return Screen.width; } }
         public float pixelHeight { get { return Screen.height; } }
-        public Rect pixelRect { get { return new Rect(0, 0, Screen.width, Screen.height); } }
 
         public static Camera main
         {
@@ -64,15 +61,12 @@ namespace UnityEngine
             return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
         }
         public Vector3 ScreenToWorldPoint(Vector3 s) { return ViewportToWorldPoint(new Vector3(s.x / Screen.width, s.y / Screen.height, s.z)); }
-        public Vector3 ScreenToViewportPoint(Vector3 s) { return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
-        public Vector3 ViewportToScreenPoint(Vector3 v) { return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
         public Ray ScreenPointToRay(Vector3 s)
         {
             Vector3 a = ScreenToWorldPoint(new Vector3(s.x, s.y, nearClipPlane)), b = ScreenToWorldPoint(new Vector3(s.x, s.y, nearClipPlane + 1));
             return new Ray(a, b - a);
         }
         public bool RenderToCubemap(Cubemap c) { return true; }
-        public void Render() { }
     }
 
     public class Collider : Component
@@ -103,12 +97,6 @@ namespace UnityEngine
             TextMesh tm = GetComponent<TextMesh>();
             if (tm != null) size = new Vector3(Math.Max(1, tm.text.Length) * 0.5f * tm.characterSize, tm.characterSize, 0.1f);
         }
-    }
-    public class SphereCollider : Collider
-    {
-        public float radius = 0.5f;
-        public Vector3 center = Vector3.zero;
-        public override Bounds bounds { get { return World(center, Vector3.one * radius * 2f); } }
     }
     public class MeshCollider : Collider
     {

@@ -27,9 +27,7 @@ namespace UnityEngine
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
         public static void Destroy(Object o) { if (!ReferenceEquals(o, null) && !o._destroyed) Scene.DestroyLater(o); }
-        public static void Destroy(Object o, float t) { Destroy(o); }
         public static void DestroyImmediate(Object o) { if (!ReferenceEquals(o, null) && !o._destroyed) Scene.DestroyNow(o); }
-        public static void DontDestroyOnLoad(Object o) { }
 
         public static Object Instantiate(Object original)
         {
@@ -49,12 +47,6 @@ namespace UnityEngine
         }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 
-        public static Object FindObjectOfType(Type t)
-        {
-            foreach (GameObject go in Scene.Live())
-                if (go.activeInHierarchy) { Component c = go.GetComponent(t); if (c != null) return c; }
-            return null;
-        }
     }
 
     public sealed class GameObject : Object
@@ -108,7 +100,6 @@ namespace UnityEngine
         public Collider collider { get { return GetComponent<Collider>(); } }
         public Animation animation { get { return GetComponent<Animation>(); } }
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(string className)
@@ -194,7 +185,6 @@ namespace UnityEngine
         public Collider collider { get { return _gameObject.collider; } }
         public Animation animation { get { return _gameObject.animation; } }
         public Rigidbody rigidbody { get { return _gameObject.rigidbody; } }
-        public Camera camera { get { return _gameObject.camera; } }
         public ParticleEmitter particleEmitter { get { return _gameObject.GetComponent<ParticleEmitter>(); } }
         public ParticleSystem particleSystem { get { return _gameObject.GetComponent<ParticleSystem>(); } }
         public T GetComponent<T>() where T : class { return _gameObject.GetComponent<T>(); }
@@ -230,12 +220,6 @@ namespace UnityEngine
         internal bool _done;
     }
 
-    public class WaitForSeconds : YieldInstruction
-    {
-        internal float _until;
-        public WaitForSeconds(float seconds) { _until = Time.time + seconds; }
-    }
-
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -247,14 +231,10 @@ namespace UnityEngine
             if (!c._done) Scene.AddCoroutine(c);
             return c;
         }
-        public void StopAllCoroutines() { Scene.StopCoroutines(this); }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 
     /// <summary>Copies object trees for Instantiate.</summary>
     internal static class Cloner

@@ -12,14 +12,12 @@ namespace UnityEngine
         public bool castShadows, receiveShadows;
         public bool isVisible { get { return enabled; } }
         public Material material { get { if (_material == null) _material = new Material((Shader)null); return _material; } set { _material = value; } }
-        public Material sharedMaterial { get { return material; } set { material = value; } }
         public Material[] materials { get { return new[] { material }; } set { if (value != null && value.Length > 0) _material = value[0]; } }
         public Material[] sharedMaterials { get { return materials; } set { materials = value; } }
         public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
     }
     public class MeshRenderer : Renderer { }
     public class TrailRenderer : Renderer { public float time; }
-    public class LineRenderer : Renderer { }
     public class ParticleRenderer : Renderer { public float lengthScale; }
 
     public class Material : Object
@@ -60,7 +58,6 @@ namespace UnityEngine
         public Texture2D(int w, int h) { width = w; height = h; }
         public void ReadPixels(Rect r, int x, int y) { }
         public void Apply() { }
-        public void SetPixel(int x, int y, Color c) { }
     }
     public class RenderTexture : Texture
     {
@@ -85,15 +82,14 @@ namespace UnityEngine
 
     public static class GL
     {
-        public const int TRIANGLES = 4, QUADS = 7, LINES = 1;
+        public const int TRIANGLES = 4;
+
         public static void PushMatrix() { }
         public static void PopMatrix() { }
         public static void LoadPixelMatrix(float l, float r, float b, float t) { }
-        public static void LoadOrtho() { }
         public static void Color(Color c) { }
         public static void Begin(int mode) { }
         public static void Vertex3(float x, float y, float z) { }
-        public static void TexCoord2(float x, float y) { }
         public static void End() { }
     }
 
@@ -103,9 +99,7 @@ namespace UnityEngine
         public int fontSize;
         public float characterSize = 1f;
         public Color color = Color.white;
-        public Font font;
     }
-    public class Font : Object { }
     public class GUIElement : Behaviour { }
     public sealed class GUIText : GUIElement
     {
@@ -131,9 +125,6 @@ namespace UnityEngine
         static void Keep(Rect r, string text) { _drawn.Add(new KeyValuePair<Vector2, string>(new Vector2(r.x, r.y), text)); }
         public static string TextArea(Rect r, string text) { Keep(r, text); return text; }
         public static string TextArea(Rect r, string text, GUIStyle style) { Keep(r, text); return text; }
-        public static void Label(Rect r, string text) { Keep(r, text); }
-        public static void Label(Rect r, string text, GUIStyle style) { Keep(r, text); }
-        public static bool Button(Rect r, string text) { Keep(r, "[" + text + "]"); return false; }
     }
 
     public class TextAsset : Object
@@ -158,7 +149,6 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip c) { }
         public void PlayOneShot(AudioClip c, float v) { }
     }
-    public class AudioListener : Behaviour { }
 
     public class AnimationClip : Object { public float length = 1f; }
     /// <summary>Plays nothing; isPlaying stays true for the clip's length.</summary>
@@ -172,10 +162,7 @@ namespace UnityEngine
         public bool Play() { return Play(clip != null ? clip.name : ""); }
         public bool Play(string name) { float l = Length(name); _until = l > 0 ? Time.time + l : -1; return l > 0; }
         public void Stop() { _until = -1; }
-        public bool IsPlaying(string name) { return isPlaying; }
-        public AnimationState this[string name] { get { return new AnimationState(); } }
     }
-    public class AnimationState { public float speed = 1f, time; }
 
     public struct Particle
     {
@@ -199,5 +186,4 @@ namespace UnityEngine
         public UnityEngine.Particle[] particles { get; set; } = new UnityEngine.Particle[0];
     }
     public class ParticleAnimator : Component { public float sizeGrow; public bool autodestruct; }
-    public class Light : Behaviour { public Color color; public float intensity; }
 }

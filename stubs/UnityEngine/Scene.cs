@@ -118,9 +118,8 @@ namespace UnityEngine
         }
 
         public static void AddCoroutine(Coroutine c) { _coroutines.Add(c); }
-        public static void StopCoroutines(MonoBehaviour owner) { foreach (Coroutine c in _coroutines) if (c._owner == owner) c._done = true; }
 
-        /// <summary>Runs a coroutine up to its next yield; a yielded Coroutine or WaitForSeconds holds it.</summary>
+        /// <summary>Runs a coroutine up to its next yield; a yielded Coroutine holds it until it ends.</summary>
         public static void StepCoroutine(Coroutine c)
         {
             while (!c._done && c._stack.Count > 0)
@@ -128,7 +127,6 @@ namespace UnityEngine
                 IEnumerator top = c._stack.Peek();
                 object cur = top.Current;
                 if (cur is Coroutine && !((Coroutine)cur)._done) return;
-                if (cur is WaitForSeconds && Time.time < ((WaitForSeconds)cur)._until) return;
                 bool more;
                 try { more = top.MoveNext(); }
                 catch (Exception e) { Debug.LogException(e); c._done = true; return; }

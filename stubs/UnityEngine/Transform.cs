@@ -48,7 +48,6 @@ namespace UnityEngine
             }
         }
         static float Div(float a, float b) { return b == 0 ? a : a / b; }
-        public void SetParent(Transform p) { parent = p; }
         internal void SetParentLocal(Transform p)
         {
             if (_parent != null) _parent._children.Remove(this);
@@ -56,7 +55,6 @@ namespace UnityEngine
             if (p != null) p._children.Add(this);
         }
         internal void DetachChild(Transform c) { _children.Remove(c); }
-        public Transform root { get { Transform t = this; while (t._parent != null) t = t._parent; return t; } }
 
         public int childCount { get { return _children.Count; } }
         public int GetChildCount() { return childCount; }
@@ -74,7 +72,6 @@ namespace UnityEngine
             return t;
         }
         public Transform FindChild(string path) { return Find(path); }
-        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t._parent) if (t == p) return true; return false; }
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
         public Vector3 InverseTransformPoint(Vector3 p)
@@ -83,7 +80,6 @@ namespace UnityEngine
             return new Vector3(Div(l.x, s.x), Div(l.y, s.y), Div(l.z, s.z));
         }
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
         public void Translate(Vector3 d) { Translate(d, Space.Self); }
         public void Translate(Vector3 d, Space space) { position += space == Space.Self ? rotation * d : d; }

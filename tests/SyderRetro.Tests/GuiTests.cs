@@ -52,12 +52,8 @@ public class GuiTests
         row.registerDelegate("onMouseUp", (c, cmp) => calls.Add("row"));
         AccessibilityManager.Self.Add(first, true, null, null);
         AccessibilityManager.Self.Add(row, false, (c, cmp) => calls.Add("left"), (c, cmp) => calls.Add("right"));
-        Host.Run("press UpArrow");
-        Assert.Same(row, AccessibilityManager.Self.focused);
-        Host.Run("press LeftArrow", "press RightArrow", "press Return", "press RightArrow");
-        Assert.Same(row, AccessibilityManager.Self.focused);
-        Host.Run("press DownArrow", "press Space");
-        Assert.Equal(new[] { "left", "right", "row", "right", "first" }, calls);
+        Host.Run("press UpArrow", "press LeftArrow", "press RightArrow", "press Return", "press RightArrow", "press Return", "press DownArrow", "press Space");
+        Assert.Equal(new[] { "left", "right", "row", "right", "row", "first" }, calls);
     }
 
     [Fact]

@@ -96,14 +96,6 @@ namespace telvaTro.Accessibiliy
 			}
 		}
 		
-		public TalriNoButton focused
-		{
-			get
-			{
-				return _focused != null && _focused.button != null ? _focused.button : null;
-			}
-		}
-		
 		private void Move(int step)
 		{
 			int index = (_selectables.IndexOf(_focused) + step + _selectables.Count) % _selectables.Count;

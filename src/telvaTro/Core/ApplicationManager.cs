@@ -166,19 +166,6 @@ namespace telvaTro
 		{
 			private List<IProcess> _processes = new List<IProcess>();
 			
-			public int Count
-			{
-				get
-				{
-					return _processes.Count;
-				}
-			}
-			
-			public bool Contains(IProcess process)
-			{
-				return _processes.Contains(process);
-			}
-			
 			public void Add(IProcess process)
 			{
 				if(process != null && !_processes.Contains(process))

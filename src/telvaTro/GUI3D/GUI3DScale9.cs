@@ -16,18 +16,6 @@ namespace telvaTro.GUI3D
 			this.border = border;
 			this.borderScale = borderScale;
 		}
-		
-		/// <summary>
-		/// The size of the frame's middle part once the borders are taken out.
-		/// </summary>
-		public Vector2 innerSize
-		{
-			get
-			{
-				Vector3 scale = Scale;
-				return new Vector2(Mathf.Max(0, scale.x - (border.x + border.width) * borderScale), Mathf.Max(0, scale.y - (border.y + border.height) * borderScale));
-			}
-		}
 	}
 	
 	/// <summary>
