@@ -14,6 +14,7 @@ public class BootTests
         Assert.IsType<SyderRetroLogicState_MainMenu>(SyderRetroGame.current.logic.StateManager.Current);
         Assert.IsType<SyderRetroViewState_MainMenu>(SyderRetroGame.current.view.StateManager.Current);
         Assert.Contains("Music: Finally On Earth FINAL 4", log);
+        Assert.Contains("View", Playtomic.Log.Recorded);
     }
 
     [Fact]
