@@ -84,6 +84,25 @@ public class TalriNoComponent : MonoBehaviour
 		refresh();
 	}
 	
+	/// <summary>
+	/// A new component of type T on an object of its own, registered under the parent and laid out; a drawn
+	/// one gets a renderer.
+	/// </summary>
+	protected static T build<T>(string name, TalriNoComponent parentComponent, int x, int y, int w, int h, Align verticalAlign, Align horizontalAlign, bool drawn) where T : TalriNoComponent
+	{
+		GameObject parent = new GameObject();
+		T c = parent.AddComponent<T>();
+		if(drawn)
+		{
+			parent.AddComponent<MeshRenderer>();
+		}
+		c.setName(name);
+		c.attachTransform = c.transform;
+		c.register(parentComponent);
+		c.InitGui(x, y, w, h, verticalAlign, horizontalAlign);
+		return c;
+	}
+	
 	public void InitGui(int x, int y, int w, int h, Align verticalAlign, Align horizontalAlign)
 	{
 		_x = x;

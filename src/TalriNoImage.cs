@@ -19,15 +19,9 @@ public class TalriNoImage : TalriNoComponent
 	
 	public static TalriNoImage create(string name, Texture texture, int x, int y, int w, int h, TalriNoComponent parentComponent, Align verticalAlign, Align horizontalAlign)
 	{
-		GameObject parent = new GameObject();
-		TalriNoImage c = parent.AddComponent<TalriNoImage>();
-		parent.AddComponent<MeshRenderer>();
+		TalriNoImage c = build<TalriNoImage>(name, parentComponent, x, y, w, h, verticalAlign, horizontalAlign, true);
 		c.texture = texture;
 		c.renderer.material.mainTexture = texture;
-		c.setName(name);
-		c.attachTransform = c.transform;
-		c.register(parentComponent);
-		c.InitGui(x, y, w, h, verticalAlign, horizontalAlign);
 		return c;
 	}
 }

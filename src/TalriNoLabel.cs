@@ -25,14 +25,8 @@ public class TalriNoLabel : TalriNoComponent
 	
 	public static TalriNoLabel create(string name, string text, int x, int y, TalriNoComponent parentComponent, Align verticalAlign, Align horizontalAlign)
 	{
-		GameObject parent = new GameObject();
-		TalriNoLabel c = parent.AddComponent<TalriNoLabel>();
-		c.textMesh = parent.AddComponent<TextMesh>();
-		parent.AddComponent<MeshRenderer>();
-		c.setName(name);
-		c.attachTransform = c.transform;
-		c.register(parentComponent);
-		c.InitGui(x, y, 0, 0, verticalAlign, horizontalAlign);
+		TalriNoLabel c = build<TalriNoLabel>(name, parentComponent, x, y, 0, 0, verticalAlign, horizontalAlign, true);
+		c.textMesh = c.gameObject.AddComponent<TextMesh>();
 		c.setText(text);
 		return c;
 	}

@@ -17,14 +17,7 @@ public class TalriNoPanel : TalriNoComponent
 	
 	public static TalriNoPanel create(string name, int x, int y, int w, int h, TalriNoComponent parentComponent, Align verticalAlign, Align horizontalAlign)
 	{
-		GameObject parent = new GameObject();
-		TalriNoPanel c = parent.AddComponent<TalriNoPanel>();
-		parent.AddComponent<MeshRenderer>();
-		c.setName(name);
-		c.attachTransform = c.transform;
-		c.register(parentComponent);
-		c.InitGui(x, y, w, h, verticalAlign, horizontalAlign);
-		return c;
+		return build<TalriNoPanel>(name, parentComponent, x, y, w, h, verticalAlign, horizontalAlign, true);
 	}
 	
 	public override void onSkinChange(string skinName)

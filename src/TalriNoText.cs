@@ -13,12 +13,7 @@ public class TalriNoText : TalriNoComponent
 	
 	public static TalriNoText create(string name, string text, int x, int y, int w, int h, TalriNoComponent parentComponent, Align verticalAlign, Align horizontalAlign)
 	{
-		GameObject parent = new GameObject();
-		TalriNoText c = parent.AddComponent<TalriNoText>();
-		c.setName(name);
-		c.attachTransform = c.transform;
-		c.register(parentComponent);
-		c.InitGui(x, y, w, h, verticalAlign, horizontalAlign);
+		TalriNoText c = build<TalriNoText>(name, parentComponent, x, y, w, h, verticalAlign, horizontalAlign, false);
 		c.panelScript = TalriNoPanel.create(name + "_frame", 0, 0, w, h, c);
 		c.panelScript.gatherClicks = false;
 		c.labelScript = TalriNoLabel.create(name + "_label", text, 8, 0, c.panelScript, Align.Middle, Align.Left);

@@ -11,12 +11,7 @@ public class TalriNoWindow : TalriNoComponent
 	
 	public static TalriNoWindow create(string name, string title, int x, int y, int w, int h, bool modal, TalriNoComponent parentComponent, Align verticalAlign, Align horizontalAlign)
 	{
-		GameObject parent = new GameObject();
-		TalriNoWindow c = parent.AddComponent<TalriNoWindow>();
-		c.setName(name);
-		c.attachTransform = c.transform;
-		c.register(parentComponent);
-		c.InitGui(x, y, w, h, verticalAlign, horizontalAlign);
+		TalriNoWindow c = build<TalriNoWindow>(name, parentComponent, x, y, w, h, verticalAlign, horizontalAlign, false);
 		c.modal = modal;
 		if(modal)
 		{
