@@ -28,6 +28,17 @@ namespace SyderRetro
 			}
 		}
 		
+		/// <summary>
+		/// Whether this is still the logic's current state.
+		/// </summary>
+		protected bool isCurrent
+		{
+			get
+			{
+				return _parentGamelogic.StateManager.Current == this;
+			}
+		}
+		
 		public virtual SyderRetroLogicState GetPreviousState()
 		{
 			return _previousState;
@@ -86,7 +97,7 @@ namespace SyderRetro
 		/// </summary>
 		public virtual void Back()
 		{
-			if(_parentGamelogic.StateManager.Current != this || GetPreviousState() == null)
+			if(!isCurrent || GetPreviousState() == null)
 			{
 				return;
 			}

@@ -1,7 +1,7 @@
 namespace SyderRetro
 {
 	/// <summary>
-	/// The credits screen; Back returns to the main menu.
+	/// The credits screen; Back returns to the main menu it came from.
 	/// </summary>
 	public class SyderRetroLogicState_Credits : SyderRetroLogicState
 	{
@@ -14,10 +14,6 @@ namespace SyderRetro
 			base.Initialize();
 			_parentGamelogic.metrics.Credits();
 		}
-		
-		public override void Back()
-		{
-			Change(new SyderRetroLogicState_MainMenu(_parentGamelogic));
-		}
+
 	}
 }

@@ -49,7 +49,10 @@ namespace SyderRetro
 		/// </summary>
 		public override void Back()
 		{
-			Change(new SyderRetroLogicState_LevelSelection(_parentGamelogic));
+			if(isCurrent)
+			{
+				Change(new SyderRetroLogicState_LevelSelection(_parentGamelogic));
+			}
 		}
 	}
 }

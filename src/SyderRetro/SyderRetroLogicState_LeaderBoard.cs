@@ -16,7 +16,10 @@ namespace SyderRetro
 		
 		public override void Back()
 		{
-			Change(new SyderRetroLogicState_MainMenu(_parentGamelogic));
+			if(isCurrent)
+			{
+				Change(new SyderRetroLogicState_MainMenu(_parentGamelogic));
+			}
 		}
 	}
 }
