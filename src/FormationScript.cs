@@ -23,9 +23,11 @@ public class FormationScript : MonoBehaviour
 	protected Vector3 _blendTarget;
 	protected float _blendTime = 0;
 	protected float _blendElapsed = 0;
+	protected bool _placed = false;
 	
 	/// <summary>
-	/// Where the formation starts; once set, a ForcePosition formation puts the ship at its place.
+	/// Where the formation starts; once set, a ForcePosition formation puts the ship at its place, and a ship
+	/// with no forced direction heads left, into the screen from its right edge.
 	/// </summary>
 	public Vector3 chunkOffset
 	{
@@ -36,6 +38,11 @@ public class FormationScript : MonoBehaviour
 		set
 		{
 			_chunkOffset = value;
+			_placed = true;
+			if(def != null && string.IsNullOrEmpty(def.ForceDirection))
+			{
+				horizontalDirection = -1;
+			}
 			if(def != null && def.ForcePosition && mover != null)
 			{
 				transform.position = _chunkOffset + GetMyPosition();
@@ -91,6 +98,18 @@ public class FormationScript : MonoBehaviour
 		else if(def.ForceDirection == "right")
 		{
 			horizontalDirection = 1;
+		}
+	}
+	
+	/// <summary>
+	/// A wave's first formation given no chunk starts from the camera: the mover's start offset puts it at the
+	/// screen's edge.
+	/// </summary>
+	public virtual void Start()
+	{
+		if(!_placed && _blendTime <= 0 && Camera.main != null)
+		{
+			chunkOffset = new Vector3(Camera.main.transform.position.x, 0, 0);
 		}
 	}
 	

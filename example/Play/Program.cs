@@ -49,6 +49,11 @@ public static class Program
                 foreach (string s in Player.ScreenText()) output.WriteLine(s);
                 output.WriteLine("---");
                 break;
+            case "objects":
+                output.WriteLine("--- objects, frame " + Time.frameCount + " ---");
+                foreach (string s in Player.Objects(w.Length > 1 ? w[1] : null)) output.WriteLine(s);
+                output.WriteLine("---");
+                break;
             case "quit": return false;
             default: output.WriteLine("unknown command: " + line); break;
         }

@@ -29,6 +29,7 @@ namespace SyderRetro
 		
 		protected GameObject _levelGameObject;
 		protected GameObject _chunksObject;
+		protected List<RailView> _rails = new List<RailView>();
 		
 		public static LevelView CreateFromLogic(LevelLogic levelLogic)
 		{
@@ -63,8 +64,38 @@ namespace SyderRetro
 				depth = Mathf.Max(depth, chunkDef.Depth);
 			}
 			gameArea = new Rect(0, -depth / 2, x, depth);
+			BuildRails();
 			PlacePlayer(def);
 			UpdateRightEdge();
+		}
+		
+		/// <summary>
+		/// One rail for each ID among the markers under the prefab's "Rails" object, each marker named
+		/// "ID_index[_flag...]" (flags f, s, e, r).
+		/// </summary>
+		protected void BuildRails()
+		{
+			Transform markers = _levelGameObject != null ? _levelGameObject.transform.Find("Rails") : null;
+			if(markers == null)
+			{
+				return;
+			}
+			Dictionary<string, RailView> rails = new Dictionary<string, RailView>();
+			for(int i = 0; i < markers.childCount; i++)
+			{
+				Transform marker = markers.GetChild(i);
+				string[] infos = marker.name.Split('_');
+				if(!rails.ContainsKey(infos[0]))
+				{
+					rails[infos[0]] = RailView.Create(infos[0]);
+					_rails.Add(rails[infos[0]]);
+				}
+				rails[infos[0]].AddNode(RailViewNode.Create(marker, infos));
+			}
+			foreach(RailView rail in _rails)
+			{
+				rail.InitializeNodeGraph();
+			}
 		}
 		
 		/// <summary>
@@ -150,6 +181,10 @@ namespace SyderRetro
 				}
 			}
 			_objectsToDestroy.Clear();
+			foreach(RailView rail in _rails)
+			{
+				ApplicationManager.Stop(rail);
+			}
 			if(_chunksObject != null)
 			{
 				Object.Destroy(_chunksObject);

@@ -63,9 +63,8 @@ namespace SyderRetro
 		}
 
 		/// <summary>
-		/// Result is negative while the ship has not reached the node along its horizontal
-		/// direction. Once past it, the value becomes int.MaxValue plus a tenth of the vertical
-		/// gap.
+		/// Result is how far the ship is past the node along its horizontal direction, plus a tenth of the
+		/// vertical gap. While the ship has not reached the node, the value becomes int.MaxValue.
 		/// </summary>
 		public float CheckShip( GenericViewShip ship )
 		{
@@ -74,7 +73,7 @@ namespace SyderRetro
 			float dist = (transform.position.x - pos.x) * -ship.horizontalDirection;
 			
 			// Add z level
-			if(dist > 0){
+			if(dist < 0){
 				dist = int.MaxValue;
 			}
 			dist += (transform.position.y - pos.y) / 10f;

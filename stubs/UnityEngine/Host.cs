@@ -78,6 +78,35 @@ namespace UnityEngine.Hosting
                 .Select(i => string.Format("{0,5:0} {1,5:0}  {2}", i.Key.x, i.Key.y, i.Value.Replace("\n", " / "))).ToList();
         }
 
+        /// <summary>The rendered objects in view: each active object with an enabled Renderer whose bounds the camera that
+        /// draws its layer projects on screen, as "x y w h name" (y from the top), top to bottom; only names holding
+        /// filter when it is given.</summary>
+        public static List<string> Objects(string filter)
+        {
+            List<KeyValuePair<Rect, string>> items = new List<KeyValuePair<Rect, string>>();
+            foreach (GameObject go in Scene.Live())
+            {
+                Renderer r = go.GetComponent<Renderer>();
+                if (!go.activeInHierarchy || r == null || !r.enabled) continue;
+                if (!string.IsNullOrEmpty(filter) && go.name.IndexOf(filter, StringComparison.OrdinalIgnoreCase) < 0) continue;
+                Camera cam = CameraFor(go.layer);
+                if (cam == null) continue;
+                Bounds b = r.bounds;
+                float x0 = float.MaxValue, y0 = float.MaxValue, x1 = float.MinValue, y1 = float.MinValue;
+                bool behind = false;
+                for (int i = 0; i < 8; i++)
+                {
+                    Vector3 p = cam.WorldToScreenPoint(new Vector3((i & 1) == 0 ? b.min.x : b.max.x, (i & 2) == 0 ? b.min.y : b.max.y, (i & 4) == 0 ? b.min.z : b.max.z));
+                    behind |= p.z <= 0;
+                    x0 = Math.Min(x0, p.x); x1 = Math.Max(x1, p.x); y0 = Math.Min(y0, Screen.height - p.y); y1 = Math.Max(y1, Screen.height - p.y);
+                }
+                if (behind || x1 < 0 || x0 > Screen.width || y1 < 0 || y0 > Screen.height) continue;
+                items.Add(new KeyValuePair<Rect, string>(new Rect(x0, y0, x1 - x0, y1 - y0), go.name));
+            }
+            return items.OrderBy(i => Math.Round(i.Key.y)).ThenBy(i => i.Key.x)
+                .Select(i => string.Format("{0,5:0} {1,5:0} {2,4:0} {3,4:0}  {4}", i.Key.x, i.Key.y, i.Key.width, i.Key.height, i.Value)).ToList();
+        }
+
         static Camera CameraFor(int layer)
         {
             Camera best = null;

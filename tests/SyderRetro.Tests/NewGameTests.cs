@@ -13,19 +13,21 @@ public class NewGameTests
         Assert.IsType<SyderRetroLogicState_LevelSelection>(Logic);
     }
 
-    /// <summary>From the main menu to the first level's intro with the ship of the given row.</summary>
-    static void BootToIntro(int shipRow)
+    /// <summary>From the main menu to the intro of the level of the given row (unlocked) with the ship of the given row.</summary>
+    static void BootToIntro(int shipRow, int levelRow = 0)
     {
         BootToLevelSelection();
+        if (levelRow > 0) SyderRetroStats.Self.UnlockLevel("E2-thelongwayhome");
+        for (int i = 0; i < levelRow; i++) Host.Run("press DownArrow");
         Host.Run("press Return", "press Return", "wait 3");
         for (int i = 0; i < shipRow; i++) Host.Run("press DownArrow");
         Host.Run("press Return", "wait 3", "press Return", "wait 3");
         Assert.IsType<SyderRetroLogicState_LevelIntro>(Logic);
     }
 
-    static void BootToLevel(int shipRow)
+    internal static void BootToLevel(int shipRow, int levelRow = 0)
     {
-        BootToIntro(shipRow);
+        BootToIntro(shipRow, levelRow);
         Host.Run("wait 70", "press Return", "press Return", "wait 30", "press Return", "wait 150");
         Assert.IsType<SyderRetroLogicState_Game>(Logic);
     }

@@ -1,0 +1,136 @@
+using System;
+using System.Linq;
+using SyderRetro;
+using UnityEngine;
+using Xunit;
+
+public class WaveTests
+{
+    static LevelLogic Level { get { return LevelLogic.current; } }
+
+    static WaveLogic Wave(string id) { return Level.waves.FirstOrDefault(w => w.waveDef.ID == id); }
+
+    /// <summary>Steps frames until the condition holds; false when it did not within the frames given.</summary>
+    static bool RunUntil(Func<bool> condition, int frames)
+    {
+        for (int i = 0; i < frames; i++)
+        {
+            if (condition()) return true;
+            UnityEngine.Hosting.Player.Step();
+        }
+        return condition();
+    }
+
+    static void FlyTheShipOutOfTheWay() { Host.Run("axis Vertical 1 120"); }
+
+    [Fact]
+    public void WavesEnterFromTheRightInTheirFormationMoveAndTurnAtTheEdges()
+    {
+        NewGameTests.BootToLevel(0);
+        FlyTheShipOutOfTheWay();
+        Assert.True(RunUntil(() => Wave("W_Line") != null, 300));
+        Host.Run("wait 2");
+        Transform[] ships = Wave("W_Line").view.shipViews.Select(s => s.myTransform).ToArray();
+        Assert.Equal(4, ships.Length);
+        for (int i = 1; i < ships.Length; i++)
+        {
+            Assert.Equal(6, ships[i].position.x - ships[i - 1].position.x, 0.5f);
+            Assert.Equal(ships[0].position.z, ships[i].position.z, 0.5f);
+        }
+        Assert.True(Camera.main.WorldToScreenPoint(ships[0].position).x > Screen.width * 0.8f);
+        Assert.Contains("DartEnemy", Host.Run("objects Dart"));
+
+        float x = ships[0].position.x;
+        Host.Run("wait 60");
+        Assert.True(ships[0].position.x < x - 8);
+        GenericViewShip first = Wave("W_Line").view.shipViews[0];
+        Assert.True(RunUntil(() => first.horizontalDirection == 1, 600));
+        Assert.True(first.myTransform.position.x < LevelView.current.gameArea.x + 2);
+    }
+
+    [Fact]
+    public void TheScriptWaitsOnDelaysRepeatsOnItsPeriodAndMovesOnWhenTheWavesAreGone()
+    {
+        NewGameTests.BootToLevel(0);
+        FlyTheShipOutOfTheWay();
+        Assert.Null(Wave("W_HLine"));
+        Assert.True(RunUntil(() => Wave("W_HLine") != null, 1200));
+        Assert.InRange(Level.timeLine.time, 15, 15.2f);
+        Assert.True(RunUntil(() => Level.timeLine.time > 25.5f, 900));
+        Assert.Equal("Play", Level.CurrentStateID);
+        Assert.NotNull(Wave("W_Fixed"));
+        Assert.True(RunUntil(() => Level.CurrentStateID == "Final", 300));
+        Assert.Empty(Level.waves);
+        Host.Run("wait 2");
+        Assert.NotNull(Wave("W_Circle"));
+    }
+
+    [Fact]
+    public void EnteringAChunkShowsTheDialogueWhichGoesAway()
+    {
+        NewGameTests.BootToLevel(0);
+        Host.Run("axis Horizontal 1 250");
+        Assert.True(RunUntil(() => Host.Screen().Contains("Turrets ahead. Keep moving."), 600));
+        Assert.Equal("1", ChunkColliderScript.CurrentPlayerChunk.Def.ID);
+        Host.Run("wait 320");
+        Assert.DoesNotContain("Turrets ahead", Host.Screen());
+    }
+
+    [Fact]
+    public void FixedShipsStayOnTheirPlaceholders()
+    {
+        NewGameTests.BootToLevel(0);
+        Assert.True(RunUntil(() => Wave("W_Fixed") != null, 300));
+        Host.Run("wait 120");
+        GameObject station = GameObject.Find("Station");
+        foreach (GenericViewShip ship in Wave("W_Fixed").view.shipViews)
+            Assert.Equal(station.transform.Find("PH" + ship.logic.index).position, ship.myTransform.position);
+    }
+
+    [Fact]
+    public void AShipCrossingARailNodeFollowsTheRailThenGoesBackToItsMover()
+    {
+        NewGameTests.BootToLevel(0, 1);
+        FlyTheShipOutOfTheWay();
+        Assert.True(RunUntil(() => Wave("W_Rail") != null, 300));
+        GameObject ship = Wave("W_Rail").view.shipViews[0].shipGameObject;
+        Assert.True(RunUntil(() => ship.GetComponent<CPUMover_Rail>() != null, 600));
+        Assert.False(ship.GetComponent<CPUMover_Linear>().enabled);
+        Vector3 node = GameObject.Find("A_1").transform.position;
+        Assert.True(RunUntil(() => (ship.transform.position - node).magnitude < 0.5f, 300));
+        Assert.True(RunUntil(() => ship.GetComponent<CPUMover_Rail>() == null, 300));
+        Assert.True(ship.GetComponent<CPUMover_Linear>().enabled);
+        Assert.Equal(GameObject.Find("A_2_s").transform.position.x, ship.transform.position.x, 1f);
+    }
+
+    [Fact]
+    public void AShipScriptRunsItsActions()
+    {
+        NewGameTests.BootToLevel(0, 1);
+        Level.ChangeState("Boss");
+        Assert.True(RunUntil(() => Wave("W_Boss") != null, 60));
+        GenericViewShip boss = Wave("W_Boss").view.shipViews[0];
+        Host.Run("wait 2");
+        float x = boss.myTransform.position.x;
+        string log = Host.Run("wait 200");
+        Assert.Contains("Stop", log);
+        Assert.Equal(x - 10, boss.myTransform.position.x, 1f);
+        Assert.InRange(boss.myTransform.eulerAngles.y, 30, 90);
+    }
+
+    [Fact]
+    public void EachLevelScriptReachesItsEndAndWins()
+    {
+        NewGameTests.BootToLevel(0);
+        FlyTheShipOutOfTheWay();
+        string log = Host.Run("wait 3000");
+        Assert.Contains("::Initialize SyderRetroLogicState_LevelOutro_Win", log);
+        Assert.Equal("E2-thelongwayhome", SyderRetroLogicState_LevelOutro_Win.NEXTLEVELNAME);
+
+        NewGameTests.BootToLevel(0, 1);
+        FlyTheShipOutOfTheWay();
+        log = Host.Run("wait 3000", "press Return", "wait 10");
+        Assert.Contains("::Initialize SyderRetroLogicState_LevelOutro_Win", log);
+        Assert.Contains("::Initialize SyderRetroLogicState_EndGame", log);
+    }
+}
