@@ -8,12 +8,9 @@ namespace SyderRetro
 		{
 		}
 		
-		/// <summary>
-		/// Does not call base.Initialize, so CreateCollider is not run from here.
-		/// </summary>
 		public override void Initialize ()
 		{
-			CreateGameObjects();
+			base.Initialize();
 		}
 		
 		protected override void CreateGameObjects ()

@@ -30,11 +30,29 @@ namespace SyderRetro
 			if(_parentGamelogic.player != null && _parentGamelogic.player.ship != null)
 			{
 				_parentGamelogic.metrics.InitGame(LEVELNAME, _parentGamelogic.player.ship.Def.ID);
+				// The ship enters with its own weapons, and those it won in the level before.
+				_parentGamelogic.player.ship.SetupDefComponents();
+				SyderRetroStats.Self.LoadPowerUpState(LEVELNAME);
 			}
 			LevelDef levelDef = SyderRetroDef.Self.GetLevelDef(LEVELNAME);
 			if(!string.IsNullOrEmpty(levelDef.Music))
 			{
 				SyderRetroAudio.Self.PlayMusic(levelDef.Music);
+			}
+		}
+		
+		/// <summary>
+		/// Each LifeUpPointsNumberTrigger of the points charged gives the player a life.
+		/// </summary>
+		public override void Update()
+		{
+			base.Update();
+			AttributeLogic charge = SyderRetroStats.Self.GetLevelStat("LifeUpCharge");
+			float trigger = SyderRetroOptions.currentDifficulty.LifeUpPointsNumberTrigger;
+			if(trigger > 0 && charge.floatValue >= trigger)
+			{
+				charge.floatValue -= trigger;
+				SyderRetroStats.Self.GetLevelStat("LifeNumber").floatValue += 1;
 			}
 		}
 		

@@ -11,6 +11,7 @@ namespace SyderRetro
         public override void Initialize()
         {
             base.Initialize();
+            BulletFactory.Self.PreloadPools();
         }
 
         public override void Update()

@@ -18,6 +18,10 @@ public static class Host
     public static string Restart(params string[] script)
     {
         EasingManager.removeAllEasings();
+        // A fresh start of the program: the bullet pools (objects of the scene that Reset empties) and the
+        // statics a level leaves set start anew.
+        typeof(SyderRetro.BulletFactory).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        GUIGameFadeInScript.IsLose = false;
         Player.Reset();
         Program.CreateScene();
         return Run(script);
@@ -36,6 +40,17 @@ public static class Host
         }
         finally { Console.SetOut(console); }
         return output.ToString();
+    }
+
+    /// <summary>Steps frames until the condition holds; false when it did not within the frames given.</summary>
+    public static bool RunUntil(Func<bool> condition, int frames)
+    {
+        for (int i = 0; i < frames; i++)
+        {
+            if (condition()) return true;
+            Player.Step();
+        }
+        return condition();
     }
 
     public static string Screen() { return string.Join("\n", Player.ScreenText()); }

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using SyderRetro;
 using UnityEngine;
@@ -8,18 +7,7 @@ public class WaveTests
 {
     static LevelLogic Level { get { return LevelLogic.current; } }
 
-    static WaveLogic Wave(string id) { return Level.waves.FirstOrDefault(w => w.waveDef.ID == id); }
-
-    /// <summary>Steps frames until the condition holds; false when it did not within the frames given.</summary>
-    static bool RunUntil(Func<bool> condition, int frames)
-    {
-        for (int i = 0; i < frames; i++)
-        {
-            if (condition()) return true;
-            UnityEngine.Hosting.Player.Step();
-        }
-        return condition();
-    }
+    internal static WaveLogic Wave(string id) { return Level.waves.FirstOrDefault(w => w.waveDef.ID == id); }
 
     static void FlyTheShipOutOfTheWay() { Host.Run("axis Vertical 1 120"); }
 
@@ -28,7 +16,7 @@ public class WaveTests
     {
         NewGameTests.BootToLevel(0);
         FlyTheShipOutOfTheWay();
-        Assert.True(RunUntil(() => Wave("W_Line") != null, 300));
+        Assert.True(Host.RunUntil(() => Wave("W_Line") != null, 300));
         Host.Run("wait 2");
         Transform[] ships = Wave("W_Line").view.shipViews.Select(s => s.myTransform).ToArray();
         Assert.Equal(4, ships.Length);
@@ -44,7 +32,7 @@ public class WaveTests
         Host.Run("wait 60");
         Assert.True(ships[0].position.x < x - 8);
         GenericViewShip first = Wave("W_Line").view.shipViews[0];
-        Assert.True(RunUntil(() => first.horizontalDirection == 1, 600));
+        Assert.True(Host.RunUntil(() => first.horizontalDirection == 1, 600));
         Assert.True(first.myTransform.position.x < LevelView.current.gameArea.x + 2);
     }
 
@@ -54,12 +42,12 @@ public class WaveTests
         NewGameTests.BootToLevel(0);
         FlyTheShipOutOfTheWay();
         Assert.Null(Wave("W_HLine"));
-        Assert.True(RunUntil(() => Wave("W_HLine") != null, 1200));
+        Assert.True(Host.RunUntil(() => Wave("W_HLine") != null, 1200));
         Assert.InRange(Level.timeLine.time, 15, 15.2f);
-        Assert.True(RunUntil(() => Level.timeLine.time > 25.5f, 900));
+        Assert.True(Host.RunUntil(() => Level.timeLine.time > 25.5f, 900));
         Assert.Equal("Play", Level.CurrentStateID);
         Assert.NotNull(Wave("W_Fixed"));
-        Assert.True(RunUntil(() => Level.CurrentStateID == "Final", 300));
+        Assert.True(Host.RunUntil(() => Level.CurrentStateID == "Final", 300));
         Assert.Empty(Level.waves);
         Host.Run("wait 2");
         Assert.NotNull(Wave("W_Circle"));
@@ -70,7 +58,7 @@ public class WaveTests
     {
         NewGameTests.BootToLevel(0);
         Host.Run("axis Horizontal 1 250");
-        Assert.True(RunUntil(() => Host.Screen().Contains("Turrets ahead. Keep moving."), 600));
+        Assert.True(Host.RunUntil(() => Host.Screen().Contains("Turrets ahead. Keep moving."), 600));
         Assert.Equal("1", ChunkColliderScript.CurrentPlayerChunk.Def.ID);
         Host.Run("wait 320");
         Assert.DoesNotContain("Turrets ahead", Host.Screen());
@@ -80,7 +68,7 @@ public class WaveTests
     public void FixedShipsStayOnTheirPlaceholders()
     {
         NewGameTests.BootToLevel(0);
-        Assert.True(RunUntil(() => Wave("W_Fixed") != null, 300));
+        Assert.True(Host.RunUntil(() => Wave("W_Fixed") != null, 300));
         Host.Run("wait 120");
         GameObject station = GameObject.Find("Station");
         foreach (GenericViewShip ship in Wave("W_Fixed").view.shipViews)
@@ -92,13 +80,13 @@ public class WaveTests
     {
         NewGameTests.BootToLevel(0, 1);
         FlyTheShipOutOfTheWay();
-        Assert.True(RunUntil(() => Wave("W_Rail") != null, 300));
+        Assert.True(Host.RunUntil(() => Wave("W_Rail") != null, 300));
         GameObject ship = Wave("W_Rail").view.shipViews[0].shipGameObject;
-        Assert.True(RunUntil(() => ship.GetComponent<CPUMover_Rail>() != null, 600));
+        Assert.True(Host.RunUntil(() => ship.GetComponent<CPUMover_Rail>() != null, 600));
         Assert.False(ship.GetComponent<CPUMover_Linear>().enabled);
         Vector3 node = GameObject.Find("A_1").transform.position;
-        Assert.True(RunUntil(() => (ship.transform.position - node).magnitude < 0.5f, 300));
-        Assert.True(RunUntil(() => ship.GetComponent<CPUMover_Rail>() == null, 300));
+        Assert.True(Host.RunUntil(() => (ship.transform.position - node).magnitude < 0.5f, 300));
+        Assert.True(Host.RunUntil(() => ship.GetComponent<CPUMover_Rail>() == null, 300));
         Assert.True(ship.GetComponent<CPUMover_Linear>().enabled);
         Assert.Equal(GameObject.Find("A_2_s").transform.position.x, ship.transform.position.x, 1f);
     }
@@ -108,7 +96,7 @@ public class WaveTests
     {
         NewGameTests.BootToLevel(0, 1);
         Level.ChangeState("Boss");
-        Assert.True(RunUntil(() => Wave("W_Boss") != null, 60));
+        Assert.True(Host.RunUntil(() => Wave("W_Boss") != null, 60));
         GenericViewShip boss = Wave("W_Boss").view.shipViews[0];
         Host.Run("wait 2");
         float x = boss.myTransform.position.x;
@@ -120,6 +108,16 @@ public class WaveTests
 
     [Fact]
     public void EachLevelScriptReachesItsEndAndWins()
+    {
+        try
+        {
+            SyderRetroGame.GODMODE = true;
+            PlayBothLevelsToTheirEnd();
+        }
+        finally { SyderRetroGame.GODMODE = false; }
+    }
+
+    static void PlayBothLevelsToTheirEnd()
     {
         NewGameTests.BootToLevel(0);
         FlyTheShipOutOfTheWay();

@@ -15,8 +15,20 @@ namespace telvaTro.Pools
 		{
 			for(int i = 0; i < preallocate; i++)
 			{
-				_free.Add((T)Activator.CreateInstance(typeof(T)));
+				_free.Add(Create());
 			}
+		}
+		
+		private T Create()
+		{
+			T item = (T)Activator.CreateInstance(typeof(T));
+			// Made once, then left free, as a released one is.
+			if(item is IPoolable)
+			{
+				((IPoolable)item).Initialize();
+				((IPoolable)item).Release();
+			}
+			return item;
 		}
 		
 		/// <summary>
@@ -32,7 +44,7 @@ namespace telvaTro.Pools
 			}
 			else
 			{
-				item = (T)Activator.CreateInstance(typeof(T));
+				item = Create();
 			}
 			_used.Add(item);
 			if(item is IPoolable)

@@ -1,0 +1,199 @@
+using System.Linq;
+using SyderRetro;
+using UnityEngine;
+using Xunit;
+
+public class CombatTests
+{
+    static GenericLogicShip Ship { get { return PlayerViewShip.current.logic; } }
+
+    static AttributeLogic Stat(string name) { return Ship.attributes.GetAttribute(name); }
+
+    static object Logic { get { return SyderRetroGame.current.logic.StateManager.Current; } }
+
+    /// <summary>In E1 with the ship that can fire (one more OK after the start, as the shooter wants), once the
+    /// first wave is in.</summary>
+    static WaveLogic PlayE1UntilTheLineComes(int shipRow = 0)
+    {
+        NewGameTests.BootToLevel(shipRow);
+        Host.Run("press Return");
+        Assert.True(Host.RunUntil(() => WaveTests.Wave("W_Line") != null, 300));
+        return WaveTests.Wave("W_Line");
+    }
+
+    static void Pick(string powerUp)
+    {
+        LevelLogic.current.SpawnPowerUpOnGameObject(powerUp, PlayerViewShip.current.shipGameObject.name);
+        Host.Run("wait 3");
+    }
+
+    static string WeaponOfTag(string tag)
+    {
+        WeaponLogic_Base weapon = Ship.HasWeaponWithTag(tag);
+        return weapon == null ? null : weapon.def.name;
+    }
+
+    [Fact]
+    public void ThePlayersBulletsHitAnEnemyThatLosesHealthDiesAndScores()
+    {
+        WaveLogic wave = PlayE1UntilTheLineComes();
+        GenericLogicShip first = wave.shipLogics[0];
+        Assert.Contains("Torpedo", Host.Run("hold Space 3", "objects Torpedo"));
+        Assert.True(Host.RunUntil(() => first.health < 20, 240));
+        Assert.True(Stat("PlayerBulletsFired").floatValue > 0);
+        Host.Run("hold Space 120");
+        Assert.DoesNotContain(first, wave.shipLogics);
+        Assert.True(SyderRetroStats.Self.GetLevelStat("Points").floatValue >= 100 + 2 * 10);
+        Assert.True(SyderRetroStats.Self.GetLevelStat("PlayerKills").floatValue >= 1);
+    }
+
+    [Fact]
+    public void ContactHurtsThePlayerByTheDifficultyAndAtZeroTheLevelIsLost()
+    {
+        try
+        {
+            PlayE1UntilTheLineComes();
+            OptionsManager.difficulty = 2;
+            Assert.True(Host.RunUntil(() => Ship.health < 100, 600));
+            Assert.Equal(100 - 20 * 1.5f, Ship.health);
+            Ship.health = 5;
+            string log = Host.Run("wait 400");
+            Assert.Contains("::Initialize SyderRetroLogicState_LevelOutro_Lose", log);
+        }
+        finally { OptionsManager.difficulty = 1; }
+    }
+
+    [Fact]
+    public void PowerUpsHealShieldArmAndRampThePlayer()
+    {
+        NewGameTests.BootToLevel(0);
+        Host.Run("axis Vertical 1 120");
+        Ship.health = 90;
+        Pick("Health");
+        Assert.Equal(100, Ship.health);
+        Assert.Contains("Hull repaired", Host.Run("wait 30", "screen"));
+
+        Pick("Shield");
+        Assert.True(PlayerViewShip.current.HasShields());
+        Assert.Equal(100, Stat("DamageReduction").floatValue);
+        AttributeModifierGroupDef enemyBullet = SyderRetroDef.Self.GetBulletDef("EnemyBullet").GetAttributeModifiersGroupByID("CollisionEnter_Opponent");
+        foreach (AttributeModifierDef def in enemyBullet.attributeModifierList) new AttributeModifier_Base(def).AddToShip(Ship);
+        Host.Run("wait 3");
+        Assert.Equal(100, Ship.health);
+        Host.Run("wait 500");
+        Assert.False(PlayerViewShip.current.HasShields());
+        Assert.Equal(0, Stat("DamageReduction").floatValue);
+
+        Pick("Seeker");
+        Assert.Equal("SeekerPod", WeaponOfTag("pod"));
+        Assert.Equal("PlayerGun", WeaponOfTag("main"));
+        Pick("GunRamp");
+        Assert.Equal("PlayerGun2", WeaponOfTag("main"));
+        Pick("GunRamp");
+        Assert.Equal("PlayerGun3", WeaponOfTag("main"));
+    }
+
+    [Fact]
+    public void HitsChargeABombThatSpecialFiresAtTheEnemies()
+    {
+        WaveLogic wave = PlayE1UntilTheLineComes();
+        Stat("BombCharge").floatValue = 99;
+        Host.Run("press Space");
+        Assert.True(Host.RunUntil(() => Stat("BombNumber").floatValue == 1, 120));
+        Assert.Equal(0, Stat("BombCharge").floatValue);
+        float before = wave.shipLogics.Sum(s => s.health);
+        int ships = wave.shipLogics.Count;
+        Host.Run("press X", "wait 2");
+        Assert.Equal("DartBomb", WeaponOfTag("bomb"));
+        Assert.Equal(0, Stat("BombNumber").floatValue);
+        Assert.True(PlayerViewShip.current.HasShields());
+        Host.Run("wait 120");
+        Assert.True(wave.shipLogics.Count < ships || wave.shipLogics.Sum(s => s.health) < before);
+    }
+
+    [Fact]
+    public void EnoughPointsGiveALife()
+    {
+        PlayE1UntilTheLineComes();
+        float lives = Stat("LifeNumber").floatValue;
+        Stat("LifeUpCharge").floatValue = SyderRetroOptions.currentDifficulty.LifeUpPointsNumberTrigger - 5;
+        Host.Run("hold Space 10");
+        Assert.True(Host.RunUntil(() => Stat("LifeNumber").floatValue == lives + 1, 120));
+        Assert.True(Stat("LifeUpCharge").floatValue < 100);
+    }
+
+    [Fact]
+    public void APiercingBulletPassesItsHitsThenGoes()
+    {
+        Transform last = PlayE1UntilTheLineComes(1).view.shipViews[3].myTransform;
+        Assert.True(Host.RunUntil(() => last.position.x > 0 && Camera.main.WorldToScreenPoint(last.position).x < Screen.width * 0.75f, 300));
+        Host.Run("press Space", "wait 60");
+        // Two shots, each through two ships and released on the third.
+        Assert.Equal(6, Stat("PlayerBulletsHits").floatValue);
+    }
+
+    static AttributeModifierDef Modifier(string attribute, string operation, string value, string duration,
+        string filters = null, string end = "", string tag = null, float frequency = 0)
+    {
+        return new AttributeModifierDef { attributeToChange = attribute, operationString = operation, valueString = value,
+            effectString = frequency > 0 ? "" : "OneShot", durationString = duration, filtersString = filters, endString = end,
+            exclusiveTag = tag, frequency = frequency };
+    }
+
+    static void Apply(AttributeModifierDef def) { new AttributeModifier_Base(def).AddToShip(Ship); }
+
+    [Fact]
+    public void ModifiersFilterClampRollBackRepeatAndExcludeByTag()
+    {
+        try
+        {
+            NewGameTests.BootToLevel(0);
+            Host.Run("axis Vertical 1 120");
+            OptionsManager.difficulty = 2;
+            Stat("DamageReduction").floatValue = 25;
+            Apply(Modifier("Health", "sub", "20", "0", "DamageReductionFilter"));
+            Host.Run("wait 2");
+            Assert.Equal(100 - 15 * 1.5f, Ship.health);
+
+            Apply(Modifier("Health", "add", "50", "0"));
+            Host.Run("wait 2");
+            Assert.Equal(100, Ship.health);
+
+            Apply(Modifier("DamageReduction", "set", "100", "0.5", end: "rollback"));
+            Host.Run("wait 2");
+            Assert.Equal(100, Stat("DamageReduction").floatValue);
+            Host.Run("wait 40");
+            Assert.Equal(25, Stat("DamageReduction").floatValue);
+
+            Apply(Modifier("Speed", "sub", "1", "0.55", tag: "slow", frequency: 0.1f));
+            Apply(Modifier("Speed", "sub", "1", "0.55", tag: "slow", frequency: 0.1f));
+            float speed = Ship.speed;
+            Host.Run("wait 60");
+            Assert.Equal(speed - 5, Ship.speed, 1f);
+        }
+        finally { OptionsManager.difficulty = 1; }
+    }
+
+    [Fact]
+    public void AWeaponPickedInE1IsCarriedToE2ButNotOnHard()
+    {
+        foreach (int difficulty in new[] { 1, 2 })
+        {
+            try
+            {
+                NewGameTests.BootToLevel(0);
+                OptionsManager.difficulty = difficulty;
+                Host.Run("axis Vertical 1 120");
+                Pick("Seeker");
+                Assert.Equal("SeekerPod", WeaponOfTag("pod"));
+                SyderRetroGame.GODMODE = true;
+                Assert.True(Host.RunUntil(() => Logic is SyderRetroLogicState_LevelOutro_Win, 3600));
+                Host.Run("wait 200", "press Return", "wait 70", "press Return", "press Return", "wait 30", "press Return", "wait 150");
+                Assert.IsType<SyderRetroLogicState_Game>(Logic);
+                Assert.Equal("E2-thelongwayhome", SyderRetroLogicState_Game.LEVELNAME);
+                Assert.Equal(difficulty == 1 ? "SeekerPod" : null, WeaponOfTag("pod"));
+            }
+            finally { OptionsManager.difficulty = 1; SyderRetroGame.GODMODE = false; }
+        }
+    }
+}
