@@ -413,7 +413,8 @@ public class MiniMapViewerScript : ShipScript
 			int posX = x - pingMaxSize/2;
 			int posY = y - pingMaxSize/2;
 
-			ping = TalriNoPanel.create(_guiName, posX, posY, pingMaxSize, pingMaxSize);
+			_guiNamePing = "miniItem.minimapping" + _instanceCounter;
+			ping = TalriNoPanel.create(_guiNamePing, posX, posY, pingMaxSize, pingMaxSize);
 			ping.setSkin("PingPanel");
 			ping.zorder = HUDMiniMap.frame.zorder + 200;
 

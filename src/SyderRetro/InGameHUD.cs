@@ -20,6 +20,7 @@ namespace SyderRetro
 		
 		protected HUDHitMask _hitMask;
 		protected HUDMiniMap _miniMap;
+		protected HUDTimerCountDown _countDown;
 		
 		public InGameHUD()
 		{
@@ -44,6 +45,14 @@ namespace SyderRetro
 			_hitMask = new HUDHitMask();
 			
 			_miniMap = new HUDMiniMap();
+			
+			// The timer counts down the level's Time where the level sets one, else it shows the level's time.
+			LevelLogic level = LevelLogic.current;
+			if( level.levelDef.TimeLimit > 0)
+			{
+				_countDown = new HUDTimerCountDown((int)level.levelDef.TimeLimit);
+			}
+			HUDTimer.current.source = _countDown != null ? (object)_countDown : level;
 		}
 		
 		public void Update()
@@ -68,6 +77,7 @@ namespace SyderRetro
 			// destroyed through current exactly once here.
 			HUDTimer.current.Destroy();
 			HUDAttribute.current.Destroy();
+			ApplicationManager.Stop(_countDown);
 			
 			if( _hitMask != null)
 				_hitMask.Destroy();

@@ -75,9 +75,10 @@ namespace UnityEngine
         public bool isTrigger;
         public Rigidbody attachedRigidbody { get { for (Transform t = transform; t != null; t = t.parent) { Rigidbody r = t.GetComponent<Rigidbody>(); if (r != null) return r; } return null; } }
         internal virtual void OnAdded() { }
-        protected Bounds World(Vector3 center, Vector3 size)
+        protected Bounds World(Vector3 center, Vector3 size) { return World(transform, center, size); }
+        /// <summary>The world bounds of a box given in the transform's local space.</summary>
+        internal static Bounds World(Transform t, Vector3 center, Vector3 size)
         {
-            Transform t = transform;
             Vector3 h = size / 2f;
             Bounds b = new Bounds(t.TransformPoint(center), Vector3.zero);
             for (int i = 0; i < 8; i++)

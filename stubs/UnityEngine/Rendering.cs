@@ -14,7 +14,15 @@ namespace UnityEngine
         public Material material { get { if (_material == null) _material = new Material((Shader)null); return _material; } set { _material = value; } }
         public Material[] materials { get { return new[] { material }; } set { if (value != null && value.Length > 0) _material = value[0]; } }
         public Material[] sharedMaterials { get { return materials; } set { materials = value; } }
-        public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
+        /// <summary>The world bounds of the object's mesh, where it has one; else a unit box at its scale.</summary>
+        public Bounds bounds
+        {
+            get
+            {
+                MeshFilter f = GetComponent<MeshFilter>();
+                return f == null ? new Bounds(transform.position, transform.lossyScale) : Collider.World(transform, f.mesh.bounds.center, f.mesh.bounds.size);
+            }
+        }
     }
     public class MeshRenderer : Renderer { }
     public class TrailRenderer : Renderer { public float time; }

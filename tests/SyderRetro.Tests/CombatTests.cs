@@ -13,7 +13,7 @@ public class CombatTests
 
     /// <summary>In E1 with the ship that can fire (one more OK after the start, as the shooter wants), once the
     /// first wave is in.</summary>
-    static WaveLogic PlayE1UntilTheLineComes(int shipRow = 0)
+    internal static WaveLogic PlayE1UntilTheLineComes(int shipRow = 0)
     {
         NewGameTests.BootToLevel(shipRow);
         Host.Run("press Return");
@@ -193,7 +193,7 @@ public class CombatTests
                 Assert.Equal("E2-thelongwayhome", SyderRetroLogicState_Game.LEVELNAME);
                 Assert.Equal(difficulty == 1 ? "SeekerPod" : null, WeaponOfTag("pod"));
             }
-            finally { OptionsManager.difficulty = 1; SyderRetroGame.GODMODE = false; }
+            finally { OptionsManager.difficulty = 1; }
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine.Hosting;
 
 /// <summary>
@@ -18,13 +19,30 @@ public static class Host
     public static string Restart(params string[] script)
     {
         EasingManager.removeAllEasings();
-        // A fresh start of the program: the bullet pools (objects of the scene that Reset empties) and the
-        // statics a level leaves set start anew.
-        typeof(SyderRetro.BulletFactory).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-        GUIGameFadeInScript.IsLose = false;
+        ResetStatics();
         Player.Reset();
         Program.CreateScene();
         return Run(script);
+    }
+
+    static System.Collections.Generic.Dictionary<FieldInfo, object> _firstStatics;
+
+    /// <summary>As a new run of the program finds them: the game's static fields back to the values they had before
+    /// the first run (the pools, singletons and current views of the last run point to objects Reset takes away).
+    /// Collections are left as they are.</summary>
+    static void ResetStatics()
+    {
+        const BindingFlags all = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        if (_firstStatics == null)
+        {
+            _firstStatics = new System.Collections.Generic.Dictionary<FieldInfo, object>();
+            foreach (Type type in typeof(SyderRetro.SyderRetroGame).Assembly.GetTypes())
+                if (!type.ContainsGenericParameters)
+                    foreach (FieldInfo field in type.GetFields(all))
+                        if (!field.IsLiteral && !field.IsInitOnly && (field.FieldType == typeof(string) || !typeof(System.Collections.IEnumerable).IsAssignableFrom(field.FieldType)))
+                            _firstStatics[field] = field.GetValue(null);
+        }
+        foreach (var pair in _firstStatics) pair.Key.SetValue(null, pair.Value);
     }
 
     /// <summary>Runs the script's commands; returns what the game printed and the screens asked for.</summary>

@@ -109,23 +109,15 @@ public class WaveTests
     [Fact]
     public void EachLevelScriptReachesItsEndAndWins()
     {
-        try
-        {
-            SyderRetroGame.GODMODE = true;
-            PlayBothLevelsToTheirEnd();
-        }
-        finally { SyderRetroGame.GODMODE = false; }
-    }
-
-    static void PlayBothLevelsToTheirEnd()
-    {
         NewGameTests.BootToLevel(0);
+        SyderRetroGame.GODMODE = true;
         FlyTheShipOutOfTheWay();
         string log = Host.Run("wait 3000");
         Assert.Contains("::Initialize SyderRetroLogicState_LevelOutro_Win", log);
         Assert.Equal("E2-thelongwayhome", SyderRetroLogicState_LevelOutro_Win.NEXTLEVELNAME);
 
         NewGameTests.BootToLevel(0, 1);
+        SyderRetroGame.GODMODE = true;
         FlyTheShipOutOfTheWay();
         log = Host.Run("wait 3000", "press Return", "wait 10");
         Assert.Contains("::Initialize SyderRetroLogicState_LevelOutro_Win", log);
