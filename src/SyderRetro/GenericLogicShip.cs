@@ -199,11 +199,18 @@ namespace SyderRetro
 		}
 		
 		/// <summary>
-		/// Gives the ship its view, which learns of the components the ship has already.
+		/// Gives the ship its view, which learns of the components the ship has already. A ship that died (the
+		/// player's, when its level starts again) is back in play, from its first state.
 		/// </summary>
 		public void SetUpView(GenericViewShip shipView)
 		{
 			view = shipView;
+			if(_destroyed)
+			{
+				_destroyed = false;
+				ChangeState(FirstState);
+				ApplicationManager.Run(this);
+			}
 			if(OnComponentAdd != null)
 			{
 				foreach(ShipLogicComponent component in GetComponents())

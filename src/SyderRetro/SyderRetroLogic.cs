@@ -205,9 +205,8 @@ namespace SyderRetro
 	    
 		public void WinToNextLevel()
 		{
-			// NEXTLEVELNAME still holds the level stored by the previous Win call; the level after
-			// it is looked up in the current level folder.
-			string nextLevelName = SyderRetroDef.Self.GetNextLevelName(SyderRetroDef.Self.GetLevelFolder(),SyderRetroLogicState_LevelOutro_Win.NEXTLEVELNAME);
+			// The level after the one being played, in the current level folder.
+			string nextLevelName = SyderRetroDef.Self.GetNextLevelName(SyderRetroDef.Self.GetLevelFolder(),SyderRetroLogicState_Game.LEVELNAME);
 			Win(nextLevelName);
 		}
 		

@@ -325,7 +325,7 @@ namespace SyderRetro
 			_time+=Time.deltaTime;
 			
 			if(_time>0.5f){
-				if(AccessibilityManager.currentKeyb.OnOk())
+				if(AccessibilityManager.currentKeyb.OnOk() || Input.GetKeyDown(KeyCode.Escape) || Input.GetButtonDown("Back"))
 			  		logic.Back();
 			  		
 			  	if(AccessibilityManager.currentKeyb.OnRight() && !leaderboardLoading)
@@ -350,7 +350,7 @@ namespace SyderRetro
 			
 			// FORCETABLENAME redirects GetLeaderBoardName only while RequestLeaderBoardList runs,
 			// then it is reset.
-			FORCETABLENAME = GetNextRingLeaderBoardName(1);
+			FORCETABLENAME = GetNextRingLeaderBoardName(-1);
 
 			DestroyResponseGUI();
 			RequestLeaderBoardList();
@@ -363,7 +363,7 @@ namespace SyderRetro
 			if(leaderboardLoading )
 				return;
 			
-			FORCETABLENAME = GetNextRingLeaderBoardName(-1);
+			FORCETABLENAME = GetNextRingLeaderBoardName(1);
 			
 			DestroyResponseGUI();
 			RequestLeaderBoardList();

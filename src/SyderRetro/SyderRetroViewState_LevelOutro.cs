@@ -231,9 +231,10 @@ namespace SyderRetro
                 Easing.easeFloat(0,1, 1, EasingType.InOutQuintic).setOnEasingProgressFloat(delegate(Easing es,float val)
                 {
                     
-                    // The screenshot goes from black to full color as the banner and bars reach
-                    // 0.7 alpha.
-                    this._backGround.GameObject.renderer.material .color = new Color(val, val , val , val);
+                    // The screenshot, where there is one, goes from black to full color as the banner
+                    // and bars reach 0.7 alpha.
+                    if (this._backGround != null)
+                        this._backGround.GameObject.renderer.material .color = new Color(val, val , val , val);
                     this.blackScreen.setColor(new Color(0, 0, 0 ,val));
             
                     this.missionStatusLabel.setColor(new Color(1, 1, 1, val * 0.7f));

@@ -5,9 +5,9 @@ using Xunit;
 
 public class CombatTests
 {
-    static GenericLogicShip Ship { get { return PlayerViewShip.current.logic; } }
+    internal static GenericLogicShip Ship { get { return PlayerViewShip.current.logic; } }
 
-    static AttributeLogic Stat(string name) { return Ship.attributes.GetAttribute(name); }
+    internal static AttributeLogic Stat(string name) { return Ship.attributes.GetAttribute(name); }
 
     static object Logic { get { return SyderRetroGame.current.logic.StateManager.Current; } }
 

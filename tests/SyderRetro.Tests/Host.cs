@@ -12,6 +12,7 @@ public static class Host
     public static string Boot(params string[] script)
     {
         Environment.SetEnvironmentVariable("SYDER_PLAYERPREFS", Path.Combine(Path.GetTempPath(), "syder-tests-" + Guid.NewGuid() + ".txt"));
+        Environment.SetEnvironmentVariable("SYDER_LEADERBOARDS", Path.Combine(Path.GetTempPath(), "syder-tests-lb-" + Guid.NewGuid() + ".txt"));
         return Restart(script);
     }
 

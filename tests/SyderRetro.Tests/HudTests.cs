@@ -5,10 +5,6 @@ using Xunit;
 
 public class HudTests
 {
-    static GenericLogicShip Ship { get { return PlayerViewShip.current.logic; } }
-
-    static AttributeLogic Stat(string name) { return Ship.attributes.GetAttribute(name); }
-
     /// <summary>The rendered object of that exact name: "x y w h name" split, or null.</summary>
     static float[] Box(string name)
     {
@@ -28,16 +24,16 @@ public class HudTests
 
         Host.Run("hold Space 20", "wait 40");
         Assert.True(Box("energy_energyBar")[2] > 1);
-        Stat("BombCharge").floatValue = 99;
+        CombatTests.Stat("BombCharge").floatValue = 99;
         Host.Run("hold Space 10", "wait 40");
         Assert.Contains("  x1", Screen().Split('\n').First(l => l.Contains(" 429 ")));
 
-        Assert.True(Host.RunUntil(() => Ship.health < 100, 600));
+        Assert.True(Host.RunUntil(() => CombatTests.Ship.health < 100, 600));
         Host.Run("wait 1");
-        Assert.Equal(Mathf.CeilToInt(Ship.health / 100 * 166), Box("energy_healthBar")[2]);
+        Assert.Equal(Mathf.CeilToInt(CombatTests.Ship.health / 100 * 166), Box("energy_healthBar")[2]);
         Assert.True(Box("HitMaskS9") != null && GameObject.Find("HitMaskS9").renderer.material.GetColor("_TintColor").a > 0);
 
-        Ship.health = 1;
+        CombatTests.Ship.health = 1;
         Assert.True(Host.RunUntil(() => SyderRetroGame.current.logic.StateManager.Current is SyderRetroLogicState_LevelOutro_Lose, 900));
         Assert.Null(Box("energy_healthBar"));
         Host.Run("wait 200", "press Return", "wait 200");
