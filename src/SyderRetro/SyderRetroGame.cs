@@ -197,6 +197,8 @@ namespace SyderRetro
             // This is registered under "SR", which is presumably how scripts reach Pause, Resume
             // and the other methods.
             ApplicationManager.Services.Add("SR", this);
+            // The texts are in the language the config names.
+            Localization.Self.Initialize(SyderRetroDef.Self.Config.Options.TextLanguageID.Value, Localization.DEFAULT_DICTIONARY_ID);
             _cameraManager = new CameraManager();
 
             // The logic is created before the view, so the view can depend on it. Update keeps the

@@ -236,9 +236,18 @@ namespace SyderRetro
 			}
 		}
 		
+		/// <summary>
+		/// An unlocked achievement is kept with the preferences and told once; unlocking it again does nothing.
+		/// </summary>
 		public void UnlockAchievement(string achievementName)
 		{
-			
+			string unlocked = PlayerPrefs.GetString("Achievements");
+			if(Array.IndexOf(unlocked.Split(','), achievementName) >= 0)
+			{
+				return;
+			}
+			PlayerPrefs.SetString("Achievements", unlocked == string.Empty ? achievementName : unlocked + "," + achievementName);
+			Debug.Log("Achievement unlocked: " + achievementName);
 		}
 	}
 }

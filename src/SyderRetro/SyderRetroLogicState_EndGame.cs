@@ -1,7 +1,8 @@
 namespace SyderRetro
 {
 	/// <summary>
-	/// The end of the campaign, reached from a level script by name.
+	/// The end of the campaign, reached from a level script by name: the match stats go into the global ones,
+	/// which are saved.
 	/// </summary>
 	public class SyderRetroLogicState_EndGame : SyderRetroLogicState
 	{
@@ -13,6 +14,8 @@ namespace SyderRetro
 		{
 			base.Initialize();
 			_parentGamelogic.metrics.EndGame();
+			SyderRetroStats.Self.DumpMatchStatsToGlobalStatsAdding();
+			SyderRetroStats.Self.SaveGlobalStats();
 		}
 	}
 }

@@ -88,4 +88,65 @@ public class RunEndTests
         Host.Run("press Escape", "wait 3");
         Assert.IsType<SyderRetroLogicState_MainMenu>(Logic);
     }
+
+    [Fact]
+    public void WinningE2RollsTheCreditsThenAsksForTheScore()
+    {
+        NewGameTests.BootToLevel(0, 1);
+        SyderRetroGame.GODMODE = true;
+        Host.Run("axis Vertical 1 120");
+        Assert.True(Host.RunUntil(() => Logic is SyderRetroLogicState_LevelOutro_Win, 3600));
+        Host.Run("wait 150", "press Return", "wait 600");
+        Assert.IsType<SyderRetroLogicState_EndGame>(Logic);
+        Assert.Contains(SyderRetroViewState_EndGame.CreditLines()[0], Host.Screen());
+        Assert.True(Host.RunUntil(() => Logic is SyderRetroLogicState_SendScore, 6000));
+        Assert.Contains("CustomMetric EndGame GameStates", Playtomic.Log.Recorded);
+    }
+
+    [Fact]
+    public void TheRunsStatsAreSavedAtItsEndAndLoadedAtTheNextStart()
+    {
+        LoseTheRun();
+        float fired = SyderRetroStats.Self.GetGlobalStat("PlayerBulletsFired").floatValue;
+        Assert.Contains("PlayerBulletsFired=", PlayerPrefs.GetString("GlobalAttributes"));
+        Host.Restart("wait 30");
+        Assert.Equal(fired, SyderRetroStats.Self.GetGlobalStat("PlayerBulletsFired").floatValue);
+    }
+
+    [Fact]
+    public void AnAchievementReachedIsUnlockedOnceAndKept()
+    {
+        NewGameTests.BootToLevel(0);
+        SyderRetroGame.GODMODE = true;
+        string log = Host.Run("axis Horizontal 1 500");
+        Assert.Contains("Achievement unlocked: Explorer", log);
+        Assert.Contains("Explorer", PlayerPrefs.GetString("Achievements"));
+        SyderRetroGame.current.logic.UnlockAchievement("Explorer");
+        Assert.Equal("Explorer", PlayerPrefs.GetString("Achievements"));
+    }
+
+    [Fact]
+    public void ACallToGoToOptionsShowsThePlayerCreationThenTheShipSelection()
+    {
+        Host.Boot("wait 30");
+        ((SyderRetroLogicState_MainMenu)Logic).GoToOptions();
+        Host.Run("wait 3");
+        Assert.IsType<SyderRetroLogicState_PlayerCreation>(Logic);
+        Assert.IsType<SyderRetroViewState_PlayerCreation>(SyderRetroGame.current.view.StateManager.Current);
+        Host.Run("wait 40", "press Return", "wait 3");
+        Assert.IsType<SyderRetroLogicState_ShipSelection>(Logic);
+    }
+
+    [Fact]
+    public void TheConfigsLanguageIsTheOneShown()
+    {
+        Host.Boot("wait 30");
+        Assert.Contains("New Game", Host.Screen());
+        SyderRetroDef.Self.Config.Options.TextLanguageID.valueString = "it_IT";
+        UnityEngine.Hosting.Player.Reset();
+        Program.CreateScene();
+        Host.Run("wait 30");
+        Assert.Contains(Localization.Self.Get("Menu_NewGame"), Host.Screen());
+        Assert.DoesNotContain("New Game", Host.Screen());
+    }
 }
