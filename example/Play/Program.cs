@@ -43,6 +43,18 @@ public static class Program
                 Player.Step();
                 Player.Step();
                 break;
+            case "drag":
+                int steps = int.Parse(w[5]);
+                for (int i = 0; i <= steps && !Player.QuitRequested; i++)
+                {
+                    float t = steps == 0 ? 1 : (float)i / steps;
+                    Player.SetMouse(float.Parse(w[1], inv) + (float.Parse(w[3], inv) - float.Parse(w[1], inv)) * t, float.Parse(w[2], inv) + (float.Parse(w[4], inv) - float.Parse(w[2], inv)) * t);
+                    Player.Hold("Mouse0");
+                    Player.Step();
+                }
+                Player.Step();
+                break;
+            case "tilt": Player.SetAcceleration(new Vector3(float.Parse(w[1], inv), float.Parse(w[2], inv), float.Parse(w[3], inv))); break;
             case "type": Player.Type(line.Trim().Substring(4).Trim()); Player.Step(); break;
             case "screen":
                 output.WriteLine("--- screen, frame " + Time.frameCount + " ---");

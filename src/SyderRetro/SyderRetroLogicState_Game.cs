@@ -63,13 +63,14 @@ namespace SyderRetro
 		}
 		
 		/// <summary>
-		/// Leaves the level for the level selection.
+		/// Asks, as Escape does in the level, whether to leave the mission.
 		/// </summary>
 		public override void Back()
 		{
-			if(isCurrent)
+			SyderRetroViewState_Game view = SyderRetroGame.current.view.StateManager.Current as SyderRetroViewState_Game;
+			if(isCurrent && view != null)
 			{
-				Change(new SyderRetroLogicState_LevelSelection(_parentGamelogic));
+				view.CreateBackToMenuModal();
 			}
 		}
 	}

@@ -42,9 +42,13 @@ namespace SyderRetro
 		/// <summary>
 		/// The input manager named by the config for this platform, registered by its own constructor.
 		/// </summary>
+		/// <summary>
+		/// The PC input on a desktop; on a mobile build the iPhone input on a small screen, else the iPad one.
+		/// </summary>
 		protected void CreateInputManager()
 		{
-			string inputClass = SyderRetroDef.Self.Config.InputPC;
+			SyderRetroConfig config = SyderRetroDef.Self.Config;
+			string inputClass = Platforms.platform != Platform.iPhone ? config.InputPC : IsSmallScreen() ? config.InputiPhone : config.InputiPad;
 			Type type = ReflectionUtils.GetTypeUsingAssembly("SyderRetro." + inputClass, this);
 			if(type == null)
 			{

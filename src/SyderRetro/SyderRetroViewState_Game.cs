@@ -237,7 +237,7 @@ namespace SyderRetro
 		/// <summary>
 		/// Creates the back to menu modal.
 		/// </summary>
-		protected void CreateBackToMenuModal()
+		public void CreateBackToMenuModal()
         {
         	// A second call closes the open dialog and resumes play instead of opening another
         	// one.

@@ -12,6 +12,8 @@ public class SyderRetroViewState_ShipSelection : SyderRetroViewState
 	public const string GUI_GROUP = "shipGUI";
 	
 	protected ITalriNoDefaultMenu menu;
+	protected ISyderInputManager _input;
+	protected int _shownShip = -1;
 	
 	public SyderRetroViewState_ShipSelection(SyderRetroView parentGameView):base(parentGameView)
 	{
@@ -38,6 +40,29 @@ public class SyderRetroViewState_ShipSelection : SyderRetroViewState
 		}
 		ships.Add(MenuButton.create(Localization.Self.Get("Menu_Back"), new TalriNoComponent.TalriNoEvent(this.hBackNEWGUI)));
 		menu = TalriNoDefaultMenu.Create(Localization.Self.Get("Title_Select_Ship"), ships);
+		
+		// On a touch screen a swipe shows the next or previous ship and a tap chooses the one shown.
+		_input = ApplicationManager.Services.Get<ISyderInputManager>();
+		if(_input != null)
+		{
+			_input.OnSwipe += hSwipe;
+			_input.OnTap += hTap;
+		}
+	}
+	
+	protected void hSwipe(float direction)
+	{
+		string[] ships = SyderRetroDef.Self.Config.PlayerShips;
+		_shownShip = (_shownShip + (direction > 0 ? 1 : ships.Length - 1)) % ships.Length;
+		ShowShip(ships[_shownShip]);
+	}
+	
+	protected void hTap()
+	{
+		if(_shownShip >= 0)
+		{
+			hClickOnStart(Vector3.zero, null);
+		}
 	}
 	
 	public override void Update()
@@ -51,6 +76,11 @@ public class SyderRetroViewState_ShipSelection : SyderRetroViewState
 	
 	public override void Destroy()
 	{
+		if(_input != null)
+		{
+			_input.OnSwipe -= hSwipe;
+			_input.OnTap -= hTap;
+		}
 		menu.Destroy();
 		TalriNo.instance().destroyGui(GUI_GROUP);
 		base.Destroy();
@@ -66,7 +96,11 @@ public class SyderRetroViewState_ShipSelection : SyderRetroViewState
 	/// </summary>
 	public void hClickOnShip(Vector3 coords, TalriNoComponent cmp)
 	{
-		string shipName = cmp.tagString;
+		ShowShip(cmp.tagString);
+	}
+	
+	protected void ShowShip(string shipName)
+	{
 		shipSelection.ChangePlayerShip(shipName);
 		GenericShipDef shipDef = SyderRetroDef.Self.GetShipDef(shipName);
 		

@@ -22,7 +22,10 @@ namespace UnityEngine.Hosting
             Input._held.Clear(); Input._previous.Clear(); Input._axes.Clear(); Input._typed = "";
             Time._time = 0; Time._frame = 0;
             Application._quit = false;
-            Screen._width = 1024; Screen._height = 768;
+            Input._acceleration = Vector3.zero;
+            // The screen is 1024x768, or the size the setting SYDER_SCREEN gives as "WxH".
+            string[] size = (Environment.GetEnvironmentVariable("SYDER_SCREEN") ?? "1024x768").Split('x');
+            Screen._width = int.Parse(size[0]); Screen._height = int.Parse(size[1]);
         }
 
         /// <summary>Holds a key (a KeyCode name such as Return or UpArrow, or Mouse0) or a virtual button for the next frame.</summary>
@@ -31,6 +34,7 @@ namespace UnityEngine.Hosting
         public static void ClearAxis(string name) { Input._axes.Remove(name); }
         public static void SetMouse(float x, float y) { Input._mouse = new Vector3(x, y, 0); }
         public static void Type(string text) { Input._typed += text; }
+        public static void SetAcceleration(Vector3 a) { Input._acceleration = a; }
 
         /// <summary>Runs one frame with the input held for it.</summary>
         public static void Step()

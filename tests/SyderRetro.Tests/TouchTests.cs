@@ -1,0 +1,90 @@
+using System;
+using Environment = System.Environment;
+using ApplicationManager = telvaTro.Core.ApplicationManager;
+using SyderRetro;
+using UnityEngine;
+using Xunit;
+
+/// <summary>A mobile build (the platform setting) on a tablet's screen or a phone's.</summary>
+public class TouchTests : IDisposable
+{
+    public void Dispose()
+    {
+        Environment.SetEnvironmentVariable("SYDER_PLATFORM", null);
+        Environment.SetEnvironmentVariable("SYDER_SCREEN", null);
+    }
+
+    static object Logic { get { return SyderRetroGame.current.logic.StateManager.Current; } }
+
+    static ISyderInputManager Input { get { return ApplicationManager.Services.Get<ISyderInputManager>(); } }
+
+    /// <summary>From the main menu to the level with the touch screen: a swipe picks the ship shown, a tap starts.</summary>
+    static void TouchToLevel(string platform, string screen, string swipeTo)
+    {
+        Environment.SetEnvironmentVariable("SYDER_PLATFORM", platform);
+        Environment.SetEnvironmentVariable("SYDER_SCREEN", screen);
+        Host.Boot("wait 30", "press Return", "press Return", "wait 3", "press Return", "press Return", "wait 3");
+        Assert.IsType<SyderRetroLogicState_ShipSelection>(Logic);
+        Host.Run("drag 100 200 300 200 10", "wait 3");
+        Assert.Equal("Syder", SyderRetroGame.current.logic.player.ship.Def.ID);
+        Host.Run("drag 300 200 100 200 10", "wait 3");
+        Assert.Equal("Falco", SyderRetroGame.current.logic.player.ship.Def.ID);
+        Host.Run(swipeTo, "wait 3", "click 200 200", "wait 3");
+        Assert.IsType<SyderRetroLogicState_LevelIntro>(Logic);
+        Host.Run("wait 70", "press Return", "press Return", "wait 30", "press Return", "wait 150");
+        Assert.IsType<SyderRetroLogicState_Game>(Logic);
+    }
+
+    [Fact]
+    public void OnATabletTheTouchAreasMoveFireBombFlipGoBackAndSwitchTheStyle()
+    {
+        TouchToLevel("iPhone", null, "wait 1");
+        Assert.IsType<SyderInputManager_MOBILE>(Input);
+        Transform ship = PlayerViewShip.current.shipGameObject.transform;
+        float x = ship.position.x;
+        Host.Run("drag 800 200 950 200 30");
+        Assert.True(ship.position.x > x + 5);
+
+        Host.Run("press Return", "hold Mouse0 1");
+        float fired = CombatTests.Stat("PlayerBulletsFired").floatValue;
+        UnityEngine.Hosting.Player.SetMouse(80, 100);
+        Host.Run("hold Mouse0 30");
+        Assert.True(CombatTests.Stat("PlayerBulletsFired").floatValue > fired);
+
+        CombatTests.Stat("BombNumber").floatValue = 1;
+        Host.Run("click 100 300", "wait 3");
+        Assert.Equal(0, CombatTests.Stat("BombNumber").floatValue);
+
+        int direction = PlayerViewShip.current.horizontalDirection;
+        Host.Run("wait 400", "click 300 100", "wait 3");
+        Assert.Equal(-direction, PlayerViewShip.current.horizontalDirection);
+
+        string style = CameraManager.Self.selectedName;
+        Host.Run("click 1008 752", "wait 3");
+        Assert.NotEqual(style, CameraManager.Self.selectedName);
+
+        Host.Run("click 16 752", "wait 40");
+        Assert.True(SyderRetroGame.current.paused);
+        Assert.Contains("Leave the mission?", Host.Screen());
+    }
+
+    [Fact]
+    public void OnAPhoneATiltMovesTheShipWhichFiresOnItsOwn()
+    {
+        TouchToLevel("iPhone", "480x320", "drag 100 200 300 200 10");
+        Assert.IsType<SyderInputManager_IPHONE>(Input);
+        Assert.Equal("Syder", SyderRetroGame.current.logic.player.ship.Def.ID);
+        Transform ship = PlayerViewShip.current.shipGameObject.transform;
+        Vector3 start = ship.position;
+        Host.Run("press Return", "tilt 0.5 -0.5 0", "wait 60");
+        Assert.NotEqual(start, ship.position);
+        Assert.True(CombatTests.Stat("PlayerBulletsFired").floatValue > 0);
+    }
+
+    [Fact]
+    public void OnADesktopItIsThePcInput()
+    {
+        Host.Boot("wait 5");
+        Assert.IsType<SyderInputManager_PC>(Input);
+    }
+}
