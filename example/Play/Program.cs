@@ -3,6 +3,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Hosting;
 
@@ -53,6 +54,12 @@ public static class Program
                     Player.Step();
                 }
                 Player.Step();
+                break;
+            case "add":
+                // A name with spaces is written in double quotes.
+                string[] a = System.Text.RegularExpressions.Regex.Matches(line, "\"[^\"]*\"|\\S+").Select(m => m.Value.Replace("\"", "")).ToArray();
+                GameObject target = GameObject.Find(a[1]) ?? new GameObject(a[1]);
+                Player.Add(target, a[2], a.Skip(3).ToArray());
                 break;
             case "tilt": Player.SetAcceleration(new Vector3(float.Parse(w[1], inv), float.Parse(w[2], inv), float.Parse(w[3], inv))); break;
             case "type": Player.Type(line.Trim().Substring(4).Trim()); Player.Step(); break;

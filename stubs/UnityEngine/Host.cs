@@ -36,6 +36,45 @@ namespace UnityEngine.Hosting
         public static void Type(string text) { Input._typed += text; }
         public static void SetAcceleration(Vector3 a) { Input._acceleration = a; }
 
+        /// <summary>Adds the component of that class to the object, with its public fields set from "NAME=VALUE" as a
+        /// prefab's attributes set them, as a scene holding it would. A field that refers to something in the scene
+        /// takes the live object of that name: the object itself, its component of the field's type, or what one of
+        /// its components holds of that type; an array field takes the names separated by '|'.</summary>
+        public static Component Add(GameObject go, string className, string[] fields)
+        {
+            Type type = Scene.FindType(className);
+            if (type == null) throw new Exception("no component " + className);
+            Component c = go.AddComponent(type);
+            foreach (string f in fields)
+            {
+                string name = f.Substring(0, f.IndexOf('=')), value = f.Substring(f.IndexOf('=') + 1);
+                System.Reflection.FieldInfo field = type.GetField(name);
+                if (field != null && field.FieldType.IsArray)
+                {
+                    string[] names = value.Split('|');
+                    Array items = Array.CreateInstance(field.FieldType.GetElementType(), names.Length);
+                    for (int i = 0; i < names.Length; i++) items.SetValue(InScene(GameObject.Find(names[i]), field.FieldType.GetElementType()), i);
+                    field.SetValue(c, items);
+                    continue;
+                }
+                GameObject other = field == null ? null : GameObject.Find(value);
+                if (other == null) { Prefab.Set(c, name, value); continue; }
+                field.SetValue(c, InScene(other, field.FieldType));
+            }
+            return c;
+        }
+
+        static object InScene(GameObject go, Type type)
+        {
+            if (go == null) return null;
+            if (type == typeof(GameObject)) return go;
+            if (typeof(Component).IsAssignableFrom(type)) return go.GetComponent(type);
+            foreach (Component held in go._components)
+                foreach (System.Reflection.FieldInfo f in held.GetType().GetFields())
+                    if (type.IsInstanceOfType(f.GetValue(held))) return f.GetValue(held);
+            return null;
+        }
+
         /// <summary>Runs one frame with the input held for it.</summary>
         public static void Step()
         {

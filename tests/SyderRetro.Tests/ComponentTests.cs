@@ -1,0 +1,43 @@
+using System.Linq;
+using SyderRetro;
+using UnityEngine;
+using Xunit;
+
+public class ComponentTests
+{
+    static float[] Xs(string name)
+    {
+        return UnityEngine.Hosting.Player.Objects(name).Select(r => float.Parse(r.Split(' ', System.StringSplitOptions.RemoveEmptyEntries)[0])).ToArray();
+    }
+
+    [Fact]
+    public void TheLevelsSceneryIsScatteredAndMovesAgainstTheCamera()
+    {
+        NewGameTests.BootToLevel(0);
+        Transform scenery = GameObject.Find("Scenery").transform;
+        Assert.NotEmpty(Xs("Star(Clone)"));
+        float cameraX = Camera.main.transform.position.x, sceneryX = scenery.position.x;
+        Host.Run("axis Horizontal 1 120", "wait 120");
+        float moved = Camera.main.transform.position.x - cameraX;
+        Assert.True(moved > 10);
+        Assert.Equal(moved * 0.5f, scenery.position.x - sceneryX, 1f);
+    }
+
+    [Fact]
+    public void TheShipsPartsTiltAsItMoves()
+    {
+        NewGameTests.BootToLevel(0);
+        Transform parts = PlayerViewShip.current.shipGameObject.transform.Find("shipPartsContainer");
+        Vector3 level = parts.localEulerAngles;
+        Host.Run("axis Vertical 1 10");
+        Assert.NotEqual(level, parts.localEulerAngles);
+    }
+
+    [Fact]
+    public void AnFpsCounterAddedToTheLevelShowsTheFrameRate()
+    {
+        NewGameTests.BootToLevel(0);
+        Host.Run("add Overlay GUIText", "add Overlay FPS gt=Overlay", "wait 70");
+        Assert.Contains("    0   768  61", Host.Screen());
+    }
+}
