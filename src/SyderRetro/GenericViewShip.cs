@@ -1301,14 +1301,17 @@ namespace SyderRetro{
 
         public IMover GetCurrentMover()
         {
-            // A CPU mover takes priority; otherwise the user mover is used, or null if there is
-            // neither.
+            // A CPU mover takes priority; otherwise the user mover is used (either kind), or null
+            // if there is none.
             CPUMover mover = shipGameObject.GetComponent<CPUMover>();
             if(mover != null) {
                 return mover;
             }
 
             UserShipMover userMover = shipGameObject.GetComponent<UserShipMover>();
+            if(userMover == null) {
+                return shipGameObject.GetComponent<UserShipMover_selveza>();
+            }
             return userMover;
         }
         /// <summary>

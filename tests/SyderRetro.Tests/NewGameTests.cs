@@ -95,7 +95,6 @@ public class NewGameTests
         Host.Run("press Return", "wait 90");
         Assert.False(SyderRetroGame.current.paused);
         Assert.Equal("Falco", PlayerViewShip.current.logic.Def.ID);
-        Assert.Equal(new Vector3(10, 0, 0), start);
 
         Host.Run("axis Horizontal 1 60");
         Assert.True(ship.position.x > start.x + 15);
@@ -113,6 +112,7 @@ public class NewGameTests
     public void EscapeInTheLevelAsksNoResumesYesLeavesForLevelSelection()
     {
         BootToLevel(0);
+        Assert.Equal(new Vector3(10, 0, 0), PlayerViewShip.current.shipGameObject.transform.position);
         Host.Run("press Escape", "wait 40");
         Assert.True(SyderRetroGame.current.paused);
         Assert.Contains("Leave the mission?", Host.Screen());
