@@ -248,12 +248,6 @@ public class TalriNoComponent : MonoBehaviour
 	{
 		Vector2 corner = localCorner;
 		transform.localPosition = new Vector3(corner.x, -corner.y, -0.01f);
-		// The quad the component draws: w by h pixels down and right of its corner.
-		MeshFilter quad = GetComponent<MeshFilter>();
-		if(quad != null)
-		{
-			quad.mesh.bounds = new Bounds(new Vector3(_w / 2f, -_h / 2f, 0), new Vector3(_w, _h, 0));
-		}
 		bool clipped = !InsideClipAreas();
 		if(clipped != _clipped && renderer != null)
 		{
@@ -264,6 +258,12 @@ public class TalriNoComponent : MonoBehaviour
 	
 	protected void Changed()
 	{
+		// The quad the component draws: w by h pixels down and right of its corner.
+		MeshFilter quad = GetComponent<MeshFilter>();
+		if(quad != null)
+		{
+			quad.mesh.bounds = new Bounds(new Vector3(_w / 2f, -_h / 2f, 0), new Vector3(_w, _h, 0));
+		}
 		refresh();
 		onComponentChange();
 	}

@@ -32,16 +32,23 @@ public class particle_minimap : MonoBehaviour
 	/// <summary>
 	/// The world's x and z on the frame: x to the right from the border, z up from the frame's middle.
 	/// </summary>
-	public void moveMe(int slot, Vector3 position)
+	/// <summary>
+	/// Lays the game area over the minimap frame: one unit of the level is one unit here.
+	/// </summary>
+	void Start()
 	{
 		Rect area = SyderRetro.LevelView.current.gameArea;
 		float border = 32;
-		transform.position = TalriNo.instance().transform.position + new Vector3(SyderRetro.HUDMiniMap.frame.x + border, -(SyderRetro.HUDMiniMap.frame.y + SyderRetro.HUDMiniMap.h / 2f), -0.02f);
 		transform.localScale = new Vector3((SyderRetro.HUDMiniMap.w - border * 2) / area.width, (SyderRetro.HUDMiniMap.h - border * 2) / area.height, 1);
+		transform.position = TalriNo.instance().transform.position + new Vector3(SyderRetro.HUDMiniMap.frame.x + border - area.x * transform.localScale.x, -(SyderRetro.HUDMiniMap.frame.y + SyderRetro.HUDMiniMap.h / 2f), -0.02f);
+	}
+	
+	public void moveMe(int slot, Vector3 position)
+	{
 		Transform dot;
 		if(_dots.TryGetValue(slot, out dot))
 		{
-			dot.localPosition = new Vector3(position.x - area.x, position.z, 0);
+			dot.localPosition = new Vector3(position.x, position.z, 0);
 		}
 	}
 	

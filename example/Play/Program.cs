@@ -45,11 +45,12 @@ public static class Program
                 Player.Step();
                 break;
             case "drag":
+                Vector2 from = new Vector2(float.Parse(w[1], inv), float.Parse(w[2], inv)), to = new Vector2(float.Parse(w[3], inv), float.Parse(w[4], inv));
                 int steps = int.Parse(w[5]);
                 for (int i = 0; i <= steps && !Player.QuitRequested; i++)
                 {
-                    float t = steps == 0 ? 1 : (float)i / steps;
-                    Player.SetMouse(float.Parse(w[1], inv) + (float.Parse(w[3], inv) - float.Parse(w[1], inv)) * t, float.Parse(w[2], inv) + (float.Parse(w[4], inv) - float.Parse(w[2], inv)) * t);
+                    Vector2 at = Vector2.Lerp(from, to, steps == 0 ? 1 : (float)i / steps);
+                    Player.SetMouse(at.x, at.y);
                     Player.Hold("Mouse0");
                     Player.Step();
                 }
