@@ -13,6 +13,7 @@ public static class Program
     public static void CreateScene()
     {
         System.Reflection.Assembly.Load("SyderRetro");
+        System.Reflection.Assembly.Load("ThirdParty");
         GameObject camera = new GameObject("Main Camera");
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();

@@ -4,8 +4,8 @@ using UnityEngine;
 namespace SyderRetro
 {
 	/// <summary>
-	/// The graphics styles: one prefab each in Prefabs/Cameras, named after the style. The chosen one is put
-	/// on the main camera.
+	/// The graphics styles: one camera prefab each in Prefabs/Cameras, named after the style, with the image
+	/// effects of that style. The chosen one is the main camera.
 	/// </summary>
 	public class CameraManager
 	{
@@ -56,32 +56,33 @@ namespace SyderRetro
 				return;
 			}
 			_selected = (_selected + 1) % _styles.Count;
-			if(_styleInstance != null)
-			{
-				Object.Destroy(_styleInstance);
-			}
 			_styleInstance = null;
 			Update();
 		}
 		
 		/// <summary>
-		/// Puts the chosen style on the main camera, again when the main camera has changed.
+		/// The chosen style's camera, with its image effects, takes the place of the main camera, again when
+		/// the main camera is not the style's.
 		/// </summary>
 		public void Update()
 		{
 			Camera main = Camera.main;
-			if(_styles.Count == 0 || main == null || (_styleInstance != null && _styleInstance.transform.parent == main.transform))
+			if(_styles.Count == 0 || main == null || main.gameObject == _styleInstance)
 			{
 				return;
 			}
-			if(_styleInstance != null)
-			{
-				Object.Destroy(_styleInstance);
-			}
 			_styleInstance = (GameObject)Object.Instantiate(_styles[_selected]);
 			_styleInstance.name = _styles[_selected].name;
-			_styleInstance.transform.parent = main.transform;
-			_styleInstance.transform.localPosition = Vector3.zero;
+			_styleInstance.transform.position = main.transform.position;
+			_styleInstance.transform.rotation = main.transform.rotation;
+			Camera styleCamera = _styleInstance.GetComponent<Camera>();
+			styleCamera.fieldOfView = main.fieldOfView;
+			main.gameObject.active = false;
+			Object.Destroy(main.gameObject);
+			if(GameCameraView.current != null)
+			{
+				GameCameraView.current.SetCamera(styleCamera);
+			}
 		}
 	}
 }

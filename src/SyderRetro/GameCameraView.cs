@@ -21,23 +21,31 @@ namespace SyderRetro
 		public static new GameCameraView Create(PlayerViewShip targetPlayerShip)
 		{
 			GameCameraView view = new GameCameraView();
-			view.camera = Camera.main;
 			view.targetPlayerShip = targetPlayerShip;
-			Transform colliderChild = view.camera.transform.FindChild("Collider");
-			if(colliderChild == null)
-			{
-				colliderChild = new GameObject("Collider").transform;
-				colliderChild.parent = view.camera.transform;
-				colliderChild.localPosition = Vector3.zero;
-				colliderChild.gameObject.AddComponent<BoxCollider>().isTrigger = true;
-			}
-			colliderChild.gameObject.AddComponent<ColliderScript>().collidable = view;
+			view.SetCamera(Camera.main);
 			ApplicationManager.Services.Remove(SERVICE_NAME);
 			ApplicationManager.Services.Add(SERVICE_NAME, view);
 			current = view;
 			cameraFading = false;
 			ApplicationManager.Run(view);
 			return view;
+		}
+		
+		/// <summary>
+		/// Follows with the given camera, which reports to this view through its trigger child "Collider".
+		/// </summary>
+		public void SetCamera(Camera newCamera)
+		{
+			camera = newCamera;
+			Transform colliderChild = camera.transform.FindChild("Collider");
+			if(colliderChild == null)
+			{
+				colliderChild = new GameObject("Collider").transform;
+				colliderChild.parent = camera.transform;
+				colliderChild.localPosition = Vector3.zero;
+				colliderChild.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+			}
+			colliderChild.gameObject.AddComponent<ColliderScript>().collidable = this;
 		}
 		
 		public bool ignorePause

@@ -290,11 +290,21 @@ namespace UnityEngine
                     object v = f.GetValue(src);
                     Object uo = v as Object;
                     if (map != null && !ReferenceEquals(uo, null) && map.TryGetValue(uo, out Object mapped)) v = mapped;
+                    else if (map != null && v is Object[] items) v = Remap(items, map);
                     else if (v is Material && IsEngine(t)) v = ((Material)v).Copy();
                     f.SetValue(dst, v);
                 }
             }
             if (src is Behaviour) ((Behaviour)dst)._enabled = ((Behaviour)src)._enabled;
+        }
+
+        /// <summary>An array of objects in the copied tree points at their copies.</summary>
+        static Object[] Remap(Object[] items, Dictionary<Object, Object> map)
+        {
+            Object[] copy = (Object[])items.Clone();
+            for (int i = 0; i < copy.Length; i++)
+                if (!ReferenceEquals(copy[i], null) && map.TryGetValue(copy[i], out Object mapped)) copy[i] = mapped;
+            return copy;
         }
     }
 }

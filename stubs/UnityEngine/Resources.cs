@@ -131,10 +131,13 @@ namespace UnityEngine
     {
         public static GameObject Read(string file)
         {
-            return Build(XDocument.Load(file).Root, null);
+            List<Action<Transform>> links = new List<Action<Transform>>();
+            GameObject root = Build(XDocument.Load(file).Root, null, links);
+            foreach (Action<Transform> link in links) link(root.transform);
+            return root;
         }
 
-        static GameObject Build(XElement e, Transform parent)
+        static GameObject Build(XElement e, Transform parent, List<Action<Transform>> links)
         {
             GameObject go = new GameObject((string)e.Attribute("name") ?? "GameObject", true);
             Transform t = go.transform;
@@ -147,13 +150,36 @@ namespace UnityEngine
             if (e.Attribute("tag") != null) go.tag = (string)e.Attribute("tag");
             foreach (XElement c in e.Elements())
             {
-                if (c.Name.LocalName == "GameObject") { Build(c, t); continue; }
+                if (c.Name.LocalName == "GameObject") { Build(c, t, links); continue; }
                 Type type = Scene.FindType(c.Name.LocalName);
                 if (type == null) throw new Exception("Prefab " + file(e) + ": unknown component " + c.Name.LocalName);
                 Component comp = c.Name.LocalName == "Transform" ? t : go.AddComponent(type);
-                foreach (XAttribute a in c.Attributes()) Set(comp, a.Name.LocalName, a.Value);
+                foreach (XAttribute a in c.Attributes())
+                {
+                    if (a.Value.StartsWith("#")) { string member = a.Name.LocalName, value = a.Value; links.Add(root => Link(comp, member, value, root)); }
+                    else Set(comp, a.Name.LocalName, a.Value);
+                }
             }
             return go;
+        }
+
+        /// <summary>A field given "#path" (or "#a|#b" for an array) holds the objects at those paths in the
+        /// prefab, from its root: a Transform, a GameObject or a component of the field's type.</summary>
+        static void Link(Component comp, string member, string value, Transform root)
+        {
+            FieldInfo f = comp.GetType().GetField(member, BindingFlags.Instance | BindingFlags.Public);
+            if (f == null) throw new Exception("Prefab: " + comp.GetType().Name + " has no field " + member);
+            Type type = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+            string[] paths = value.Split('|');
+            Array items = Array.CreateInstance(type, paths.Length);
+            for (int i = 0; i < paths.Length; i++)
+            {
+                string path = paths[i].Substring(1);
+                Transform t = path.Length == 0 ? root : root.Find(path);
+                if (t == null) throw new Exception("Prefab: no " + path + " under " + root.name);
+                items.SetValue(type == typeof(GameObject) ? t.gameObject : type == typeof(Transform) ? t : (object)t.GetComponent(type), i);
+            }
+            f.SetValue(comp, f.FieldType.IsArray ? items : items.GetValue(0));
         }
 
         static string file(XElement e) { return e.Document?.BaseUri ?? ""; }

@@ -174,6 +174,7 @@ namespace UnityEngine
             }
             _coroutines.RemoveAll(c => c._done);
             foreach (Behaviour b in Running()) Send(b, "LateUpdate");
+            foreach (Behaviour b in Running()) if (b.GetComponent<Camera>() is Camera cam && cam.enabled) Send(b, "OnPostRender");
             GUI.BeginFrame();
             foreach (Behaviour b in Running()) Send(b, "OnGUI");
             EndOfFrame();

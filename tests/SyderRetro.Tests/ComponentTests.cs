@@ -21,6 +21,27 @@ public class ComponentTests
         float moved = Camera.main.transform.position.x - cameraX;
         Assert.True(moved > 10);
         Assert.Equal(moved * 0.5f, scenery.position.x - sceneryX, 1f);
+        Assert.Equal(Camera.main.transform.position.x, GameObject.Find("Sky").transform.position.x, 1f);
+        Assert.Equal(1.5f, Camera.main.GetComponent<GlowEffect>().glowIntensity);
+        Host.Run("press V", "wait 20");
+        Assert.Null(Camera.main.GetComponent<GlowEffect>());
+        Host.Run("press V", "wait 20");
+        Assert.Equal(1.5f, Camera.main.GetComponent<GlowEffect>().glowIntensity);
+    }
+
+    [Fact]
+    public void ThePlanetDropsItsAtmosphereAtLowQuality()
+    {
+        NewGameTests.BootToLevel(0);
+        Transform planet = GameObject.Find("Planet").transform;
+        QualitySettings.SetQualityLevel(1);
+        Host.Run("wait 70");
+        Assert.False(planet.Find("Atmosphere").gameObject.activeSelf);
+        Assert.Equal("PlanetLO", planet.Find("Ball").GetComponent<MeshFilter>().mesh.name);
+        QualitySettings.SetQualityLevel(3);
+        Host.Run("wait 70");
+        Assert.True(planet.Find("Atmosphere").gameObject.activeSelf);
+        Assert.Equal("PlanetHI", planet.Find("Ball").GetComponent<MeshFilter>().mesh.name);
     }
 
     [Fact]

@@ -13,6 +13,10 @@ public class MenuTests
         string screen = Host.Screen();
         foreach (string text in new[] { "Main Menu", "New Game", "Options", "gfx: MODERN", "Leaderboards", "Credits", "Quit", "SyderRetro 1.0" })
             Assert.Contains(text, screen);
+        Vector3 flying = Camera.main.transform.position;
+        Assert.True(flying.z < -10 && flying.x < 0);
+        Host.Run("wait 180");
+        Assert.Equal(new Vector3(0, 1, -10), Camera.main.transform.position);
     }
 
     [Fact]
@@ -32,7 +36,7 @@ public class MenuTests
         Host.Boot("wait 30", "press DownArrow", "press DownArrow", "press Return", "wait 2");
         Assert.Equal("RETRO", CameraManager.Self.selectedName);
         Assert.Contains("gfx: RETRO", Host.Screen());
-        Assert.Equal("RETRO", Camera.main.transform.GetChild(0).name);
+        Assert.Equal("RETRO", Camera.main.name);
         Host.Run("press V", "wait 2");
         Assert.Equal("MODERN", CameraManager.Self.selectedName);
     }
