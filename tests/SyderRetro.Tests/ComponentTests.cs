@@ -55,6 +55,17 @@ public class ComponentTests
     }
 
     [Fact]
+    public void TheGunshipFliesItsFlowInTheSecondLevel()
+    {
+        NewGameTests.BootToLevel(0, 1);
+        Transform gunship = GameObject.Find("Gunship").transform;
+        Vector3 before = gunship.position;
+        Host.Run("wait 60");
+        Assert.True(gunship.position.x > before.x && gunship.position.x < 160);
+        Assert.Equal(-15f, gunship.position.y, 1f);
+    }
+
+    [Fact]
     public void AnFpsCounterAddedToTheLevelShowsTheFrameRate()
     {
         NewGameTests.BootToLevel(0);
