@@ -49,30 +49,12 @@ namespace UnityEngine.Hosting
             {
                 string name = f.Substring(0, f.IndexOf('=')), value = f.Substring(f.IndexOf('=') + 1);
                 System.Reflection.FieldInfo field = type.GetField(name);
-                if (field != null && field.FieldType.IsArray)
-                {
-                    string[] names = value.Split('|');
-                    Array items = Array.CreateInstance(field.FieldType.GetElementType(), names.Length);
-                    for (int i = 0; i < names.Length; i++) items.SetValue(InScene(GameObject.Find(names[i]), field.FieldType.GetElementType()), i);
-                    field.SetValue(c, items);
-                    continue;
-                }
+                if (field != null && field.FieldType.IsArray) { field.SetValue(c, Prefab.Refer(field.FieldType, value, GameObject.Find)); continue; }
                 GameObject other = field == null ? null : GameObject.Find(value);
                 if (other == null) { Prefab.Set(c, name, value); continue; }
-                field.SetValue(c, InScene(other, field.FieldType));
+                field.SetValue(c, Prefab.Held(other, field.FieldType));
             }
             return c;
-        }
-
-        static object InScene(GameObject go, Type type)
-        {
-            if (go == null) return null;
-            if (type == typeof(GameObject)) return go;
-            if (typeof(Component).IsAssignableFrom(type)) return go.GetComponent(type);
-            foreach (Component held in go._components)
-                foreach (System.Reflection.FieldInfo f in held.GetType().GetFields())
-                    if (type.IsInstanceOfType(f.GetValue(held))) return f.GetValue(held);
-            return null;
         }
 
         /// <summary>Runs one frame with the input held for it.</summary>

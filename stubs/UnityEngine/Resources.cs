@@ -164,22 +164,42 @@ namespace UnityEngine
         }
 
         /// <summary>A field given "#path" (or "#a|#b" for an array) holds the objects at those paths in the
-        /// prefab, from its root: a Transform, a GameObject or a component of the field's type.</summary>
+        /// prefab, from its root.</summary>
         static void Link(Component comp, string member, string value, Transform root)
         {
             FieldInfo f = comp.GetType().GetField(member, BindingFlags.Instance | BindingFlags.Public);
             if (f == null) throw new Exception("Prefab: " + comp.GetType().Name + " has no field " + member);
-            Type type = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-            string[] paths = value.Split('|');
-            Array items = Array.CreateInstance(type, paths.Length);
-            for (int i = 0; i < paths.Length; i++)
+            f.SetValue(comp, Refer(f.FieldType, value, path =>
             {
-                string path = paths[i].Substring(1);
-                Transform t = path.Length == 0 ? root : root.Find(path);
+                Transform t = path.Length == 1 ? root : root.Find(path.Substring(1));
                 if (t == null) throw new Exception("Prefab: no " + path + " under " + root.name);
-                items.SetValue(type == typeof(GameObject) ? t.gameObject : type == typeof(Transform) ? t : (object)t.GetComponent(type), i);
-            }
-            f.SetValue(comp, f.FieldType.IsArray ? items : items.GetValue(0));
+                return t.gameObject;
+            }));
+        }
+
+        /// <summary>A field's value from the objects that find gives for the names in value ('|' between an
+        /// array's names).</summary>
+        internal static object Refer(Type fieldType, string value, Func<string, GameObject> find)
+        {
+            if (!fieldType.IsArray) return Held(find(value), fieldType);
+            Type type = fieldType.GetElementType();
+            string[] names = value.Split('|');
+            Array items = Array.CreateInstance(type, names.Length);
+            for (int i = 0; i < names.Length; i++) items.SetValue(Held(find(names[i]), type), i);
+            return items;
+        }
+
+        /// <summary>What an object gives a field of that type: the object itself, its component of the type, or
+        /// what one of its components holds of that type.</summary>
+        internal static object Held(GameObject go, Type type)
+        {
+            if (go == null) return null;
+            if (type == typeof(GameObject)) return go;
+            if (typeof(Component).IsAssignableFrom(type)) return go.GetComponent(type);
+            foreach (Component held in go._components)
+                foreach (FieldInfo f in held.GetType().GetFields())
+                    if (type.IsInstanceOfType(f.GetValue(held))) return f.GetValue(held);
+            return null;
         }
 
         static string file(XElement e) { return e.Document?.BaseUri ?? ""; }

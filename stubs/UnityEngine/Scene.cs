@@ -138,9 +138,10 @@ namespace UnityEngine
             c._done = true;
         }
 
-        static IEnumerable<Behaviour> Running()
+        static IEnumerable<Behaviour> Running() { return Running(_live.ToArray()); }
+        static IEnumerable<Behaviour> Running(GameObject[] objects)
         {
-            foreach (GameObject go in _live.ToArray())
+            foreach (GameObject go in objects)
             {
                 if (go._destroyed || !go.activeInHierarchy) continue;
                 foreach (Component c in go._components.ToArray())
@@ -174,7 +175,7 @@ namespace UnityEngine
             }
             _coroutines.RemoveAll(c => c._done);
             foreach (Behaviour b in Running()) Send(b, "LateUpdate");
-            foreach (Behaviour b in Running()) if (b.GetComponent<Camera>() is Camera cam && cam.enabled) Send(b, "OnPostRender");
+            foreach (Camera cam in Camera.allCameras) foreach (Behaviour b in Running(new[] { cam.gameObject })) Send(b, "OnPostRender");
             GUI.BeginFrame();
             foreach (Behaviour b in Running()) Send(b, "OnGUI");
             EndOfFrame();
