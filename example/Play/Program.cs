@@ -84,6 +84,7 @@ public static class Program
     public static int Main(string[] args)
     {
         if (args.Length < 1) { Console.Error.WriteLine("usage: Play INPUT_SCRIPT"); return 2; }
+        Player.Reset();
         CreateScene();
         foreach (string line in File.ReadAllLines(args[0]))
             if (!Run(line, Console.Out)) break;

@@ -40,9 +40,6 @@ namespace SyderRetro
 		}
 		
 		/// <summary>
-		/// The input manager named by the config for this platform, registered by its own constructor.
-		/// </summary>
-		/// <summary>
 		/// The PC input on a desktop; on a mobile build the iPhone input on a small screen, else the iPad one.
 		/// </summary>
 		protected void CreateInputManager()

@@ -105,9 +105,13 @@ public class SyderRetroViewState_ShipSelection : SyderRetroViewState
 		GenericShipDef shipDef = SyderRetroDef.Self.GetShipDef(shipName);
 		
 		TalriNo.instance().destroyGui(GUI_GROUP);
-		int panelX = 514;
+		// The right half of the screen, 528 high and 120 down where the screen allows (514 across at 1024x768),
+		// else as high as the screen; the info stands right above Start.
+		int panelX = Screen.width / 2 + 2;
+		int panelY = Mathf.Clamp((Screen.height - 528) / 2, 0, 120);
 		int width = Screen.width - panelX - 50;
-		TalriNoPanel panel = TalriNoPanel.create(GUI_GROUP + ".shipPanel", panelX, 120, width, Screen.height - 240);
+		int height = Screen.height - 2 * panelY;
+		TalriNoPanel panel = TalriNoPanel.create(GUI_GROUP + ".shipPanel", panelX, panelY, width, height);
 		panel.setSkin("PanelDark");
 		panel.gatherClicks = false;
 		
@@ -127,7 +131,7 @@ public class SyderRetroViewState_ShipSelection : SyderRetroViewState
 		};
 		for(int i = 0; i < lines.Length; i++)
 		{
-			TalriNoLabel.create(GUI_GROUP + ".info" + i, lines[i], 32, 240 + i * 36, panel).setSkin(i == 0 ? "karnivore28" : "geo24");
+			TalriNoLabel.create(GUI_GROUP + ".info" + i, lines[i], 32, height - 288 + i * 36, panel).setSkin(i == 0 ? "karnivore28" : "geo24");
 		}
 		
 		TalriNoButton start = TalriNoButton.create(GUI_GROUP + ".startButton", Localization.Self.Get("Start"), 32, 32, width - 64, 48, panel, TalriNoComponent.Align.Bottom, TalriNoComponent.Align.Left);

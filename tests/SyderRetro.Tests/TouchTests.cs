@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Environment = System.Environment;
 using ApplicationManager = telvaTro.Core.ApplicationManager;
 using SyderRetro;
@@ -27,12 +28,23 @@ public class TouchTests : IDisposable
         Assert.IsType<SyderRetroLogicState_ShipSelection>(Logic);
         Host.Run("drag 100 200 300 200 10", "wait 3");
         Assert.Equal("Syder", SyderRetroGame.current.logic.player.ship.Def.ID);
+        // The ship's info and Start are on the screen, whatever its size.
+        foreach (string line in new[] { "Speed: Fast", "Special: Smart bomb", "Start" })
+        {
+            string[] at = Host.Screen().Split('\n').First(l => l.EndsWith(line)).Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            Assert.InRange(float.Parse(at[0]), 0, Screen.width);
+            Assert.InRange(float.Parse(at[1]), 0, Screen.height);
+        }
         Host.Run("drag 300 200 100 200 10", "wait 3");
         Assert.Equal("Falco", SyderRetroGame.current.logic.player.ship.Def.ID);
         Host.Run(swipeTo, "wait 3", "click 200 200", "wait 3");
         Assert.IsType<SyderRetroLogicState_LevelIntro>(Logic);
-        Host.Run("wait 70", "press Return", "press Return", "wait 30", "press Return", "wait 150");
+        // A tap passes the intro's steps and the "Press Enter to start" panel, as Return does.
+        Host.Run("wait 70", "click 200 200", "wait 30", "click 200 200", "wait 60");
         Assert.IsType<SyderRetroLogicState_Game>(Logic);
+        Assert.True(SyderRetroGame.current.paused);
+        Host.Run("click 200 200", "wait 90");
+        Assert.False(SyderRetroGame.current.paused);
     }
 
     [Fact]
@@ -45,7 +57,7 @@ public class TouchTests : IDisposable
         Host.Run("drag 800 200 950 200 30");
         Assert.True(ship.position.x > x + 5);
 
-        Host.Run("press Return", "hold Mouse0 1");
+        Host.Run("click 600 200");
         float fired = CombatTests.Stat("PlayerBulletsFired").floatValue;
         UnityEngine.Hosting.Player.SetMouse(80, 100);
         Host.Run("hold Mouse0 30");
@@ -76,15 +88,21 @@ public class TouchTests : IDisposable
         Assert.Equal("Syder", SyderRetroGame.current.logic.player.ship.Def.ID);
         Transform ship = PlayerViewShip.current.shipGameObject.transform;
         Vector3 start = ship.position;
-        Host.Run("press Return", "tilt 0.5 -0.5 0", "wait 60");
+        Host.Run("click 240 160", "tilt 0.5 -0.5 0", "wait 60");
         Assert.NotEqual(start, ship.position);
         Assert.True(CombatTests.Stat("PlayerBulletsFired").floatValue > 0);
     }
 
     [Fact]
-    public void OnADesktopItIsThePcInput()
+    public void OnADesktopItIsThePcInputAndAClickOnEmptySpaceIsNoOk()
     {
-        Host.Boot("wait 5");
+        Host.Boot("wait 30", "press Return", "press Return", "wait 3", "press Return", "press Return", "wait 3", "click 900 100", "wait 3");
         Assert.IsType<SyderInputManager_PC>(Input);
+        Assert.IsType<SyderRetroLogicState_ShipSelection>(Logic);
+        Host.Run("press Return", "wait 3", "press Return", "wait 73", "press Return", "press Return", "wait 60", "click 900 100", "wait 90");
+        Assert.IsType<SyderRetroLogicState_Game>(Logic);
+        Assert.True(SyderRetroGame.current.paused);
+        Host.Run("press Return", "wait 90", "click 900 100", "hold Mouse0 30");
+        Assert.Equal(0, CombatTests.Stat("PlayerBulletsFired").floatValue);
     }
 }

@@ -15,7 +15,15 @@ namespace telvaTro.Accessibiliy
 		/// </summary>
 		public class Keyboard
 		{
+			/// <summary>
+			/// Return or Fire; on a mobile build, which has no keys, a touch too (on a desktop the mouse clicks buttons).
+			/// </summary>
 			public bool OnOk()
+			{
+				return OnOkKey() || (Platforms.platform == Platform.iPhone && Input.GetMouseButtonDown(0));
+			}
+			
+			public bool OnOkKey()
 			{
 				return Input.GetKeyDown(KeyCode.Return) || Input.GetButtonDown("Fire");
 			}
@@ -148,7 +156,7 @@ namespace telvaTro.Accessibiliy
 					Move(1);
 				}
 			}
-			else if(_keyboard.OnOk())
+			else if(_keyboard.OnOkKey())
 			{
 				current.button.fire("onMouseUp", Input.mousePosition);
 			}
