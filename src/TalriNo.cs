@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// The root of the screen GUI: it keeps the components by their short name and group, the skins, and an
 /// orthographic camera on which one unit is one screen pixel. Each frame it sends a mouse click to the top
-/// component under the pointer, and typing to the focused text field.
+/// component under the pointer, and typing to the focused text field unless a modal window is up.
 /// </summary>
 public class TalriNo : MonoBehaviour
 {
@@ -174,9 +174,27 @@ public class TalriNo : MonoBehaviour
 				hit.fire("onMouseUp", mouse);
 			}
 		}
-		if(_focused != null && _focused.hasfocus)
+		if(_focused != null && _focused.hasfocus && !modalOpen)
 		{
 			_focused.type(Input.inputString);
+		}
+	}
+	
+	/// <summary>
+	/// Whether a modal window is up, one closed this frame included: while one is, keys go to it alone.
+	/// </summary>
+	protected bool modalOpen
+	{
+		get
+		{
+			foreach(TalriNoWindow window in GetComponentsInChildren<TalriNoWindow>())
+			{
+				if(window.modal)
+				{
+					return true;
+				}
+			}
+			return false;
 		}
 	}
 }

@@ -183,14 +183,37 @@ public class TalriNoComponent : MonoBehaviour
 	}
 	
 	/// <summary>
+	/// The size the alignments place: w by h.
+	/// </summary>
+	protected virtual Vector2 box
+	{
+		get
+		{
+			return new Vector2(_w, _h);
+		}
+	}
+	
+	/// <summary>
+	/// Where in its box the transform sits, from the top left corner; children are placed from the corner.
+	/// </summary>
+	protected virtual Vector2 pivot
+	{
+		get
+		{
+			return Vector2.zero;
+		}
+	}
+	
+	/// <summary>
 	/// The top left corner inside the parent, from the alignments.
 	/// </summary>
 	public Vector2 localCorner
 	{
 		get
 		{
-			float left = _horizontalAlign == Align.Right ? parentWidth - _w - _x : _horizontalAlign == Align.Middle ? (parentWidth - _w) / 2f + _x : _x;
-			float top = _verticalAlign == Align.Bottom ? parentHeight - _h - _y : _verticalAlign == Align.Middle ? (parentHeight - _h) / 2f + _y : _y;
+			Vector2 size = box;
+			float left = _horizontalAlign == Align.Right ? parentWidth - size.x - _x : _horizontalAlign == Align.Middle ? (parentWidth - size.x) / 2f + _x : _x;
+			float top = _verticalAlign == Align.Bottom ? parentHeight - size.y - _y : _verticalAlign == Align.Middle ? (parentHeight - size.y) / 2f + _y : _y;
 			return new Vector2(left, top);
 		}
 	}
@@ -208,7 +231,7 @@ public class TalriNoComponent : MonoBehaviour
 				Rect parentRect = _parentComponent.screenRect;
 				corner += new Vector2(parentRect.x, parentRect.y);
 			}
-			return new Rect(corner.x, corner.y, _w, _h);
+			return new Rect(corner.x, corner.y, box.x, box.y);
 		}
 	}
 	
@@ -242,11 +265,11 @@ public class TalriNoComponent : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Places the transform: one unit a pixel, y up, under the parent's corner.
+	/// Places the transform at its pivot: one unit a pixel, y up, from the parent's corner.
 	/// </summary>
 	public void refresh()
 	{
-		Vector2 corner = localCorner;
+		Vector2 corner = localCorner + pivot - (_parentComponent != null ? _parentComponent.pivot : Vector2.zero);
 		transform.localPosition = new Vector3(corner.x, -corner.y, -0.01f);
 		bool clipped = !InsideClipAreas();
 		if(clipped != _clipped && renderer != null)

@@ -19,8 +19,17 @@ public class TalriNoSkin
 	[XmlAttribute("TextVerticalAlign")]
 	public TalriNoComponent.Align textVerticalAlign = TalriNoComponent.Align.Top;
 	
+	/// <summary>
+	/// Whether the skin places text up or down; without it a label's text follows the label's alignment.
+	/// </summary>
+	[XmlIgnore]
+	public bool textVerticalAlignSpecified;
+	
 	[XmlAttribute("TextHorizontalAlign")]
 	public TalriNoComponent.Align textHorizontalAlign = TalriNoComponent.Align.Left;
+	
+	[XmlIgnore]
+	public bool textHorizontalAlignSpecified;
 	
 	[XmlAttribute("TextColor")]
 	public string textColorString = "1,1,1,1";

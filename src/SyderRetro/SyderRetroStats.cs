@@ -259,6 +259,7 @@ namespace SyderRetro
 			attribsGroup.GetAttribute("Health").RevertToDef();
 			attribsGroup.GetAttribute("Speed").RevertToDef();
 			attribsGroup.GetAttribute("DamageReduction").floatValue = 0;
+			attribsGroup.GetAttribute("Points").floatValue = 0;
 			attribsGroup.GetAttribute("PointsMultiplier").floatValue = 0;
 			attribsGroup.GetAttribute("AccuracyMultiplier").floatValue = 0;
 			attribsGroup.GetAttribute("FX_white").floatValue = 0;

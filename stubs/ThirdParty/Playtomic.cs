@@ -1,5 +1,5 @@
 // Stand-in for the Playtomic analytics and leaderboard SDK (the service no longer exists). Analytics calls are
-// recorded in Playtomic.Log.Recorded, with no network. The leaderboards are a store kept in a plain text file
+// recorded in Playtomic.Log.Recorded and written to the log as "Playtomic: CALL ARGS", with no network. The leaderboards are a store kept in a plain text file
 // (~/.syderretro/Leaderboards.txt, or the path in SYDER_LEADERBOARDS), one row a line: table, name, points and the
 // custom data, tab-separated. Each save keeps the best points of a player name on a table, and a list answers the
 // best rows, highest first, with their ranks.
@@ -34,7 +34,11 @@ public static class Playtomic
     public static class Log
     {
         public static readonly List<string> Recorded = new List<string>();
-        internal static void Record(params string[] parts) { Recorded.Add(string.Join(" ", parts)); }
+        internal static void Record(params string[] parts)
+        {
+            Recorded.Add(string.Join(" ", parts));
+            UnityEngine.Debug.Log("Playtomic: " + Recorded[Recorded.Count - 1]);
+        }
         public static void View() { Record("View"); }
         public static void Play() { Record("Play"); }
         public static void ForceSend() { Record("ForceSend"); }

@@ -101,9 +101,11 @@ namespace UnityEngine
         public static void End() { }
     }
 
+    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
     public sealed class TextMesh : Component
     {
         public string text = "";
+        public TextAnchor anchor;
         public int fontSize;
         public float characterSize = 1f;
         public Color color = Color.white;

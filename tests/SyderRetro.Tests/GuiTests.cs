@@ -13,12 +13,17 @@ public class GuiTests
         Host.Boot("wait 2");
         TalriNoPanel panel = TalriNoPanel.create("T.panel", 10, 20, 200, 100, null, TalriNoComponent.Align.Bottom, TalriNoComponent.Align.Right);
         TalriNoLabel label = TalriNoLabel.create("T.label", "hello", 0, 0, panel, TalriNoComponent.Align.Middle, TalriNoComponent.Align.Middle);
+        // A label made without a size is as big as its parent; its text sits where setAlignment says, else by
+        // the label's own alignment.
+        TalriNoLabel corner = TalriNoLabel.create("T.corner", "corner", -10, 0, panel, TalriNoComponent.Align.Middle, TalriNoComponent.Align.Middle);
+        corner.setAlignment(TalriNoComponent.Align.Top, TalriNoComponent.Align.Right);
         TalriNoLabel other = TalriNoLabel.create("U.other", "stays", 0, 0);
         Assert.Equal(new Rect(1024 - 200 - 10, 768 - 100 - 20, 200, 100), panel.screenRect);
-        Assert.Equal(new Vector2(1024 - 110, 768 - 70), new Vector2(label.screenRect.x, label.screenRect.y));
+        Assert.Equal(panel.screenRect, label.screenRect);
         Assert.Same(label, TalriNo.instance().getComponent("label"));
         Host.Run("wait 1");
         Assert.Contains("  914   698  hello", Host.Screen());
+        Assert.Contains(" 1004   648  corner", Host.Screen());
         TalriNo.instance().destroyGui("T");
         Host.Run("wait 1");
         Assert.Null(TalriNo.instance().getComponent("panel"));

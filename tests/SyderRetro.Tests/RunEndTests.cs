@@ -9,27 +9,57 @@ public class RunEndTests
 {
     static object Logic { get { return SyderRetroGame.current.logic.StateManager.Current; } }
 
-    static void Die()
+    static string Die()
     {
         CombatTests.Ship.health = 0;
-        Assert.True(Host.RunUntil(() => Logic is SyderRetroLogicState_LevelOutro_Lose, 300));
+        string log = "";
+        for (int i = 0; i < 300 && !(Logic is SyderRetroLogicState_LevelOutro_Lose); i++) log += Host.Run("wait 1");
+        Assert.IsType<SyderRetroLogicState_LevelOutro_Lose>(Logic);
+        return log + Host.Run("wait 90", "press Return");
     }
 
-    /// <summary>Loses all three lives in E1 and goes from the game over to the score screen.</summary>
-    static void LoseTheRun()
+    /// <summary>Loses all three lives in E1, each after earning 100 points, and goes from the game over to the
+    /// score screen; returns the log from the first loss on.</summary>
+    static string LoseTheRun()
     {
         NewGameTests.BootToLevel(0);
-        Die();
-        Host.Run("wait 90", "press Return", "wait 150");
-        Assert.IsType<SyderRetroLogicState_Game>(Logic);
-        Assert.Equal(2, CombatTests.Stat("LifeNumber").floatValue);
-        Die();
-        Host.Run("wait 90", "press Return", "wait 150");
-        Die();
-        Host.Run("wait 90", "press Return", "wait 10");
+        string log = "";
+        for (int life = 3; life > 0; life--)
+        {
+            // Each try starts with no points of its own.
+            Assert.Equal(0, SyderRetroStats.Self.GetLevelStat("Points").floatValue);
+            SyderRetroStats.Self.GetLevelStat("Points").floatValue = 100;
+            log += Die() + Host.Run("wait 10");
+            if (life == 3)
+            {
+                Host.Run("wait 140");
+                Assert.IsType<SyderRetroLogicState_Game>(Logic);
+                Assert.Equal(2, CombatTests.Stat("LifeNumber").floatValue);
+            }
+            else if (life == 2)
+            {
+                Host.Run("wait 140");
+            }
+        }
         Assert.IsType<SyderRetroLogicState_GameOver>(Logic);
-        Host.Run("wait 200");
+        log += Host.Run("wait 200");
         Assert.IsType<SyderRetroLogicState_SendScore>(Logic);
+        return log;
+    }
+
+    /// <summary>Where a text is on screen.</summary>
+    static float[] At(string text)
+    {
+        string line = Host.Screen().Split('\n').FirstOrDefault(l => l.EndsWith("  " + text));
+        Assert.True(line != null, text + " is not on screen");
+        return line.Split(' ', StringSplitOptions.RemoveEmptyEntries).Take(2).Select(float.Parse).ToArray();
+    }
+
+    static void OnScreen(string text)
+    {
+        float[] at = At(text);
+        Assert.InRange(at[0], 0, Screen.width);
+        Assert.InRange(at[1], 0, Screen.height);
     }
 
     [Fact]
@@ -40,13 +70,25 @@ public class RunEndTests
         Host.Run("axis Vertical 1 120");
         Assert.True(Host.RunUntil(() => Logic is SyderRetroLogicState_LevelOutro_Win, 3600));
         SyderRetroViewState_LevelOutro outro = SyderRetroViewState_LevelOutro.current;
+        float levelPoints = ((SyderRetroLogicState_LevelOutro)Logic).lastLevelPoints;
         Host.Run("wait 60");
-        Assert.Contains("Mission accomplished", Host.Screen());
+        OnScreen("Mission accomplished");
+        OnScreen("Level");
+        OnScreen("X1.0");
+        Assert.True(At(string.Format("{0:00000000}", levelPoints))[0] > At("Level")[0]);
+        // Each badge lands with its "+N" or "xM" under it, in a row on the screen.
+        foreach (BadgeIcon badge in SyderRetroStats.Self.GetBadgeIcons())
+            Assert.True(Host.RunUntil(() => Host.Screen().Contains(badge.valueToAddToLevelScore == 0 ? "  x" + badge.valueToAddToMulValue : "  +" + badge.valueToAddToLevelScore), 300));
+        foreach (string line in Host.Screen().Split('\n').Where(l => l.Contains("  +") || l.Contains("  x")))
+            OnScreen(line.Substring(13));
         float points = SyderRetroStats.Self.GetMatchStat("Points").floatValue;
         Assert.True(Host.RunUntil(() => outro.blueBarScore.text == string.Format("{0:00000000}", points), 900));
+        OnScreen("Total");
+        OnScreen(string.Format("{0:00000000}", points));
         Host.Run("press Return", "wait 3");
         Assert.IsType<SyderRetroLogicState_LevelIntro>(Logic);
         Assert.Equal("E2-thelongwayhome", SyderRetroLogicState_Game.LEVELNAME);
+        Assert.Equal(0, SyderRetroStats.Self.GetLevelStat("Points").floatValue);
 
         Host.Restart("wait 30", "press Return", "press Return", "wait 3", "press DownArrow", "press Return", "wait 2");
         Assert.Contains("Play", Host.Screen());
@@ -70,12 +112,25 @@ public class RunEndTests
     [Fact]
     public void LosingAllLivesEndsInGameOverAndTheSentScoreIsListedAgainAfterARestart()
     {
-        LoseTheRun();
+        string log = LoseTheRun();
+        foreach (string metric in new[] { "LevelAverageMetric Time E1-everyonehastodie", "LevelCounterMetric PlayerDefeat E1-everyonehastodie", "LevelCounterMetric GameOver E1-everyonehastodie" })
+            Assert.Contains("Playtomic: " + metric, log);
         Host.Run("type ", "press Return", "wait 30");
         Assert.IsType<SyderRetroLogicState_SendScore>(Logic);
+        // No on the modal sends nothing and leaves no modal: the name field under it does not take that Return.
+        Host.Run("type ACE", "press Return", "wait 90", "press RightArrow", "press Return", "wait 90");
+        Assert.IsType<SyderRetroLogicState_MainMenu>(Logic);
+        Assert.DoesNotContain("Send your score?", Host.Screen());
+        Host.Run("press DownArrow", "press DownArrow", "press DownArrow", "press Return", "wait 200");
+        Assert.DoesNotContain("ACE", Host.Screen());
+
+        LoseTheRun();
+        float earned = SyderRetroStats.Self.GetMatchStat("Points").floatValue;
         Host.Run("type ACE", "press Return", "wait 90", "press Return", "wait 200");
         Assert.IsType<SyderRetroLogicState_LeaderBoard>(Logic);
         Assert.Contains("ACE", Host.Screen());
+        Assert.Contains(string.Format("{0:00000000}", earned), Host.Screen());
+        Assert.DoesNotContain("Send your score?", Host.Screen());
 
         Host.Restart("wait 30", "press DownArrow", "press DownArrow", "press DownArrow", "press Return", "wait 200");
         Assert.IsType<SyderRetroLogicState_LeaderBoard>(Logic);
