@@ -102,14 +102,26 @@ public class FormationScript : MonoBehaviour
 	}
 	
 	/// <summary>
+	/// Whether GetMyPosition is already a place in the world, not one from where the formation starts; the ship
+	/// is kept on it.
+	/// </summary>
+	protected virtual bool placedInWorld
+	{
+		get
+		{
+			return false;
+		}
+	}
+	
+	/// <summary>
 	/// A wave's first formation given no chunk starts from the camera: the mover's start offset puts it at the
-	/// screen's edge.
+	/// screen's edge. One placed in the world lands on its place.
 	/// </summary>
 	public virtual void Start()
 	{
 		if(!_placed && _blendTime <= 0 && Camera.main != null)
 		{
-			chunkOffset = new Vector3(Camera.main.transform.position.x, 0, 0);
+			chunkOffset = placedInWorld ? Vector3.zero : new Vector3(Camera.main.transform.position.x, 0, 0);
 		}
 	}
 	
@@ -136,6 +148,12 @@ public class FormationScript : MonoBehaviour
 	
 	public virtual void Update()
 	{
+		if(placedInWorld && _blendTime <= 0 && !SyderRetroGame.current.paused)
+		{
+			// Its place moves with what it is on (a turret's point on its capital ship); the mover keeps the height.
+			Vector3 place = GetMyPosition();
+			transform.position = new Vector3(place.x, transform.position.y, place.z);
+		}
 		if(_blendTime <= 0 || SyderRetroGame.current.paused)
 		{
 			return;

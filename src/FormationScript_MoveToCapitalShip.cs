@@ -11,6 +11,10 @@ public class FormationScript_MoveToCapitalShip : FormationScript {
     /// </summary>
     static protected Vector3[] targetlookup = new Vector3[10];
 
+    protected override bool placedInWorld {
+        get { return true; }
+    }
+
     public override Vector3 GetMyPosition() {
         string capitalName = GetTemplateParam("CapitalGameObjectName", string.Empty);
         if (capitalName != string.Empty) {

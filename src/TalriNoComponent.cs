@@ -281,6 +281,11 @@ public class TalriNoComponent : MonoBehaviour
 	
 	protected void Changed()
 	{
+		// A component already destroyed keeps the numbers its owner still sets and lays out nothing.
+		if(this == null)
+		{
+			return;
+		}
 		// The quad the component draws: w by h pixels down and right of its corner.
 		MeshFilter quad = GetComponent<MeshFilter>();
 		if(quad != null)

@@ -190,6 +190,8 @@ namespace SyderRetro
 				Object.Destroy(_chunksObject);
 			}
 			ResourcesManager.Self.DestroyViewLevelPrefab();
+			// What the ships fired goes with the level.
+			BulletFactory.Self.ReleaseAllBulletsOfAllTypes();
 		}
 	}
 }

@@ -37,14 +37,14 @@ namespace UnityEngine.Hosting
         public static void SetAcceleration(Vector3 a) { Input._acceleration = a; }
 
         /// <summary>Adds the component of that class to the object, with its public fields set from "NAME=VALUE" as a
-        /// prefab's attributes set them, as a scene holding it would. A field that refers to something in the scene
-        /// takes the live object of that name: the object itself, its component of the field's type, or what one of
+        /// prefab's attributes set them, before its Awake, as a scene holding it would. A field that refers to something
+        /// in the scene takes the live object of that name: the object itself, its component of the field's type, or what one of
         /// its components holds of that type; an array field takes the names separated by '|'.</summary>
         public static Component Add(GameObject go, string className, string[] fields)
         {
             Type type = Scene.FindType(className);
             if (type == null) throw new Exception("no component " + className);
-            Component c = go.AddComponent(type);
+            Component c = go.Attach(type);
             foreach (string f in fields)
             {
                 string name = f.Substring(0, f.IndexOf('=')), value = f.Substring(f.IndexOf('=') + 1);
@@ -54,6 +54,7 @@ namespace UnityEngine.Hosting
                 if (other == null) { Prefab.Set(c, name, value); continue; }
                 field.SetValue(c, Prefab.Held(other, field.FieldType));
             }
+            Scene.Added(c);
             return c;
         }
 

@@ -110,11 +110,17 @@ namespace UnityEngine
         }
         public Component AddComponent(Type t)
         {
+            Component c = Attach(t);
+            Scene.Added(c);
+            return c;
+        }
+        /// <summary>A new component on the object, not yet woken (no Awake).</summary>
+        internal Component Attach(Type t)
+        {
             Component c = (Component)Activator.CreateInstance(t, true);
             c._gameObject = this;
             _components.Add(c);
             if (c is Collider) ((Collider)c).OnAdded();
-            Scene.Added(c);
             return c;
         }
         internal void RemoveComponent(Component c) { _components.Remove(c); }

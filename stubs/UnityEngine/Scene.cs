@@ -89,13 +89,9 @@ namespace UnityEngine
             if (o is GameObject)
             {
                 GameObject go = (GameObject)o;
-                bool active = go.activeInHierarchy;
-                Transform t = go.transform;
-                for (int i = t.childCount - 1; i >= 0; i--) DestroyNow(t.GetChild(i).gameObject);
-                foreach (Component c in go._components.ToArray()) DestroyComponent(c, active);
-                go._destroyed = true;
-                if (t.parent != null) t.parent.DetachChild(t);
-                _live.Remove(go);
+                // As in the engine, every component of the tree is disabled before any of them is destroyed.
+                if (go.activeInHierarchy) SendDisable(go);
+                DestroyTree(go);
             }
             else if (o is Component)
             {
@@ -105,6 +101,16 @@ namespace UnityEngine
                 if (c.gameObject != null) c.gameObject.RemoveComponent(c);
             }
             else o._destroyed = true;
+        }
+
+        static void DestroyTree(GameObject go)
+        {
+            Transform t = go.transform;
+            for (int i = t.childCount - 1; i >= 0; i--) DestroyTree(t.GetChild(i).gameObject);
+            foreach (Component c in go._components.ToArray()) DestroyComponent(c, false);
+            go._destroyed = true;
+            if (t.parent != null) t.parent.DetachChild(t);
+            _live.Remove(go);
         }
 
         static void DestroyComponent(Component c, bool active)

@@ -16,11 +16,15 @@ public class ComponentTests
         NewGameTests.BootToLevel(0);
         Transform scenery = GameObject.Find("Scenery").transform;
         Assert.NotEmpty(Xs("Star(Clone)"));
+        Transform star = GameObject.Find("Star(Clone)").transform;
+        Vector3 starInScenery = star.position - scenery.position;
         float cameraX = Camera.main.transform.position.x, sceneryX = scenery.position.x;
         Host.Run("axis Horizontal 1 120", "wait 120");
         float moved = Camera.main.transform.position.x - cameraX;
         Assert.True(moved > 10);
         Assert.Equal(moved * 0.5f, scenery.position.x - sceneryX, 1f);
+        // A star keeps its scattered place and depth, moving with the scenery.
+        Assert.Equal(starInScenery, star.position - scenery.position);
         Assert.Equal(Camera.main.transform.position.x, GameObject.Find("Sky").transform.position.x, 1f);
         Assert.Equal(1.5f, Camera.main.GetComponent<GlowEffect>().glowIntensity);
         Host.Run("press V", "wait 20");

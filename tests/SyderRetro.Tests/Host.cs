@@ -9,8 +9,12 @@ using UnityEngine.Hosting;
 /// </summary>
 public static class Host
 {
+    /// <summary>What the game printed since the last boot.</summary>
+    public static readonly System.Text.StringBuilder Output = new System.Text.StringBuilder();
+
     public static string Boot(params string[] script)
     {
+        Output.Clear();
         Environment.SetEnvironmentVariable("SYDER_PLAYERPREFS", Path.Combine(Path.GetTempPath(), "syder-tests-" + Guid.NewGuid() + ".txt"));
         Environment.SetEnvironmentVariable("SYDER_LEADERBOARDS", Path.Combine(Path.GetTempPath(), "syder-tests-lb-" + Guid.NewGuid() + ".txt"));
         return Restart(script);
@@ -58,6 +62,7 @@ public static class Host
                 if (!Program.Run(line, output)) break;
         }
         finally { Console.SetOut(console); }
+        Output.Append(output);
         return output.ToString();
     }
 
@@ -67,7 +72,7 @@ public static class Host
         for (int i = 0; i < frames; i++)
         {
             if (condition()) return true;
-            Player.Step();
+            Run("wait 1");
         }
         return condition();
     }

@@ -41,6 +41,7 @@ public class WaveTests
     {
         NewGameTests.BootToLevel(0);
         FlyTheShipOutOfTheWay();
+        SyderRetroGame.GODMODE = true;
         Assert.Null(Wave("W_HLine"));
         Assert.True(Host.RunUntil(() => Wave("W_HLine") != null, 1200));
         Assert.InRange(Level.timeLine.time, 15, 15.2f);
@@ -51,6 +52,28 @@ public class WaveTests
         Assert.Empty(Level.waves);
         Host.Run("wait 2");
         Assert.NotNull(Wave("W_Circle"));
+        // The ended waves' ships fade out with their logic's last state, the turrets' views reading it.
+        Host.Run("wait 120");
+        Assert.DoesNotContain("Exception", Host.Output.ToString());
+    }
+
+    [Fact]
+    public void LeavingALevelReleasesWhatWasFiredAndABossBarGoneWithTheHudIsLeftAlone()
+    {
+        NewGameTests.BootToLevel(0, 1);
+        FlyTheShipOutOfTheWay();
+        Level.SpawnWave("W_Boss");
+        Host.Run("wait 60");
+        GenericLogicShip boss = Wave("W_Boss").shipLogics[0];
+        CombatTests.Ship.health = 0;
+        Assert.True(Host.RunUntil(() => InGameHUD.current == null, 300));
+        boss.attributes.GetAttribute("Health").floatValue -= 10;
+
+        NewGameTests.BootToLevel(0);
+        Assert.Contains("Torpedo", Host.Run("hold Space 3", "objects Torpedo"));
+        Host.Run("press Escape", "wait 40", "press Return", "wait 3");
+        Assert.IsType<SyderRetroLogicState_LevelSelection>(SyderRetroGame.current.logic.StateManager.Current);
+        Assert.DoesNotContain("Torpedo", Host.Run("objects Torpedo"));
     }
 
     [Fact]

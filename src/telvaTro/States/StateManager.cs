@@ -39,11 +39,13 @@ namespace telvaTro.States
 			}
 		}
 		
+		/// <summary>
+		/// Destroys the current state; it stays current, the machine's last state, for what still reads it (a
+		/// stopped ship's view while it fades out).
+		/// </summary>
 		public void Destroy()
 		{
-			State previous = _current;
-			_current = null;
-			DestroyState(previous);
+			DestroyState(_current);
 		}
 		
 		private static void DestroyState(State state)
