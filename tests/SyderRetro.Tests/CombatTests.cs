@@ -196,4 +196,35 @@ public class CombatTests
             finally { OptionsManager.difficulty = 1; }
         }
     }
+
+    [Fact]
+    public void TheGodRayPickupBringsTheBombItsWeaponSpendsAndDoesNotHitItsOwnShip()
+    {
+        NewGameTests.BootToLevel(0, 1);
+        Host.Run("axis Vertical 1 60", "press LeftShift", "wait 30");
+        Ship.health = 60;
+        Pick("GodRay");
+        Assert.Equal("GodRayBomb", WeaponOfTag("bomb"));
+        for (int frame = 0; frame < 60; frame++)
+        {
+            Assert.Equal(0, Stat("BombNumber").floatValue);
+            Host.Run("wait 1");
+        }
+        Assert.Equal(60, Ship.health);
+        Assert.IsType<SyderRetroLogicState_Game>(SyderRetroGame.current.logic.StateManager.Current);
+    }
+
+    [Fact]
+    public void APlainFriendlyInAWaveFliesAndShootsOnThePlayersSide()
+    {
+        NewGameTests.BootToLevel(0, 1);
+        SyderRetroGame.GODMODE = true;
+        Assert.True(Host.RunUntil(() => WaveTests.Wave("W_Random") != null, 900));
+        Host.Run("wait 2");
+        GenericViewShip friendly = WaveTests.Wave("W_Random").view.shipViews.First(v => v.logic.Def.ID == "Friendly");
+        Assert.IsType<FriendlyLogicShip>(friendly.logic);
+        Assert.IsType<FriendlyViewShip>(friendly);
+        Assert.NotNull(friendly.shipGameObject.GetComponent<CPUShooterFriendly>());
+        Assert.True(Host.RunUntil(() => BulletFactory.Self._activeBullets.OfType<Bullet>().Any(b => b.owner != null && b.owner.ownerShip == friendly && b.collisionTag == "Player"), 300));
+    }
 }
