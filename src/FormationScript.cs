@@ -148,14 +148,18 @@ public class FormationScript : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		if(placedInWorld && _blendTime <= 0 && !SyderRetroGame.current.paused)
+		if(SyderRetroGame.current.paused)
 		{
-			// Its place moves with what it is on (a turret's point on its capital ship); the mover keeps the height.
-			Vector3 place = GetMyPosition();
-			transform.position = new Vector3(place.x, transform.position.y, place.z);
+			return;
 		}
-		if(_blendTime <= 0 || SyderRetroGame.current.paused)
+		if(_blendTime <= 0)
 		{
+			if(placedInWorld)
+			{
+				// Its place moves with what it is on (a turret's point on its capital ship); the mover keeps the height.
+				Vector3 place = GetMyPosition();
+				transform.position = new Vector3(place.x, transform.position.y, place.z);
+			}
 			return;
 		}
 		_blendElapsed += Time.deltaTime;

@@ -231,7 +231,8 @@ public class TalriNoComponent : MonoBehaviour
 				Rect parentRect = _parentComponent.screenRect;
 				corner += new Vector2(parentRect.x, parentRect.y);
 			}
-			return new Rect(corner.x, corner.y, box.x, box.y);
+			Vector2 size = box;
+			return new Rect(corner.x, corner.y, size.x, size.y);
 		}
 	}
 	

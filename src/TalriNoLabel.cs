@@ -102,8 +102,7 @@ public class TalriNoLabel : TalriNoComponent
 	{
 		_textVerticalAlign = verticalAlign;
 		_textHorizontalAlign = horizontalAlign;
-		placeText();
-		refresh();
+		Changed();
 	}
 	
 	public void setFontScale(float scale)
@@ -139,8 +138,7 @@ public class TalriNoLabel : TalriNoComponent
 	{
 		textMesh.color = skin.textColor;
 		textMesh.fontSize = skin.fontSize;
-		placeText();
-		refresh();
+		Changed();
 	}
 	
 	public override void onComponentChange()

@@ -30,9 +30,6 @@ public class particle_minimap : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// The world's x and z on the frame: x to the right from the border, z up from the frame's middle.
-	/// </summary>
-	/// <summary>
 	/// Lays the game area over the minimap frame: one unit of the level is one unit here.
 	/// </summary>
 	void Start()

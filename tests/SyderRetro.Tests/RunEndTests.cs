@@ -9,27 +9,25 @@ public class RunEndTests
 {
     static object Logic { get { return SyderRetroGame.current.logic.StateManager.Current; } }
 
-    static string Die()
+    static void Die()
     {
         CombatTests.Ship.health = 0;
-        string log = "";
-        for (int i = 0; i < 300 && !(Logic is SyderRetroLogicState_LevelOutro_Lose); i++) log += Host.Run("wait 1");
-        Assert.IsType<SyderRetroLogicState_LevelOutro_Lose>(Logic);
-        return log + Host.Run("wait 90", "press Return");
+        Assert.True(Host.RunUntil(() => Logic is SyderRetroLogicState_LevelOutro_Lose, 300));
+        Host.Run("wait 90", "press Return");
     }
 
     /// <summary>Loses all three lives in E1, each after earning 100 points, and goes from the game over to the
-    /// score screen; returns the log from the first loss on.</summary>
-    static string LoseTheRun()
+    /// score screen.</summary>
+    static void LoseTheRun()
     {
         NewGameTests.BootToLevel(0);
-        string log = "";
         for (int life = 3; life > 0; life--)
         {
             // Each try starts with no points of its own.
             Assert.Equal(0, SyderRetroStats.Self.GetLevelStat("Points").floatValue);
             SyderRetroStats.Self.GetLevelStat("Points").floatValue = 100;
-            log += Die() + Host.Run("wait 10");
+            Die();
+            Host.Run("wait 10");
             if (life == 3)
             {
                 Host.Run("wait 140");
@@ -42,9 +40,8 @@ public class RunEndTests
             }
         }
         Assert.IsType<SyderRetroLogicState_GameOver>(Logic);
-        log += Host.Run("wait 200");
+        Host.Run("wait 200");
         Assert.IsType<SyderRetroLogicState_SendScore>(Logic);
-        return log;
     }
 
     /// <summary>Where a text is on screen.</summary>
@@ -55,7 +52,7 @@ public class RunEndTests
         return line.Split(' ', StringSplitOptions.RemoveEmptyEntries).Take(2).Select(float.Parse).ToArray();
     }
 
-    static void OnScreen(string text)
+    internal static void OnScreen(string text)
     {
         float[] at = At(text);
         Assert.InRange(at[0], 0, Screen.width);
@@ -112,9 +109,9 @@ public class RunEndTests
     [Fact]
     public void LosingAllLivesEndsInGameOverAndTheSentScoreIsListedAgainAfterARestart()
     {
-        string log = LoseTheRun();
+        LoseTheRun();
         foreach (string metric in new[] { "LevelAverageMetric Time E1-everyonehastodie", "LevelCounterMetric PlayerDefeat E1-everyonehastodie", "LevelCounterMetric GameOver E1-everyonehastodie" })
-            Assert.Contains("Playtomic: " + metric, log);
+            Assert.Contains("Playtomic: " + metric, Host.Output.ToString());
         Host.Run("type ", "press Return", "wait 30");
         Assert.IsType<SyderRetroLogicState_SendScore>(Logic);
         // No on the modal sends nothing and leaves no modal: the name field under it does not take that Return.

@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using Environment = System.Environment;
 using ApplicationManager = telvaTro.Core.ApplicationManager;
 using SyderRetro;
@@ -30,11 +29,7 @@ public class TouchTests : IDisposable
         Assert.Equal("Syder", SyderRetroGame.current.logic.player.ship.Def.ID);
         // The ship's info and Start are on the screen, whatever its size.
         foreach (string line in new[] { "Speed: Fast", "Special: Smart bomb", "Start" })
-        {
-            string[] at = Host.Screen().Split('\n').First(l => l.EndsWith(line)).Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            Assert.InRange(float.Parse(at[0]), 0, Screen.width);
-            Assert.InRange(float.Parse(at[1]), 0, Screen.height);
-        }
+            RunEndTests.OnScreen(line);
         Host.Run("drag 300 200 100 200 10", "wait 3");
         Assert.Equal("Falco", SyderRetroGame.current.logic.player.ship.Def.ID);
         Host.Run(swipeTo, "wait 3", "click 200 200", "wait 3");
