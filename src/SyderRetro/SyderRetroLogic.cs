@@ -218,6 +218,7 @@ namespace SyderRetro
 		public void LoseAndDestroyPlayerShip ()
 		{
 			PlayerViewShip.current.logic.DestroyShip();
+			Lose();
 		}
 		
 		public void LoseDo ()

@@ -73,9 +73,13 @@ public class RunEndTests
         OnScreen("Level");
         OnScreen("X1.0");
         Assert.True(At(string.Format("{0:00000000}", levelPoints))[0] > At("Level")[0]);
-        // Each badge lands with its "+N" or "xM" under it, in a row on the screen.
+        // Each badge lands with its "+N" or "xM" under it, in a row on the screen, and shows its name.
         foreach (BadgeIcon badge in SyderRetroStats.Self.GetBadgeIcons())
+        {
             Assert.True(Host.RunUntil(() => Host.Screen().Contains(badge.valueToAddToLevelScore == 0 ? "  x" + badge.valueToAddToMulValue : "  +" + badge.valueToAddToLevelScore), 300));
+            Assert.Contains("  " + Localization.Self.Get(badge.logic.GetType().Name), Host.Screen());
+            Assert.DoesNotContain("Badge_", Host.Screen());
+        }
         foreach (string line in Host.Screen().Split('\n').Where(l => l.Contains("  +") || l.Contains("  x")))
             OnScreen(line.Substring(13));
         float points = SyderRetroStats.Self.GetMatchStat("Points").floatValue;
@@ -146,13 +150,30 @@ public class RunEndTests
     {
         NewGameTests.BootToLevel(0, 1);
         SyderRetroGame.GODMODE = true;
-        Host.Run("axis Vertical 1 120");
-        Assert.True(Host.RunUntil(() => Logic is SyderRetroLogicState_LevelOutro_Win, 3600));
+        // The boss and its turrets stay until shot down: fire while sweeping up and down.
+        for (int i = 0; i < 48 && !(Logic is SyderRetroLogicState_LevelOutro_Win); i++)
+            Host.Run("axis Vertical " + (i % 24 < 6 || i % 24 >= 18 ? 1 : -1) + " 5", "hold Space 90");
+        Assert.IsType<SyderRetroLogicState_LevelOutro_Win>(Logic);
         Host.Run("wait 150", "press Return", "wait 600");
         Assert.IsType<SyderRetroLogicState_EndGame>(Logic);
         Assert.Contains(SyderRetroViewState_EndGame.CreditLines()[0], Host.Screen());
         Assert.True(Host.RunUntil(() => Logic is SyderRetroLogicState_SendScore, 6000));
         Assert.Contains("CustomMetric EndGame GameStates", Playtomic.Log.Recorded);
+    }
+
+    [Fact]
+    public void E2sBossNotBeatenInTimeDestroysTheShipAndLosesALife()
+    {
+        NewGameTests.BootToLevel(0, 1);
+        SyderRetroGame.GODMODE = true;
+        Host.Run("wait 8340");
+        Assert.IsType<SyderRetroLogicState_Game>(Logic);
+        Assert.Contains("Boss01Enemy", Host.Run("objects Boss01Enemy"));
+        Assert.True(Host.RunUntil(() => Logic is SyderRetroLogicState_LevelOutro_Lose, 240));
+        Assert.DoesNotContain("engine", Host.Run("objects engine"));
+        Host.Run("wait 150", "press Return", "wait 10");
+        Assert.IsType<SyderRetroLogicState_Game>(Logic);
+        Assert.Equal(2, CombatTests.Stat("LifeNumber").floatValue);
     }
 
     [Fact]

@@ -130,7 +130,7 @@ public class WaveTests
     }
 
     [Fact]
-    public void EachLevelScriptReachesItsEndAndWins()
+    public void E1sLevelScriptReachesItsEndAndWins()
     {
         NewGameTests.BootToLevel(0);
         SyderRetroGame.GODMODE = true;
@@ -138,12 +138,5 @@ public class WaveTests
         string log = Host.Run("wait 3000");
         Assert.Contains("::Initialize SyderRetroLogicState_LevelOutro_Win", log);
         Assert.Equal("E2-thelongwayhome", SyderRetroLogicState_LevelOutro_Win.NEXTLEVELNAME);
-
-        NewGameTests.BootToLevel(0, 1);
-        SyderRetroGame.GODMODE = true;
-        FlyTheShipOutOfTheWay();
-        log = Host.Run("wait 3000", "press Return", "wait 10");
-        Assert.Contains("::Initialize SyderRetroLogicState_LevelOutro_Win", log);
-        Assert.Contains("::Initialize SyderRetroLogicState_EndGame", log);
     }
 }
