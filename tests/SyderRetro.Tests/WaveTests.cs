@@ -99,6 +99,36 @@ public class WaveTests
     }
 
     [Fact]
+    public void E2sBossVolleysFlyPastItsStandingTurretsAndHitTheShip()
+    {
+        NewGameTests.BootToLevel(0, 1);
+        SyderRetroGame.GODMODE = true;
+        FlyTheShipOutOfTheWay();
+        Assert.True(Host.RunUntil(() => Wave("W_Capital") != null, 2000));
+        GenericViewShip boss = Wave("W_Boss").view.shipViews[0];
+        Transform ship = PlayerViewShip.current.myTransform;
+        // The ship steers onto the path of the battery's next bullet until one is released on it.
+        for (int frame = 0; frame < 900; frame++)
+        {
+            Assert.Equal(3, Wave("W_Capital").shipLogics.Count);
+            Bullet[] volley = BulletFactory.Self._activeBullets.OfType<Bullet>()
+                .Where(b => b.owner != null && b.owner.ownerShip == boss).ToArray();
+            Bullet next = volley.Where(b => b.bulletGameObject.transform.position.x > ship.position.x)
+                .OrderBy(b => b.bulletGameObject.transform.position.x).FirstOrDefault();
+            Bullet[] close = volley.Where(b => Vector3.Distance(b.bulletGameObject.transform.position, ship.position) < 2).ToArray();
+            float dz = next == null ? 0 : next.bulletGameObject.transform.position.z - ship.position.z;
+            float health = CombatTests.Ship.health;
+            Host.Run(System.Math.Abs(dz) > 0.5f ? "axis Vertical " + System.Math.Sign(dz) + " 1" : "wait 1");
+            if (close.Any(b => !BulletFactory.Self._activeBullets.Contains(b)) && CombatTests.Ship.health < health)
+            {
+                Assert.True(ship.position.x < Wave("W_Capital").view.shipViews.Min(t => t.myTransform.position.x) - 20);
+                return;
+            }
+        }
+        Assert.Fail("no bullet of the boss's battery reached the ship");
+    }
+
+    [Fact]
     public void AShipCrossingARailNodeFollowsTheRailThenGoesBackToItsMover()
     {
         NewGameTests.BootToLevel(0, 1);
