@@ -428,6 +428,9 @@ public class CPUMover : MonoBehaviour, IMover
     /// </summary>
     public void LateUpdate()
     {
+        if (SyderRetroGame.current.paused)
+            return;
+
         Vector3 startPos = myTransform.position;
         Vector3 newPos = startPos;
 

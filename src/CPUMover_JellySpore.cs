@@ -42,6 +42,12 @@ public class CPUMover_JellySpore : CPUMover_Harmonic
             {
                 MoveBackAndDoParticles();
                 _bounce -= Time.deltaTime;
+                // The wave starts again from where the retreat ended, growing in as on entry.
+                if (_bounce <= 0)
+                {
+                    _originalPosition = gameObject.transform.position;
+                    _amplitude = 0;
+                }
             }
             else
             {

@@ -76,7 +76,7 @@ public class ColliderScript : MonoBehaviour {
 	
 	public void OnTriggerExit( Collider collider)
 	{
-		ColliderScript cs = collider.gameObject.GetComponent<ColliderScript>();
+		ColliderScript cs = UpRecursiveColliderScriptSearch(collider.transform);
 		if(cs != null){
 			ICollidable otherCollidable = cs.collidable;
 			if( otherCollidable != null && collidable != null){

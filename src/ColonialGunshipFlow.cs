@@ -21,12 +21,14 @@ public class ColonialGunshipFlow : MonoBehaviour {
 	private Vector3 restPosition = new Vector3(-10000, 0, 10000);
 	
 	void Start () {
-		myTrans = new Transform[originWaypointTransform.GetChildCount()];
+		// Each flow flies its own copy of the waypoints, shifted by deltaPos, so flows sharing a root
+		// leave it where it is.
+		Transform flow = Instantiate(originWaypointTransform, originWaypointTransform.position + deltaPos, originWaypointTransform.rotation) as Transform;
+		flow.parent = originWaypointTransform.parent;
+		myTrans = new Transform[flow.GetChildCount()];
 		
-		// Each waypoint transform is shifted by deltaPos once, in place, at start.
-		for(int it=0; it<originWaypointTransform.GetChildCount();it++){
-			myTrans[it] = originWaypointTransform.GetChild(it);
-			myTrans[it].position = myTrans[it].position + deltaPos;
+		for(int it=0; it<flow.GetChildCount();it++){
+			myTrans[it] = flow.GetChild(it);
 		}
 	
 		GO();

@@ -32,7 +32,7 @@ public class EvilCombineChildren
 		};
 
 		
-        int numOfVertices = filter.mesh.vertexCount;
+        int numOfVertices = filter.sharedMesh.vertexCount;
         int howManyOfThis = Mathf.FloorToInt( _maxVertexPerMesh/numOfVertices);
 		
 
@@ -46,6 +46,8 @@ public class EvilCombineChildren
   		int lastSon =0;
 		
 		if(howManyOfThis<=0){
+			Object.Destroy(_nuWeirdSon);
+			Object.Destroy(singleInstance);
 			return;
 		}
 		
@@ -56,8 +58,10 @@ public class EvilCombineChildren
             mySonIdx = myIdx;
             myIdx = mySonIdx;
 			
-            _nuWeirdSon = new GameObject( _prefab + "(father" +lastSon+ ")");
-            _nuWeirdSon.transform.parent= _father; 
+            if(mySonIdx < howManyTotal){
+                _nuWeirdSon = new GameObject( _prefab + "(father" +(lastSon + 1)+ ")");
+                _nuWeirdSon.transform.parent= _father; 
+            }
             lastSon++;
         }
 		

@@ -19,7 +19,8 @@ public class FixedPosToCamera : MonoBehaviour {
 
 	void Start () {
 		myCam = Camera.main;
-		camTrans = myCam.transform;
+		if (myCam != null)
+			camTrans = myCam.transform;
 		// The starting world position becomes the offset kept from the camera.
 		myOffset = transform.position;
 	}

@@ -16,6 +16,7 @@ public class Inclinator : MonoBehaviour {
 	void Start () {
 		myTransform = transform;
 		myStartEuler = myTransform.localEulerAngles;
+		curPos = myTransform.position;
 	}
 	
 	/// <summary>

@@ -20,7 +20,7 @@ public class InclinatorPro : MonoBehaviour {
 		
 		// A Slerp factor of deltaTime eases toward the target orientation instead of snapping.
 		transform.rotation = Quaternion.Slerp(transform.rotation,
-			Quaternion.LookRotation(target.transform.position) * Quaternion.Euler(0, 90, 0) *
+			Quaternion.LookRotation(target.transform.position - transform.position) * Quaternion.Euler(0, 90, 0) *
 			Quaternion.Euler( deltaY , 0, 0),
 		Time.deltaTime*1f);
 	}

@@ -15,7 +15,7 @@ public class PlanetLOD : MonoBehaviour {
 	private MeshFilter mfBall;
 	
 	void Start () {
-		currentQuality = -1;
+		myQualityLevel = -1;
 		
 		mfBall = theBall.GetComponent<MeshFilter>();
 	
@@ -81,8 +81,7 @@ public class PlanetLOD : MonoBehaviour {
 		if (elapsed > 1){
 			int qual = QualitySettings.GetQualityLevel();
 			
-			// myQualityLevel starts at 0, so at level 0 setMyLOD is never called and the meshes
-			// stay as assigned in the scene.
+			// myQualityLevel starts at -1, so the first check sets the meshes for any level.
 			if (qual != myQualityLevel){
 				setMyLOD(qual);
 				myQualityLevel = qual;

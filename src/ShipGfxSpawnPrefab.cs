@@ -40,7 +40,8 @@ public class ShipGfxSpawnPrefab : ShipGfxScript {
 		// Rendering is off and the ship is ghosted from the first frame until the timers run out.
 		GameObjectFactory.SetGameObjectRendererRecursive(this.gameObject, false);
 		shipView.logic.ghostMode = true;
-		inOutPrefab = Instantiate(toSpawn, transform.position, transform.rotation) as GameObject;
+		if (toSpawn != null)
+			inOutPrefab = Instantiate(toSpawn, transform.position, transform.rotation) as GameObject;
 	}
 	
 	// Update is called once per frame
@@ -76,6 +77,7 @@ public class ShipGfxSpawnPrefab : ShipGfxScript {
 
 		// t reaches 2 only after both the prefab and visibility steps have fired once each.
 		if (t == 2) {
+			shipView.logic.ghostMode = false;
 			Destroy(this);
 		}
 	}

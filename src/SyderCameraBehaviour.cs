@@ -106,6 +106,7 @@ public class SyderCameraBehaviour : MonoBehaviour {
 				corr = -1;
 			}
 			turbo = false;
+			desiredMaxSpeed = defaultMaxSpeed;
 			sforaX = 0;
 			sforaY = 0;
 		}

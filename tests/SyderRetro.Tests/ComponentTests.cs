@@ -46,6 +46,14 @@ public class ComponentTests
         Host.Run("wait 70");
         Assert.True(planet.Find("Atmosphere").gameObject.activeSelf);
         Assert.Equal("PlanetHI", planet.Find("Ball").GetComponent<MeshFilter>().mesh.name);
+
+        // A level started at the lowest quality gets the low planet too.
+        NewGameTests.BootToIntro(0);
+        QualitySettings.SetQualityLevel(0);
+        NewGameTests.StartTheLevel();
+        planet = GameObject.Find("Planet").transform;
+        Assert.False(planet.Find("Atmosphere").gameObject.activeSelf);
+        Assert.Equal("PlanetLO", planet.Find("Ball").GetComponent<MeshFilter>().mesh.name);
     }
 
     [Fact]
@@ -67,6 +75,22 @@ public class ComponentTests
         Host.Run("wait 60");
         Assert.True(gunship.position.x > before.x && gunship.position.x < 160);
         Assert.Equal(-15f, gunship.position.y, 1f);
+
+        // A second ship on the same waypoints flies its own offset and leaves the first on its path.
+        Host.Run("add Escort ColonialGunshipFlow originWaypointTransform=GunshipFlow sceneDurationInSec=30 deltaPos=0,-30,0", "wait 60");
+        Assert.Equal(-15f, gunship.position.y, 1f);
+        Assert.Equal(-30f, GameObject.Find("Escort").transform.position.y, 1f);
+        Assert.Equal(5f, GameObject.Find("GunshipFlow").transform.Find("F1").position.y, 0.01f);
+    }
+
+    [Fact]
+    public void AnAimerAddedToTheLevelTurnsTowardItsTarget()
+    {
+        NewGameTests.BootToLevel(0);
+        Transform aimer = GameObject.Find("Backdrop").transform, rock = GameObject.Find("Rock").transform;
+        Host.Run("add Backdrop InclinatorPro target=Rock", "wait 600");
+        Quaternion toward = Quaternion.LookRotation(rock.position - aimer.position) * Quaternion.Euler(0, 90, 0);
+        Assert.True(Vector3.Distance(toward * Vector3.forward, aimer.forward) < 0.02f);
     }
 
     [Fact]

@@ -14,7 +14,7 @@ public class NewGameTests
     }
 
     /// <summary>From the main menu to the intro of the level of the given row (unlocked) with the ship of the given row.</summary>
-    static void BootToIntro(int shipRow, int levelRow = 0)
+    internal static void BootToIntro(int shipRow, int levelRow = 0)
     {
         BootToLevelSelection();
         if (levelRow > 0) SyderRetroStats.Self.UnlockLevel("E2-thelongwayhome");
@@ -28,6 +28,12 @@ public class NewGameTests
     internal static void BootToLevel(int shipRow, int levelRow = 0)
     {
         BootToIntro(shipRow, levelRow);
+        StartTheLevel();
+    }
+
+    /// <summary>From the level intro into the level, once the ship is free to fly.</summary>
+    internal static void StartTheLevel()
+    {
         Host.Run("wait 70", "press Return", "press Return", "wait 30", "press Return", "wait 150");
         Assert.IsType<SyderRetroLogicState_Game>(Logic);
     }

@@ -88,6 +88,49 @@ public class WaveTests
     }
 
     [Fact]
+    public void ACircleWaveTurnsAndHoldsStillWhileThePlayerPauses()
+    {
+        NewGameTests.BootToLevel(0);
+        SyderRetroGame.GODMODE = true;
+        FlyTheShipOutOfTheWay();
+        Level.SpawnWave("W_Circle");
+        Host.Run("wait 30");
+        Transform ship = Wave("W_Circle").view.shipViews[0].myTransform;
+        Vector3 before = ship.position;
+        Host.Run("wait 10");
+        Assert.NotEqual(before, ship.position);
+        Host.Run("press Escape", "wait 40");
+        Assert.True(SyderRetroGame.current.paused);
+        before = ship.position;
+        Host.Run("wait 30");
+        Assert.Equal(before, ship.position);
+    }
+
+    [Fact]
+    public void AJellySporeRetreatsFromAShieldedShipThenWavesOnFromWhereItStopped()
+    {
+        NewGameTests.BootToLevel(0);
+        SyderRetroGame.GODMODE = true;
+        LevelLogic.current.SpawnPowerUpOnGameObject("Shield", PlayerViewShip.current.shipGameObject.name);
+        Level.SpawnWave("W_VLine");
+        Host.Run("wait 45");
+        GenericViewShip spore = Wave("W_VLine").view.shipViews.OrderBy(v => System.Math.Abs(Camera.main.WorldToScreenPoint(v.myTransform.position).x - Screen.width / 2)).First();
+        Transform ship = PlayerViewShip.current.shipGameObject.transform;
+        ship.position = spore.myTransform.position + new Vector3(0, 0, 7);
+        Host.Run("wait 1");
+        ship.position = spore.myTransform.position + new Vector3(0, 0, 40);
+        float z = spore.myTransform.position.z;
+        for (int frame = 0; frame < 120; frame++)
+        {
+            Host.Run("wait 1");
+            float dz = spore.myTransform.position.z - z;
+            // A second of steady retreat, then the wave goes on from there, with no jump back.
+            Assert.True(frame < 55 ? dz <= 0.01f : System.Math.Abs(dz) < 4);
+            z = spore.myTransform.position.z;
+        }
+    }
+
+    [Fact]
     public void FixedShipsStayOnTheirPlaceholders()
     {
         NewGameTests.BootToLevel(0);
