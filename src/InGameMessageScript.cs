@@ -7,12 +7,19 @@ public class InGameMessageScript : MonoBehaviour {
 
     protected static int instanceCount = 0;
     protected static int activeInstanceCount = 0;
+    /// <summary>
+    /// The slots, 64 px apart, that live messages hold.
+    /// </summary>
+    protected static System.Collections.Generic.List<int> usedSlots = new System.Collections.Generic.List<int>();
 
     public static void Create(string message, float size_, float time_) {
-        // Each live message is placed 64 px below the last so stacked messages do not overlap;
-        // names use a counter that only goes up so they stay unique.
+        // Each live message takes the first free slot, 64 px below the one above, so stacked
+        // messages do not overlap; names use a counter that only goes up so they stay unique.
+        int slot = 0;
+        while (usedSlots.Contains(slot)) slot++;
+        usedSlots.Add(slot);
         TalriNoLabel label = TalriNoLabel.create(
-            "LGui.InGameMessage" + instanceCount.ToString(), message, 0, activeInstanceCount * 64, null,
+            "LGui.InGameMessage" + instanceCount.ToString(), message, 0, slot * 64, null,
             TalriNoComponent.Align.Middle, TalriNoComponent.Align.Middle
             );
         label.setSkin("DrawMessage");
@@ -48,7 +55,8 @@ public class InGameMessageScript : MonoBehaviour {
                                 TalriNo.instance().destroyGuiComponent("LGui", label.name);
                             }
                             // Freed only after removal, so a new message may reuse the slot of one
-                            // that has gone.
+                            // that has gone, and never that of one still showing.
+                            usedSlots.Remove(slot);
                             activeInstanceCount--;
                         }
 
@@ -58,7 +66,7 @@ public class InGameMessageScript : MonoBehaviour {
 
             );
         instanceCount++;
-        // Counted at creation so the next message goes below this one.
+        // Counts the messages on screen.
         activeInstanceCount++;
     }
 

@@ -90,7 +90,7 @@ public class MiniMapViewerScript : ShipScript
 
 	public override void FixedUpdate () {
 		
-		if (InGameHUD.current == null || shipView.logic.shipDef.ignore) {
+		if (InGameHUD.current == null || (shipView != null && shipView.logic != null && shipView.logic.shipDef.ignore)) {
 			return;
 		}
 
@@ -111,8 +111,7 @@ public class MiniMapViewerScript : ShipScript
 		visible = true;
 
 		// cheap workaround to destroy on recycle the ME
-		if ( shipView == null ) visible = false;
-		if ( shipView.logic == null ) visible = false;
+		if ( shipView == null || shipView.logic == null ) visible = false;
 
 		if ( !LevelView.current.gameArea.Contains( posV ) ) {
 			visible = false;
@@ -490,7 +489,7 @@ public class MiniMapViewerScript : ShipScript
 
 		if (this.targetImage != null) {
 			TalriNo.instance().destroyGuiComponent("miniItem", this.targetImage.name);
-			this.icon = null;
+			this.targetImage = null;
 		}
 
 		if (this.onScreenTarget != null) {
@@ -500,6 +499,7 @@ public class MiniMapViewerScript : ShipScript
 			}
 
 			TalriNo.instance().destroyGuiComponent("miniItem", this.onScreenTarget.name);
+			this.onScreenTarget = null;
 		}
 
 		// Deregistering returns the particle slot and clears isParticle so it is not released
@@ -509,8 +509,11 @@ public class MiniMapViewerScript : ShipScript
 			MiniMapViewerScript.particleMM.deregisterME(this.myInstance);
 			this.myRegistration = -1;
 			this.isParticle = false;
+			this.MMfound = false;
 
 		}
+		// The next visible frame sets the marker up again.
+		initialized = false;
 		DestroyPing();
 
 	}

@@ -55,23 +55,25 @@ public class StateScriptableObjectLogic : telvaTro.States.Stateable
 	
 	/// <summary>
 	/// The current state is destroyed before the new one is created, so its script stops before the
-	/// next state's script starts.
+	/// next state's script starts. An id the definition does not hold leaves the current state running.
 	/// </summary>
 	public void 		ChangeState(object id)
 	{
+		// Concatenating with an empty string turns any id into a string key for ByID.
+		string			sid = string.Empty + id;
+		
+		if(!Def.ByID.ContainsKey(sid))
+		{
+			Trace.LogError("state '" + sid + "' not found");
+			return;
+		}
+		
 		if(StateManager.Current != null)
 		{
 			StateManager.Current.Destroy();
 		}
 		
-		// Concatenating with an empty string turns any id into a string key for ByID.
-		string			sid = string.Empty + id;
 		CurrentStateID = sid;
-		
-		if(!Def.ByID.ContainsKey(sid))
-		{
-			Trace.LogError("state '" + sid + "' not found");
-		}
 		
 		StateScriptableObjectStateDef		stateDef = Def.ByID[ sid ];
 		

@@ -42,6 +42,7 @@ public class TextTypingFxNEWGUIScript : MonoBehaviour {
         myText = text;
         if (tm != null) {
             tm.text = string.Empty;
+            tm.setText(tm.text);
         }
 
         elapsed = 0;

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 /// <summary>
 /// Builds the parallax scenery from the rule file: each simple rule scatters one prefab over a
 /// range of chunks, and the results are merged into meshes.
@@ -137,6 +138,7 @@ public class Xeveler2 : MonoBehaviour {
 		prefabsObjsPerName = new Dictionary<string, UnityEngine.Object>();
 		
 		LoadCFG();
+		if (cfgFile == null) return;
 		
 		//parse the CFG file
 		
@@ -427,15 +429,15 @@ public class Xeveler2 : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// "a,b" gives a, and "a" alone gives a. Parsing uses the current culture's number format.
+	/// "a,b" gives a, and "a" alone gives a. Numbers are written with a dot, whatever the culture.
 	/// </summary>
 	private float myGetMin (string _in) {
 		float _out = 0; 
 		int commaIndex = _in.IndexOf(",");
 		if (commaIndex > 0) {
-			_out = Convert.ToSingle(_in.Substring(0, commaIndex).Trim());
+			_out = Convert.ToSingle(_in.Substring(0, commaIndex).Trim(), CultureInfo.InvariantCulture);
 		} else {
-			_out = Convert.ToSingle(_in.Trim());
+			_out = Convert.ToSingle(_in.Trim(), CultureInfo.InvariantCulture);
 		}
 		return _out;
 	}
@@ -446,31 +448,31 @@ public class Xeveler2 : MonoBehaviour {
 		// Without a comma IndexOf is -1, so the whole string is parsed: "3" gives min and max 3,
 		// and "2,5" gives 2 and 5.
 		if (commaIndex != 0) {
-			_out = Convert.ToSingle(_in.Substring(commaIndex + 1).Trim());
+			_out = Convert.ToSingle(_in.Substring(commaIndex + 1).Trim(), CultureInfo.InvariantCulture);
 		} else {
-			_out = Convert.ToSingle(_in.Trim());
+			_out = Convert.ToSingle(_in.Trim(), CultureInfo.InvariantCulture);
 		}
 		return _out;
 	}
 	
 	/// <summary>
 	/// Expects four comma-separated values such as "0.2,0.3,0.4,1"; anything after the third comma
-	/// goes into w.
+	/// goes into w, and with fewer values the vector stays zero.
 	/// </summary>
 	private Vector4 myGetVector4 (string _in) {
 		Vector4 _out = Vector4.zero;
 		int commaIndex1 = _in.IndexOf(",");
 		int commaIndex2 = _in.IndexOf(",", commaIndex1 + 1);
 		int commaIndex3 = _in.IndexOf(",", commaIndex2 + 1);
-		if (commaIndex1 != 0 && commaIndex2 != 0 && commaIndex3 != 0) {
+		if (commaIndex1 > 0 && commaIndex2 > 0 && commaIndex3 > 0) {
 			string x = _in.Substring(0, commaIndex1);
-			_out.x = Convert.ToSingle(x.Trim());
+			_out.x = Convert.ToSingle(x.Trim(), CultureInfo.InvariantCulture);
 			string y = _in.Substring(commaIndex1+1, commaIndex2 - commaIndex1-1);
-			_out.y = Convert.ToSingle(y.Trim());
+			_out.y = Convert.ToSingle(y.Trim(), CultureInfo.InvariantCulture);
 			string z = _in.Substring(commaIndex2+1, commaIndex3 - commaIndex2-1);
-			_out.z = Convert.ToSingle(z.Trim());
+			_out.z = Convert.ToSingle(z.Trim(), CultureInfo.InvariantCulture);
 			string w = _in.Substring(commaIndex3+1);
-			_out.w = Convert.ToSingle(w.Trim());
+			_out.w = Convert.ToSingle(w.Trim(), CultureInfo.InvariantCulture);
 		}
 
 		return _out;
@@ -649,7 +651,7 @@ public class Xeveler2 : MonoBehaviour {
 						continue;
 					}
 					int spaceIndex = currentLine.IndexOf(" ");
-					if (spaceIndex != 0) {
+					if (spaceIndex > 0) {
 						subcmd = currentLine.Substring(0, spaceIndex).Trim();
 						par = currentLine.Substring(spaceIndex).Trim();
 						

@@ -34,6 +34,19 @@ public class ComponentTests
     }
 
     [Fact]
+    public void UnderACommaDecimalCultureTheDataReadsAsWritten()
+    {
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        try
+        {
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("it-IT");
+            NewGameTests.BootToLevel(0);
+            Assert.Equal(1.5f, Camera.main.GetComponent<GlowEffect>().glowIntensity);
+        }
+        finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+    }
+
+    [Fact]
     public void ThePlanetDropsItsAtmosphereAtLowQuality()
     {
         NewGameTests.BootToLevel(0);

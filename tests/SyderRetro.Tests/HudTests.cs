@@ -86,6 +86,24 @@ public class HudTests
     }
 
     [Fact]
+    public void AShipTargetedUntargetedAndTargetedAgainKeepsItsMinimapMarkerAndCallout()
+    {
+        WaveLogic wave = CombatTests.PlayE1UntilTheLineComes();
+        Host.Run("wait 30");
+        MiniMapViewerScript marker = wave.view.shipViews[0].shipGameObject.GetComponent<MiniMapViewerScript>();
+        foreach (string target in new[] { "true", "false", "true" })
+        {
+            wave.Target(target, "Line");
+            Host.Run("wait 2");
+            if (target == "false") continue;
+            // A targeted ship's marker is its big dot, and it has a callout on screen or an arrow off it.
+            Assert.NotNull(Box("minimapitem" + marker.myInstance));
+            string[] pointed = UnityEngine.Hosting.Player.Objects("minimaptarget").Select(r => System.Text.RegularExpressions.Regex.Match(r, @"\d+$").Value).Distinct().ToArray();
+            Assert.Equal(wave.shipLogics.Count, pointed.Length);
+        }
+    }
+
+    [Fact]
     public void ABossShowsItsHpBarThatShrinksAsItIsHit()
     {
         NewGameTests.BootToLevel(0, 1);

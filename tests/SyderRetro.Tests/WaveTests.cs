@@ -42,6 +42,10 @@ public class WaveTests
         NewGameTests.BootToLevel(0);
         FlyTheShipOutOfTheWay();
         SyderRetroGame.GODMODE = true;
+        // A state the level does not hold is refused, and the level's script runs on.
+        string state = Level.CurrentStateID;
+        Level.ChangeState("NoSuchState");
+        Assert.Equal(state, Level.CurrentStateID);
         Assert.Null(Wave("W_HLine"));
         Assert.True(Host.RunUntil(() => Wave("W_HLine") != null, 1200));
         Assert.InRange(Level.timeLine.time, 15, 15.2f);

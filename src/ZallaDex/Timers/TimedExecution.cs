@@ -32,9 +32,9 @@ namespace ZallaDex.Timers
 			
 			if (elapsed*1000 >= msec)
 			{
-				// Sets elapsed to msec/1000 minus elapsed, which is zero or negative; with 100 ms
-				// and 0.12 s elapsed it becomes -0.02, delaying the next call by that overshoot.
-				elapsed = msec/1000f - elapsed;
+				// Keeps the overshoot: with 100 ms and 0.12 s elapsed it becomes 0.02, so the next call
+				// comes that much sooner and the rate holds.
+				elapsed -= msec/1000f;
                 toCall();
 				
 				return true;
@@ -65,7 +65,7 @@ namespace ZallaDex.Timers
 			// At most one call fires per invocation, even if several periods passed.
 			if (elapsed*1000 >= msec)
 			{
-				elapsed = msec/1000f - elapsed;
+				elapsed -= msec/1000f;
 				
 				// Even passes call the first delegate, odd passes the second, starting with the
 				// first.

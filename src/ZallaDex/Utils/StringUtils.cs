@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 namespace ZallaDex.Utils
@@ -5,8 +6,8 @@ namespace ZallaDex.Utils
 	public class StringUtils
 	{
 		/// <summary>
-		/// Parses "x,y,z"; empty input or a count other than three yields zero, but a bad number
-		/// throws from float.Parse, which uses the current culture.
+		/// Parses "x,y,z" written with dots, whatever the culture; empty input or a count other than
+		/// three yields zero, but a bad number throws from float.Parse.
 		/// </summary>
 		public static Vector3 stringToVector3(string v)
 		{
@@ -18,7 +19,7 @@ namespace ZallaDex.Utils
 			if (coordinates.Length != 3)	
 				return Vector3.zero;
 				
-			return new Vector3( float.Parse(coordinates[0]), float.Parse(coordinates[1]), float.Parse(coordinates[2]) );
+			return new Vector3( float.Parse(coordinates[0], CultureInfo.InvariantCulture), float.Parse(coordinates[1], CultureInfo.InvariantCulture), float.Parse(coordinates[2], CultureInfo.InvariantCulture) );
 		}
 	}
 }
