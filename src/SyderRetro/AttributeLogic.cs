@@ -42,12 +42,12 @@ namespace  SyderRetro{
 			set{
 				var oldValue = _floatValue;
 				_floatValue = value;
-				// Assigning an equal value raises no event and leaves the reached range unchanged.
+				// Assigning an equal value raises no event; the reached range takes in every value.
 				if(oldValue!=_floatValue){
 					if(OnValueChange!=null) OnValueChange(oldValue, _floatValue);
-					if(_floatValue>_maxFloatValue) _maxFloatValue = _floatValue;
-					if(_floatValue<_minFloatValue) _minFloatValue = _floatValue;
 				}
+				if(_floatValue>_maxFloatValue) _maxFloatValue = _floatValue;
+				if(_floatValue<_minFloatValue) _minFloatValue = _floatValue;
 			}
 		}
 
@@ -82,11 +82,11 @@ namespace  SyderRetro{
 
 		public void RevertToDef()
 		{
-			// Only "Float" attributes are reset; other types keep their value. float.Parse throws
-			// on bad text.
+			// Only "Float" attributes are reset; other types keep their value. The value is written
+			// with a dot, and bad text throws.
 			if(type=="Float")
 			{
-				_originalFloatValue = float.Parse(def.valueString);
+				_originalFloatValue = telvaTro.XMLScript.ScriptUtils.float_Parse(def.valueString);
 				floatValue = _originalFloatValue;
 			}
 		}

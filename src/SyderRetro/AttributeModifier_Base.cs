@@ -93,14 +93,17 @@ namespace SyderRetro
 		
 		public void Destroy( )
 		{ 
-			RemoveFromShip( parentShip );		
+			if ( parentShip != null )
+			{
+				RemoveFromShip( parentShip );
+			}
 		}
 		
 		#endregion ( INIT DESTROY )
 		public override void AddToShip( GenericLogicShip ship )
 		{
-			// A modifier whose exclusiveTag matches one already on the ship is not added. The
-			// process is still running, but it does nothing while parentShip is null.
+			// A modifier whose exclusiveTag matches one already on the ship is not added, and its
+			// process stops.
 			if ( !string.IsNullOrEmpty(def.exclusiveTag) )
 			{
 				List< IShipLogicComponent> components = ship.GetComponentsOfType( typeof( AttributeModifier_Base) );
@@ -108,6 +111,7 @@ namespace SyderRetro
 				{
 					if ( amb.def.exclusiveTag == def.exclusiveTag )
 					{
+						ApplicationManager.Stop( this );
 						return;
 					}
 				}
@@ -122,12 +126,12 @@ namespace SyderRetro
 				// Runs once on the first update that has a ship, because parsing needs parentShip
 				// and the def strings.
 				_isOneShot 	= _def.effectString == "OneShot";
-				_duration 	= float.Parse( _def.durationString );
+				_duration 	= telvaTro.XMLScript.ScriptUtils.float_Parse( _def.durationString );
 
 				_attributeToModify = parentShip.attributes.GetAttribute( _def.attributeToChange );
 
 				_operation 	= _def.operationString.ToLower();
-				_val 		= float.Parse( _def.valueString );
+				_val 		= telvaTro.XMLScript.ScriptUtils.float_Parse( _def.valueString );
 
 				_endString 	= _def.endString.ToLower();
 
@@ -199,11 +203,9 @@ namespace SyderRetro
 				break;
 			}
 			
-			// The delta is recorded before clamping, so a rollback can undo more than was actually
-			// applied.
-			float valDelta	= valueAfter;
+			// The delta is recorded after clamping, so a rollback undoes what was actually applied.
 			valueAfter = UnityEngine.Mathf.Clamp( valueAfter, _attributeToModify.def.minFloatValue, _attributeToModify.def.maxFloatValue );
-			_valueDelta += ( valDelta - valueBefore );
+			_valueDelta += ( valueAfter - valueBefore );
 			
 			_attributeToModify.floatValue = valueAfter;			
 		

@@ -66,14 +66,11 @@ namespace  SyderRetro{
 		}
 
 		public void SetFloat(string attributeName, float val){
-		    // A new entry here has no def and is added to _floats only, so HasAttribute, Serialize
-		    // and reverting skip it.
+		    // A new entry is the group's attribute of that name, so HasAttribute, Serialize and
+		    // CopyFrom see it too.
 		    if (!_floats.ContainsKey(attributeName))
 		    {
-		        AttributeLogic attr = new AttributeLogic();
-		        attr.name = attributeName;
-		        attr.floatValue = val;
-		        _floats[attributeName] = attr;
+		        _floats[attributeName] = GetAttribute(attributeName);
 		    }
             _floats[attributeName].floatValue = val;
 		}
@@ -112,29 +109,29 @@ namespace  SyderRetro{
 
 		public void AddToAttribute(string attributeName, string val)
 		{
-			GetAttribute(attributeName).floatValue = GetAttribute(attributeName).floatValue + float.Parse(val);
+			GetAttribute(attributeName).floatValue = GetAttribute(attributeName).floatValue + telvaTro.XMLScript.ScriptUtils.float_Parse(val);
 		}	
 
 		public void SubFromAttribute(string attributeName, string val)
 		{
-			GetAttribute(attributeName).floatValue = GetAttribute(attributeName).floatValue - float.Parse(val);
+			GetAttribute(attributeName).floatValue = GetAttribute(attributeName).floatValue - telvaTro.XMLScript.ScriptUtils.float_Parse(val);
 		}	
 
 		public void MulAttribute(string attributeName, string val)
 		{
-			GetAttribute(attributeName).floatValue = GetAttribute(attributeName).floatValue * float.Parse(val);
+			GetAttribute(attributeName).floatValue = GetAttribute(attributeName).floatValue * telvaTro.XMLScript.ScriptUtils.float_Parse(val);
 		}	
 
 		public void DivAttribute(string attributeName, string val)
 		{
 		    // Only the literal "0" is skipped; "0.0" still divides, giving infinity or NaN.
 		    if (val.Trim() == "0") return;
-			GetAttribute(attributeName).floatValue = GetAttribute(attributeName).floatValue / float.Parse(val);
+			GetAttribute(attributeName).floatValue = GetAttribute(attributeName).floatValue / telvaTro.XMLScript.ScriptUtils.float_Parse(val);
 		}	
 		
 		public void SetAttribute(string attributeName, string val)
 		{
-			GetAttribute(attributeName).floatValue = float.Parse(val);
+			GetAttribute(attributeName).floatValue = telvaTro.XMLScript.ScriptUtils.float_Parse(val);
 		}	
 		
 		public string Serialize(){

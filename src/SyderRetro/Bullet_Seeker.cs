@@ -87,6 +87,7 @@ public class Bullet_Seeker : Bullet
             _bulletGO.SetActiveRecursively(true);
             _lifeTime = 0;
             _mustDestroy = false;
+            _defaultDirectionFlag = true;
         }
         protected override void InitializeOwner()
         {

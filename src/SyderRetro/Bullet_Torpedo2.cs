@@ -46,6 +46,7 @@ namespace SyderRetro
 			_bulletGO.SetActiveRecursively(true);
 			_lifeTime = 0f;
 			_mustDestroy = false;
+			_realSpeed = 0f;
 		}
 		
 		//Override

@@ -56,9 +56,8 @@ namespace SyderRetro
                 {
                     if ( _trembleCount >= 0f )
                     {
-                        // Integer Random.Range(-1,1) returns only -1 or 0, so the jitter is
-                        // one-sided.
-                        _shipGameObject.transform.position = _originalPosition + new Vector3( Random.Range(-1,1) * _trembleCount, 0f, Random.Range(-1,1) * _trembleCount );
+                        // The jitter goes either way around the original position.
+                        _shipGameObject.transform.position = _originalPosition + new Vector3( Random.Range(-1f,1f) * _trembleCount, 0f, Random.Range(-1f,1f) * _trembleCount );
                     }
                     else
                     {

@@ -153,12 +153,12 @@ namespace SyderRetro{
             }
 
 
-            // _canUseWeapon is false outside gameplay; the shooter type is not null-checked, so a
-            // missing class makes AddComponent fail.
+            // _canUseWeapon is false outside gameplay; a shooter class that is not found adds no
+            // shooter.
             if(_canUseWeapon) { //Not in menu
 
                 Type shooterClassType = ReflectionUtils.GetTypeUsingAssembly(logic.shipDef.ShooterScript.ClassName, this);
-                ShipScript shooterScript = _shipGameObject.AddComponent(shooterClassType) as ShipScript;
+                ShipScript shooterScript = shooterClassType == null ? null : _shipGameObject.AddComponent(shooterClassType) as ShipScript;
                 if(shooterScript != null) {
                     shooterScript.shipView = this;
                 }
@@ -428,9 +428,9 @@ namespace SyderRetro{
 
                 ShieldView shieldView = null;
                 foreach(ShieldView item in _shields) {
-                    // Shield views are matched by view type, not by logic instance, so removing
-                    // one shield drops the first shield view of that class.
-                    if(item.GetType() == viewType) {
+                    // Shield views are matched by their logic instance, so shields sharing a view
+                    // class are removed one by one.
+                    if(item.GetType() == viewType && item.logic == component) {
                         shieldView = item;
                         break;
                     }
@@ -747,11 +747,8 @@ namespace SyderRetro{
             WeaponLogic_Base weaponLogic = otherCollidableBullet.owner.logic;
             GenericLogicShip logicShip = otherCollidableBullet.owner.ownerShip.logic;
 
-            // pointsOnHit is cached from the first bullet's weapon that hits this ship; later hits
-            // from other weapons reuse that first value.
-            if(pointsOnHit==null) {
-                pointsOnHit = weaponLogic.attributes.GetAttribute("PointsOnHit");
-            }
+            // pointsOnHit is read from the weapon of each bullet that hits this ship.
+            pointsOnHit = weaponLogic.attributes.GetAttribute("PointsOnHit");
 
             if(!logic.shipDef.DontAddPointsOnHit && logicShip is PlayerLogicShip) {
                 // Both level stats are looked up together once and cached for the life of this
@@ -897,10 +894,9 @@ namespace SyderRetro{
 
         public void SetPositionWithY(string chunkID, string offsetX, string offsetZ, string HY)
         {
-            // Offsets arrive as strings from scripts; float.Parse uses the current culture and
-            // throws on bad input.
+            // Offsets arrive as strings from scripts, written with a dot; bad input throws.
             myTransform.position = LevelView.current.GetChunkPositionByID(chunkID) +
-                                    new Vector3(float.Parse(offsetX), float.Parse(HY), float.Parse(offsetZ));
+                                    new Vector3(ScriptUtils.float_Parse(offsetX), ScriptUtils.float_Parse(HY), ScriptUtils.float_Parse(offsetZ));
 
         }
 
@@ -924,12 +920,12 @@ namespace SyderRetro{
             script.shipView = this;
 
             script.target_chunkID = chunkID;
-            script.target_chunkID_offsetX = float.Parse(offsetX);
-            script.target_chunkID_offsetY = float.Parse(offsetY);
-            script.target_chunkID_depth = float.Parse(depthVal);
+            script.target_chunkID_offsetX = ScriptUtils.float_Parse(offsetX);
+            script.target_chunkID_offsetY = ScriptUtils.float_Parse(offsetY);
+            script.target_chunkID_depth = ScriptUtils.float_Parse(depthVal);
 
             script.originalSpeed = logic.speed;
-            script.target_speed = float.Parse(speedString);
+            script.target_speed = ScriptUtils.float_Parse(speedString);
         }
 
         public void StopAllMovements()
@@ -948,7 +944,7 @@ namespace SyderRetro{
 
         public void SetRotation(string pitch, string yaw, string roll)
         {
-            myTransform.rotation = Quaternion.Euler(float.Parse(pitch), float.Parse(yaw), float.Parse(roll));
+            myTransform.rotation = Quaternion.Euler(ScriptUtils.float_Parse(pitch), ScriptUtils.float_Parse(yaw), ScriptUtils.float_Parse(roll));
         }
 
         public void RotateTo(string pitch, string yaw, string roll, string duration)
@@ -958,7 +954,7 @@ namespace SyderRetro{
             RotateToScript script = shipGameObject.AddComponent<RotateToScript>();
             script.shipView = this;
 
-            script.duration = float.Parse(duration);
+            script.duration = ScriptUtils.float_Parse(duration);
             script.yawString = yaw;
             script.pitchString = pitch;
             script.rollString = roll;
@@ -975,10 +971,10 @@ namespace SyderRetro{
         public void EaseMove(string x, string y, string z, string duration){
             StopAllMovements();
 
-            float addx = float.Parse(x);
-            float addy = float.Parse(y);
-            float addz = float.Parse(z);
-            float tduration = float.Parse(duration);
+            float addx = ScriptUtils.float_Parse(x);
+            float addy = ScriptUtils.float_Parse(y);
+            float addz = ScriptUtils.float_Parse(z);
+            float tduration = ScriptUtils.float_Parse(duration);
             Vector3 initPos = shipGameObject.transform.position;
             easemx = Easing.easeFloat(initPos.x,initPos.x+addx,tduration,EasingType.InOutQuintic,"shipViewMove")
             .setOnEasingProgressFloat((Easing es, float val) => {
@@ -1013,10 +1009,10 @@ namespace SyderRetro{
         public void EaseRotate(string x, string y, string z, string duration){
             StopAllRotations();
 
-            float addx = float.Parse(x);
-            float addy = float.Parse(y);
-            float addz = float.Parse(z);
-            float tduration = float.Parse(duration);
+            float addx = ScriptUtils.float_Parse(x);
+            float addy = ScriptUtils.float_Parse(y);
+            float addz = ScriptUtils.float_Parse(z);
+            float tduration = ScriptUtils.float_Parse(duration);
             // Euler angles read back from the rotation are normalized to 0–360 and can change
             // branch mid-ease, so separate axis easings can interact.
             Vector3 initRota = shipGameObject.transform.rotation.eulerAngles;
@@ -1052,8 +1048,8 @@ namespace SyderRetro{
             LookAtScript script = shipGameObject.AddComponent<LookAtScript>();
             script.shipView = this;
 
-            script.duration = float.Parse(duration);
-            script.rotationSpeed = float.Parse(rotationSpeedString);
+            script.duration = ScriptUtils.float_Parse(duration);
+            script.rotationSpeed = ScriptUtils.float_Parse(rotationSpeedString);
 
             script.target_gameObject = PlayerViewShip.current.shipGameObject;
         }
@@ -1274,9 +1270,10 @@ namespace SyderRetro{
             if(shipGameObject == null) {
                 return false;
             }
-            // The error is reported, but the lookup that follows still runs with the missing id.
+            // A missing id is reported, and the ship counts as not having exited it.
             if(!LevelView.current.chunks.ContainsKey(id)) {
                 ScriptManager.Error("chunk with id=" + id + " not found");
+                return false;
             }
             ChunkView chunk = LevelView.current.chunks[id];
 

@@ -46,7 +46,7 @@ namespace SyderRetro
 			
 			if ( _lifeTime > _duration )
 			{
-				Destroy();
+				ApplicationManager.Stop( this );
 			}
 		}
 		

@@ -39,8 +39,15 @@ namespace SyderRetro
 			set
 			{
 				_ship = value;
-				// Any assignment, null included, switches to the HasShip state.
-				SetUpShip( );
+				// A ship switches to the HasShip state, and null back to Empty.
+				if ( value == null )
+				{
+					InitializePlayer( );
+				}
+				else
+				{
+					SetUpShip( );
+				}
 			}
 
 		}

@@ -10,7 +10,7 @@ namespace SyderRetro
 	{
 		protected int _startCount = 1;
 
-		protected int _lastNotEmptyLevelID = 0;
+		protected Dictionary < string, int > _lastNotEmptyLevelID = new Dictionary<string, int>();
 		protected Dictionary < string, int > _rampCounter = new Dictionary<string, int>();
 		
 		
@@ -65,17 +65,17 @@ namespace SyderRetro
 			}
 
 			int count = _rampCounter[ powerupRampId ];
-			// Counts with no level defined reuse the last non-empty level. That level is shared
-			// across all ramp IDs.
+			// Counts with no level defined reuse the ramp's last non-empty level. Each ramp ID keeps
+			// its own.
 			if ( rampDef.levelsByID.ContainsKey(count) ) 
 			{
 				AddPowerUpLevels( rampDef.levelsByID[ count ] );
-				_lastNotEmptyLevelID = count;
+				_lastNotEmptyLevelID[ powerupRampId ] = count;
 			}
-			else if ( _lastNotEmptyLevelID > 0 )
+			else if ( _lastNotEmptyLevelID.ContainsKey( powerupRampId ) )
 			{
 				// Example: levels 1 and 2 are defined, so the 3rd pickup grants level 2 again.
-				AddPowerUpLevels( rampDef.levelsByID[ _lastNotEmptyLevelID ] );
+				AddPowerUpLevels( rampDef.levelsByID[ _lastNotEmptyLevelID[ powerupRampId ] ] );
 			}
 			_rampCounter[ powerupRampId ] ++ ;
 		}
@@ -98,7 +98,7 @@ namespace SyderRetro
 		public void Reset()
 		{
 			_rampCounter = new Dictionary < string, int >();
-			_lastNotEmptyLevelID = 0;
+			_lastNotEmptyLevelID = new Dictionary < string, int >();
 		}
 
 		#region TO STRING

@@ -29,7 +29,7 @@ namespace SyderRetro
 			float _D = 0f;
             if ( dict.ContainsKey( DISTANCE ) )
             {
-            	_D = float.Parse( dict[DISTANCE] );
+            	_D = telvaTro.XMLScript.ScriptUtils.float_Parse( dict[DISTANCE] );
             }
 
             // Distance offsets the shield along local X; without the key it sits at the ship's
@@ -41,17 +41,16 @@ namespace SyderRetro
 
 
 
-            // A named child overrides the earlier parent and resets the offset, so ShieldDistance
-            // is lost.
+            // A named child overrides the earlier parent; the shield keeps its distance from it.
             if ( dict.ContainsKey( CHILDNAME ) )
             {
                 _shieldGO.transform.parent = _genericShip.shipGameObject.transform.Find( dict[CHILDNAME] );
-                _shieldGO.transform.localPosition = Vector3.zero;
+                _shieldGO.transform.localPosition = new Vector3( _D,0f,0f );
             }
 
             if( dict.ContainsKey( ROTY ) )
             {
-                _shieldGO.transform.localRotation = Quaternion.Euler( 0f,float.Parse(dict[ROTY]),0f );
+                _shieldGO.transform.localRotation = Quaternion.Euler( 0f,telvaTro.XMLScript.ScriptUtils.float_Parse(dict[ROTY]),0f );
             }
         }
         public override void Update()

@@ -75,7 +75,7 @@ namespace SyderRetro
 			if(!string.IsNullOrEmpty(waveDef.duration))
 			{
 				_ignoreDuration = false;
-				_duration = float.Parse(waveDef.duration);
+				_duration = telvaTro.XMLScript.ScriptUtils.float_Parse(waveDef.duration);
 			}
 			
 			ShipRefDef shipRef = waveDef.info.shipRef;

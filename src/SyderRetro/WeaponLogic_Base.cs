@@ -150,7 +150,7 @@ namespace SyderRetro
 
 		public override string ToString()
 		{
-			return "Weapon [" + def.name + "] Time:" + _life + " | #Shooters:" + _def.shooters.Length + "]" ;
+			return "Weapon [" + def.name + "] Time:" + _life + " | #Shooters:" + (_def.shooters == null ? 0 : _def.shooters.Length) + "]" ;
 		}
 	}
 }

@@ -25,6 +25,7 @@ namespace SyderRetro {
 		
 		protected bool _ownerAlreadyEnterOnScreen = false;
 		protected float _ownerAlreadyEnterOnScreenCount = 0;
+		protected int _ownerAlreadyEnterOnScreenFrame = -1;
 		
 		public override void Initialize ()
 		{
@@ -118,7 +119,8 @@ namespace SyderRetro {
 						currentTarget = this.GetTarget();
 					}
 					
-					if (currentTarget.distance > def.fireCheck.targetRange){
+					// The empty target GetTarget gives beyond range has no distance, so it is no target.
+					if (currentTarget.targetGameobject == null || currentTarget.distance > def.fireCheck.targetRange){
 						return false;
 					}
 				}
@@ -138,7 +140,11 @@ namespace SyderRetro {
 					 	return false;
 					}
 					
-					_ownerAlreadyEnterOnScreenCount += Time.deltaTime;
+					// Counted once a frame, however many times the weapon checks in it.
+					if (_ownerAlreadyEnterOnScreenFrame != Time.frameCount){
+						_ownerAlreadyEnterOnScreenCount += Time.deltaTime;
+						_ownerAlreadyEnterOnScreenFrame = Time.frameCount;
+					}
 					if (_ownerAlreadyEnterOnScreenCount < def.fireCheck.ownerAlreadyEnterOnScreen)
 					{
 						return false;
@@ -185,8 +191,7 @@ namespace SyderRetro {
 			
 			WeaponTarget target = new WeaponTarget(ownerShip.shipGameObject, PlayerViewShip.current.shipGameObject);
 			GameObject closestGameObject = null;
-			// This is a plain distance but is compared with squared distances below, so friendlies
-			// win more easily than by true distance.
+			// A friendly closer than the player is aimed at instead.
 			float closestDistance = target.distance;
 			
 			
@@ -215,7 +220,7 @@ namespace SyderRetro {
 				//EnemyEyeship x EnemyWatcherShip
 				if (ship is FriendlyViewShip){
 						
-						float d = (ship.shipGameObject.transform.position-this.ownerShip.shipGameObject.transform.position).sqrMagnitude;
+						float d = (ship.shipGameObject.transform.position-this.ownerShip.shipGameObject.transform.position).magnitude;
 						if (d < closestDistance){
 							closestDistance = d;
 							closestGameObject = ship.shipGameObject;

@@ -33,7 +33,8 @@ namespace SyderRetro {
 		{
 			base.Fire ();
 			
-			if (!CheckFire()) return;
+			// Inactive during the random start delay, as base.Fire finds it.
+			if (!logic.active || !CheckFire()) return;
 			
 			foreach (BulletShooterView bullet_s in _bulletShooters){
 				Bullet bullet = bullet_s.Fire();

@@ -59,10 +59,10 @@ namespace SyderRetro
 					if (_cameraTwirlPP == null){
 						this._cameraTwirlPP = Camera.main.gameObject.AddComponent<VortexEffect>();
 						this._cameraTwirlPP.shader = Shader.Find("Hidden/Twirt Effect Shader");
-						// Scales the radius by height over width so the twirl stays round on wide
-						// screens.
-						this._cameraAspectFactor = new Vector2((0f + Screen.height)/Screen.width, 1f);
 					}
+					// Scales the radius by height over width so the twirl stays round on wide
+					// screens, whoever added the twirl.
+					this._cameraAspectFactor = new Vector2((0f + Screen.height)/Screen.width, 1f);
 				}
 					_cameraTwirlPP.center = Camera.main.WorldToViewportPoint(_particlesAnimator.gameObject.transform.position);
 					_cameraTwirlPP.angle =  _particles2Animator.sizeGrow * 50;

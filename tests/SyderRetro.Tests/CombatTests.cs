@@ -87,10 +87,89 @@ public class CombatTests
         Pick("Seeker");
         Assert.Equal("SeekerPod", WeaponOfTag("pod"));
         Assert.Equal("PlayerGun", WeaponOfTag("main"));
+        // Ramps count apart: one past its own last level grants that level again, whatever another ramp reached.
+        PowerUpRampDef heal = new PowerUpRampDef { RampID = "heal", levels = new[] { new PowerUpLevelDef { ID = 1, PowerUpDefName = "Health" } } };
+        Ship.powerUpRamp.AddRamp(heal);
         Pick("GunRamp");
         Assert.Equal("PlayerGun2", WeaponOfTag("main"));
         Pick("GunRamp");
         Assert.Equal("PlayerGun3", WeaponOfTag("main"));
+        Ship.health = 50;
+        Ship.powerUpRamp.AddRamp(heal);
+        Host.Run("wait 3");
+        Assert.True(Ship.health > 50);
+
+        // A rolled-back add that the maximum clamps gives back only what it added.
+        Ship.health = 90;
+        new AttributeModifier_Base(new AttributeModifierDef { attributeToChange = "Health", operationString = "add", valueString = "50", effectString = "OneShot", durationString = "0.5", endString = "rollback" }).AddToShip(Ship);
+        Host.Run("wait 3");
+        Assert.Equal(100, Ship.health);
+        Host.Run("wait 40");
+        Assert.Equal(90, Ship.health);
+    }
+
+    [Fact]
+    public void APooledBulletStartsEachShotAsOnItsFirst()
+    {
+        NewGameTests.BootToLevel(0);
+        SyderRetroGame.GODMODE = true;
+        Host.Run("axis Vertical 1 120");
+        Pick("GunRamp");
+        Pick("Seeker");
+        LevelLogic.current.SpawnWave("W_Circle");
+        // Per bullet: how many shots it has started, and where and when the last one was first seen.
+        var shots = new System.Collections.Generic.Dictionary<Bullet, (int count, Vector3 at, int frame)>();
+        var first = new System.Collections.Generic.Dictionary<System.Type, Vector3>();
+        var reused = new System.Collections.Generic.HashSet<System.Type>();
+        Bullet[] before = new Bullet[0];
+        for (int frame = 0; frame < 600; frame++)
+        {
+            Host.Run("hold Space 1");
+            Bullet[] now = BulletFactory.Self._activeBullets.OfType<Bullet>().Where(b => b is Bullet_Torpedo2 || b is Bullet_SpikeDeath || b.GetType() == typeof(Bullet_Seeker)).ToArray();
+            foreach (Bullet b in now.Except(before))
+                shots[b] = (shots.TryGetValue(b, out var shot) ? shot.count + 1 : 1, b.bulletGameObject.transform.position, frame);
+            foreach (Bullet b in now.Where(b => shots[b].frame == frame - 5))
+            {
+                // Five frames in: a seeker still flies its shooter's heading, the others have only just sped up.
+                Transform t = b.bulletGameObject.transform;
+                Vector3 moved = t.position - shots[b].at;
+                Vector3 state = b is Bullet_Seeker ? t.forward : new Vector3(new Vector2(moved.x, moved.z).magnitude < 1 ? 1 : 0, 0, 0);
+                if (shots[b].count == 1) first[b.GetType()] = state;
+                else
+                {
+                    reused.Add(b.GetType());
+                    Assert.Equal(first[b.GetType()], state);
+                }
+            }
+            before = now;
+        }
+        Assert.Equal(3, reused.Count);
+    }
+
+    [Fact]
+    public void AnAimedGunFiresAtTheNearerOfThePlayerAndTheFriendlies()
+    {
+        NewGameTests.BootToLevel(0);
+        SyderRetroGame.GODMODE = true;
+        LevelLogic.current.SpawnWave("W_Fixed");
+        LevelLogic.current.SpawnWave("W_Grid");
+        Host.Run("axis Vertical 1 120");
+        Bullet[] before = new Bullet[0];
+        int atFriends = 0;
+        for (int frame = 0; frame < 600; frame++)
+        {
+            Host.Run("wait 1");
+            Bullet[] now = BulletFactory.Self._activeBullets.OfType<Bullet>().Where(b => b.owner != null && b.owner.ownerShip != null && b.owner.ownerShip.logic.shipDef.ID == "AmgarrStinger").ToArray();
+            foreach (Bullet b in now.Except(before))
+            {
+                Vector3 from = b.owner.ownerShip.myTransform.position;
+                Transform nearest = WaveTests.Ships().Where(s => s is FriendlyViewShip).Select(s => s.myTransform).Append(PlayerViewShip.current.myTransform).OrderBy(t => (t.position - from).magnitude).First();
+                Assert.True(Vector3.Distance((nearest.position - from).normalized, b.bulletGameObject.transform.forward) < 0.05f);
+                if (nearest != PlayerViewShip.current.myTransform) atFriends++;
+            }
+            before = now;
+        }
+        Assert.True(atFriends > 0);
     }
 
     [Fact]

@@ -42,6 +42,7 @@ public class ComponentTests
             System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("it-IT");
             NewGameTests.BootToLevel(0);
             Assert.Equal(1.5f, Camera.main.GetComponent<GlowEffect>().glowIntensity);
+            Assert.Equal(0.3f, AttributesGroupLogic.CreateFromDef(SyderRetroDef.Self.GetBulletDef("PlayerSeeker").attributes).GetFloat("DriveTime", 1));
         }
         finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
     }

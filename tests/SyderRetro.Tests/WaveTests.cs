@@ -9,6 +9,9 @@ public class WaveTests
 
     internal static WaveLogic Wave(string id) { return Level.waves.FirstOrDefault(w => w.waveDef.ID == id); }
 
+    /// <summary>The level's ships in play.</summary>
+    internal static System.Collections.Generic.IEnumerable<GenericViewShip> Ships() { return Level.waves.SelectMany(w => w.view.shipViews).Where(s => s.shipGameObject != null); }
+
     static void FlyTheShipOutOfTheWay() { Host.Run("axis Vertical 1 120"); }
 
     [Fact]
