@@ -75,10 +75,9 @@ namespace SyderRetro
             iconAddValue.setSkin("karnivore16Middle");
             
             
-            // Reads logic, so badges built by the texture-only Create overload have no logic set
-            // here.
+            // Named by the badge class, or by the texture for a badge built from a texture alone.
             TalriNoLabel iconName = TalriNoLabel.create("Badges." + iconGadgetName+"_name",
-                Localization.Self.Get(logic.GetType().Name), 
+                Localization.Self.Get(logic == null ? iconTexture.name : logic.GetType().Name), 
                 100,0, iconGadget ,
                 TalriNoComponent.Align.Middle, TalriNoComponent.Align.Right);
             iconName.setSkin("karnivore64Right");

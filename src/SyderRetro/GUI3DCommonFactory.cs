@@ -144,12 +144,9 @@ public class GUI3DCommonFactory
 		return TextBase2D(x,y,size,msg,"DefaultTextCenter2D");
 	}
 
-	/// <summary>
-	/// This uses the centre-left prefab despite the method name.
-	/// </summary>
 	public static telvaTro.GUI3D.GUI3DTextPrefab2D TextMiddleRight2D(float x, float y, float size, string msg)
 	{
-		return TextBase2D(x,y,size,msg,"DefaultTextCenterLeft2D");
+		return TextBase2D(x,y,size,msg,"DefaultTextCenterRight2D");
 	}
 
 	public static telvaTro.GUI3D.GUI3DTextPrefab2D TextBase2D(float x, float y, float size, string msg, string prefabName)

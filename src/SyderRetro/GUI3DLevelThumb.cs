@@ -63,9 +63,8 @@ namespace SyderRetro
 				string tit = "Title=\"";
 				int titIdx = levelContent.IndexOf(tit);
 				
-				// A match at index 0 is ignored, and title keeps its previous value when no
-				// closing quote follows.
-				if(titIdx>0)
+				// The title keeps its previous value when no closing quote follows.
+				if(titIdx>=0)
 				{
 					titIdx+=tit.Length;
 					levelContent = levelContent.Substring(titIdx); 

@@ -152,7 +152,7 @@ public class GameCameraViewOLD : ICollidable, ISyderRetroView, telvaTro.Services
 			(
 				this.camera.transform.position.x + scrollSpeed * _targetPlayerShip.horizontalDirection * Time.deltaTime
 				, 55 + Mathf.Abs(worldXVp * 3f)
-				, (_targetPlayerShip.shipGameObject.transform.position.z * 1.05f) + 2.5f + (Random.Range(-1, 1) * shakeForce)
+				, (_targetPlayerShip.shipGameObject.transform.position.z * 1.05f) + 2.5f + (Random.Range(-1f, 1f) * shakeForce)
 			)
 			;
 
@@ -207,7 +207,7 @@ public class GameCameraViewOLD : ICollidable, ISyderRetroView, telvaTro.Services
 			(
 				this.camera.transform.position.x + horizontalSpeed
 				, 55 + Mathf.Abs(worldXVp * 3f)
-				, (_targetPlayerShip.shipGameObject.transform.position.z * 1.05f) + 2.5f + (Random.Range(-1, 1) * shakeForce)
+				, (_targetPlayerShip.shipGameObject.transform.position.z * 1.05f) + 2.5f + (Random.Range(-1f, 1f) * shakeForce)
 			)
 			;
 
@@ -259,7 +259,7 @@ public class GameCameraViewOLD : ICollidable, ISyderRetroView, telvaTro.Services
 	/// </summary>
 	public void SetScrollSpeed(string val)
 	{
-		float num = float.Parse(val);
+		float num = telvaTro.XMLScript.ScriptUtils.float_Parse(val);
 		_scrollSpeed = num;
 		_lastScrollSpeed = num;
 	}
@@ -270,7 +270,7 @@ public class GameCameraViewOLD : ICollidable, ISyderRetroView, telvaTro.Services
 	/// </summary>
 	public void SetTempScrollSpeed(string val)
 	{
-		float num = float.Parse(val);
+		float num = telvaTro.XMLScript.ScriptUtils.float_Parse(val);
 		_scrollSpeed = num;
 	}
 	

@@ -99,7 +99,7 @@ public class GameCameraViewOLDER : ICollidable, ISyderRetroView, telvaTro.Servic
 			(
 				this.camera.transform.position.x + _targetPlayerShip.horizontalDirection * scrollSpeed * Time.deltaTime
 				, 215
-				, (_targetPlayerShip.shipGameObject.transform.position.z * 0.01f) + 2.5f + (Random.Range(-1, 1) * shakeForce)
+				, (_targetPlayerShip.shipGameObject.transform.position.z * 0.01f) + 2.5f + (Random.Range(-1f, 1f) * shakeForce)
 			)
 			;
 
@@ -136,7 +136,7 @@ public class GameCameraViewOLDER : ICollidable, ISyderRetroView, telvaTro.Servic
 	
 	public void SetScrollSpeed(string val)
 	{
-		float num = float.Parse(val);
+		float num = telvaTro.XMLScript.ScriptUtils.float_Parse(val);
 		_scrollSpeed = num;
 	}
 }

@@ -112,7 +112,7 @@ public class GameCameraViewSelveza : ICollidable, ISyderRetroView, telvaTro.Serv
 			(
 				shipPosition.x + _targetPlayerShip.GetCurrentMover().SpeedVector.x * CAMERA_HORIZONTAL_OFFSET_BY_SPEED
 				, 55 + Mathf.Abs(worldXVp * 3f) + _zoomValue.x
-				, Mathf.Clamp(shipPosition.z * 1.5f + 2.5f + (UnityEngine.Random.Range(-1, 1) * shakeForce), -34, 41)
+				, Mathf.Clamp(shipPosition.z * 1.5f + 2.5f + (UnityEngine.Random.Range(-1f, 1f) * shakeForce), -34, 41)
 			)
 			;
 		// A lerp factor of 0.3*deltaTime closes about 0.5% of the gap per frame at 60 fps, so
@@ -167,14 +167,14 @@ public class GameCameraViewSelveza : ICollidable, ISyderRetroView, telvaTro.Serv
 	
 	public void SetScrollSpeed(string val)
 	{
-		float num = float.Parse(val);
+		float num = telvaTro.XMLScript.ScriptUtils.float_Parse(val);
 		_scrollSpeed = num;
 		_lastScrollSpeed = num;
 	}
 	
 	public void SetTempScrollSpeed(string val)
 	{
-		float num = float.Parse(val);
+		float num = telvaTro.XMLScript.ScriptUtils.float_Parse(val);
 		_scrollSpeed = num;
 	}
 
@@ -184,12 +184,12 @@ public class GameCameraViewSelveza : ICollidable, ISyderRetroView, telvaTro.Serv
 	/// </summary>
 	public void SetZoom(string val, string time)
 	{
-		float zoomVal = float.Parse(val);
+		float zoomVal = telvaTro.XMLScript.ScriptUtils.float_Parse(val);
 		if (zoomVal < 0)
 			zoomVal *= 30;
 		else 
 			zoomVal *= 100;
-		_zoomTarget = new Vector2(zoomVal, float.Parse(time));
+		_zoomTarget = new Vector2(zoomVal, telvaTro.XMLScript.ScriptUtils.float_Parse(time));
 		_zoomTime = 0;
 	}
 	

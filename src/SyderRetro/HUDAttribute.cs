@@ -83,6 +83,7 @@ namespace SyderRetro
 			}
 			
 			SetText(string.Empty);
+			_timeText.Destroy();
 			// Cleared before base.Destroy so current never hands back a destroyed gadget.
 			_current = null;
 			

@@ -82,6 +82,11 @@ namespace SyderRetro
 				_playerBomb.OnValueChange = _playerBomb.OnValueChange - new AttributeLogic.AttributeEvent(hBombValueChanged);
 			}
 			
+			if( _playerBombNumber != null)
+			{
+				_playerBombNumber.OnValueChange = _playerBombNumber.OnValueChange - new AttributeLogic.AttributeEvent(hBombNumberChanged);
+			}
+			
 			if( _nBombText != null)
 				_nBombText.Destroy();
 			

@@ -58,6 +58,10 @@ namespace SyderRetro
 		
 		public override void Destroy ()
 		{
+			// The icon sits on the GUI layer, not in this gadget, so it goes by hand.
+			if( _icon != null)
+				_icon.Destroy();
+			
 			base.Destroy ();
 		}
 		#endregion 

@@ -65,6 +65,10 @@ namespace SyderRetro
 		
 		public override void Destroy ()
 		{
+			if( _playerHealth != null)
+			{
+				_playerHealth.OnValueChange = _playerHealth.OnValueChange - new AttributeLogic.AttributeEvent(hHealthValueChanged);
+			}
 			base.Destroy ();
 		}
 		

@@ -80,6 +80,7 @@ namespace SyderRetro
 			{
 				_playerHealth.OnValueChange = _playerHealth.OnValueChange - new AttributeLogic.AttributeEvent(hHealthValueChanged);
 			}
+			_playerLifeNumber.OnValueChange = _playerLifeNumber.OnValueChange - new AttributeLogic.AttributeEvent(hLifeValueChanged);
 			DestroyLifeIcons();
 			
 			if( _nLifeText != null)
@@ -99,8 +100,8 @@ namespace SyderRetro
 				PlayerLogicShip ship = SyderRetroGame.current.logic.player.ship;
 				_playerHealth = ship.attributes.GetAttribute("Health");
 				// The maximum is parsed from the definition's value string, so that string must
-				// hold a plain number or Parse throws.
-				_playerHealthMax = float.Parse(_playerHealth.def.valueString);
+				// hold a plain number, written with a dot, or Parse throws.
+				_playerHealthMax = telvaTro.XMLScript.ScriptUtils.float_Parse(_playerHealth.def.valueString);
 				_playerHealth.OnValueChange = _playerHealth.OnValueChange + new AttributeLogic.AttributeEvent(hHealthValueChanged);
 			}
 		}

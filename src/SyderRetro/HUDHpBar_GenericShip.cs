@@ -21,8 +21,10 @@ namespace SyderRetro
 		{
 			this._shipLogic = shipLogic;
 			
-			// Parametri
-			int posY = 128 + instanceCounter * 70;
+			// Parametri: the first free row, so a bar never lands on one still showing.
+			while (usedRows.Contains(_row)) _row++;
+			usedRows.Add(_row);
+			int posY = 128 + _row * 70;
 			int posXFrom = -300;
 			int posXTo = -10;
 			
@@ -35,7 +37,7 @@ namespace SyderRetro
 			label.setSkin("karnivore16Top");
 			
 			instanceNameCounter++;
-			// This counter drops in Destroy so new bars reuse freed rows.
+			// Counts the bars showing; their rows are in usedRows.
 			instanceCounter++;
 			
 			
@@ -56,6 +58,8 @@ namespace SyderRetro
 		
 		private static int instanceCounter;
 		private static int instanceNameCounter = 0;
+		private static System.Collections.Generic.List<int> usedRows = new System.Collections.Generic.List<int>();
+		protected int _row;
 		public void Update()
 		{
 			InitShipHealthPointers();
@@ -63,9 +67,13 @@ namespace SyderRetro
 		
 		public override void Destroy ()
 		{
-			// Frees this row for the next bar; calling Destroy twice would shift later bars up
-			// wrongly.
+			// Frees this row for the next bar, and stops following the ship's health.
 			instanceCounter--;
+			usedRows.Remove(_row);
+			if( _shipHealth != null)
+			{
+				_shipHealth.OnValueChange = _shipHealth.OnValueChange - new AttributeLogic.AttributeEvent(hHealthValueChanged);
+			}
 			
 			if( TalriNo.instance() != null)
 			{

@@ -39,6 +39,7 @@ namespace SyderRetro {
 			_playerStatus.setSpecialName(Localization.Self.Get(_playerShipLogic.shipDef.Info.Special));
 			// Calling the handlers with old == new paints the current values once and, since
 			// neither comparison fires, writes no stats.
+			hHealthValueChanged(_playerHealth.floatValue, _playerHealth.floatValue);
 			hLifeValueChanged(_playerLifeNumber.floatValue, _playerLifeNumber.floatValue);
 			hBombValueChanged(_playerBomb.floatValue, _playerBomb.floatValue);
 			hBombNumberChanged(_playerBombNumber.floatValue, _playerBombNumber.floatValue);
@@ -63,8 +64,8 @@ namespace SyderRetro {
 
 				_playerHealth = _playerShipLogic.attributes.GetAttribute("Health");
 				// Max health comes from parsing the definition's value string, so it must hold a
-				// float; a max of 0 would make the percentage Infinity or NaN.
-				_playerHealthMax = float.Parse(_playerHealth.def.valueString);
+				// float written with a dot; a max of 0 would make the percentage Infinity or NaN.
+				_playerHealthMax = telvaTro.XMLScript.ScriptUtils.float_Parse(_playerHealth.def.valueString);
 				_playerHealth.OnValueChange += hHealthValueChanged;
 
 				_playerLifeNumber = (SyderRetroGame.current.logic.player.ship as GenericLogicShip).attributes.GetAttribute("LifeNumber");

@@ -89,14 +89,14 @@ namespace SyderRetro
 		}
 
 		private SyderRetroLangDictionary GetDictionary(string langID, string dictionaryID){
-			// An unknown dictionary ID throws KeyNotFoundException from
-			// SyderRetroLang.GetDictionary. Get reaches this before any fallback.
+			// An unknown dictionary ID gives null, so Get goes on to its fallback.
 			return GetLang (langID).GetDictionary (dictionaryID);
 		}
 
 
 		private SyderRetroLangWord GetWord(string langID, string dictionaryID, string wordID){
-			return GetDictionary(langID, dictionaryID).GetWord (wordID);
+			SyderRetroLangDictionary dictionary = GetDictionary(langID, dictionaryID);
+			return dictionary == null ? null : dictionary.GetWord (wordID);
 		}
 
 
@@ -125,6 +125,9 @@ namespace SyderRetro
 		}
 
 		public SyderRetroLangDictionary GetDictionary(string dictionaryID){
+			if (!byID.ContainsKey (dictionaryID)) {
+				return null;
+			}
 			return byID [dictionaryID];
 		}
 	}

@@ -99,8 +99,7 @@ namespace SyderRetro
         {
             if (_styleArea != null)
             {
-                // The handler subscribed on line 364 is hStyle.
-                _styleArea.OnUp -= hBack;
+                _styleArea.OnUp -= hStyle;
                 _styleArea.Destroy();
                 _styleArea = null;
             }

@@ -155,8 +155,7 @@ namespace SyderRetro
             }
             if (_styleArea != null)
             {
-                // The handler subscribed on line 606 is hStyle.
-                _styleArea.OnUp -= hBack;
+                _styleArea.OnUp -= hStyle;
                 _styleArea.Destroy();
                 _styleArea = null;
             }

@@ -352,8 +352,8 @@ namespace SyderRetro
 		}
 
 		/// <summary>
-		/// With an unknown name, IndexOf gives -1 and this returns the first level; on the last
-		/// level the index runs past the end and throws.
+		/// With an unknown name, IndexOf gives -1 and this returns the first level; after the last
+		/// level, or in a folder with none, there is no next level and this returns null.
 		/// </summary>
 		public string GetNextLevelName( string folderName, string name ){
 						
@@ -363,6 +363,9 @@ namespace SyderRetro
 
 			int currIndex = _levelsNameByFolder[folderName].IndexOf(name);
 
+			if ( currIndex + 1 >= _levelsNameByFolder[folderName].Count ){
+				return null;
+			}
 			return _levelsNameByFolder[folderName][currIndex+1];
 		}
 

@@ -17,8 +17,8 @@ namespace SyderRetro
 		public float Value
 		{
 			get{
-				// Parsed on every read; an empty or non-numeric value throws.
-				return float.Parse(valueString);
+				// Parsed on every read, written with a dot; an empty or non-numeric value throws.
+				return telvaTro.XMLScript.ScriptUtils.float_Parse(valueString);
 			}
 		}
 	}

@@ -357,9 +357,9 @@ namespace SyderRetro
 				// An empty or missing list is seeded with the config's starting unlocked levels.
 				PlayerPrefs.SetString(LOCKCSV_PLAYERPREFSNAME,SyderRetroDef.Self.Config.UnlockedLevelAtStart);
 			}
-			// This is a substring match, so a name contained in another unlocked name also counts
-			// as unlocked.
-			return !PlayerPrefs.GetString(LOCKCSV_PLAYERPREFSNAME).Contains(levelName);
+			// Names are matched whole, so a name contained in another unlocked name is not unlocked
+			// by it.
+			return System.Array.IndexOf(PlayerPrefs.GetString(LOCKCSV_PLAYERPREFSNAME).Split(','), levelName) < 0;
 		}
 		
 		/// <summary>

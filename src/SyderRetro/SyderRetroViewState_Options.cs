@@ -381,6 +381,7 @@ public class SyderRetroViewState_Options : SyderRetroViewState
 		// back, so the screen change settles first.
 		menu.Destroy();
 		_applyModal.Destroy();
+		_applyModal = null;
 		Resolution r = availableResolutions[this.selectedResolution];
 		OptionsManager.setResolution(r.width, r.height);
 		Easing.easeFloat(5f, 0f, 2f, EasingType.Linear).setOnEasingComplete(delegate() {

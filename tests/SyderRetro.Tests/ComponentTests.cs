@@ -36,10 +36,15 @@ public class ComponentTests
     [Fact]
     public void UnderACommaDecimalCultureTheDataReadsAsWritten()
     {
+        NewGameTests.BootToLevel(0, 1);
+        float zoomed = Camera.main.transform.position.y;
         System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
         try
         {
             System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("it-IT");
+            // E2's script zooms the camera by 0.1.
+            NewGameTests.BootToLevel(0, 1);
+            Assert.Equal(zoomed, Camera.main.transform.position.y, 0.01f);
             NewGameTests.BootToLevel(0);
             Assert.Equal(1.5f, Camera.main.GetComponent<GlowEffect>().glowIntensity);
             Assert.Equal(0.3f, AttributesGroupLogic.CreateFromDef(SyderRetroDef.Self.GetBulletDef("PlayerSeeker").attributes).GetFloat("DriveTime", 1));
