@@ -6,7 +6,6 @@ using UnityEngine;
 public class InGameMessageScript : MonoBehaviour {
 
     protected static int instanceCount = 0;
-    protected static int activeInstanceCount = 0;
     /// <summary>
     /// The slots, 64 px apart, that live messages hold.
     /// </summary>
@@ -57,7 +56,6 @@ public class InGameMessageScript : MonoBehaviour {
                             // Freed only after removal, so a new message may reuse the slot of one
                             // that has gone, and never that of one still showing.
                             usedSlots.Remove(slot);
-                            activeInstanceCount--;
                         }
 
                         );
@@ -66,8 +64,6 @@ public class InGameMessageScript : MonoBehaviour {
 
             );
         instanceCount++;
-        // Counts the messages on screen.
-        activeInstanceCount++;
     }
 
 }

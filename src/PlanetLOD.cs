@@ -8,7 +8,6 @@ public class PlanetLOD : MonoBehaviour {
 
 	private float elapsed = 0;
 	
-	private int currentQuality;
 	
 	private int myQualityLevel;
 	

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using System.Globalization;
+using telvaTro.XMLScript;
 /// <summary>
 /// Builds the parallax scenery from the rule file: each simple rule scatters one prefab over a
 /// range of chunks, and the results are merged into meshes.
@@ -435,9 +435,9 @@ public class Xeveler2 : MonoBehaviour {
 		float _out = 0; 
 		int commaIndex = _in.IndexOf(",");
 		if (commaIndex > 0) {
-			_out = Convert.ToSingle(_in.Substring(0, commaIndex).Trim(), CultureInfo.InvariantCulture);
+			_out = ScriptUtils.float_Parse(_in.Substring(0, commaIndex));
 		} else {
-			_out = Convert.ToSingle(_in.Trim(), CultureInfo.InvariantCulture);
+			_out = ScriptUtils.float_Parse(_in);
 		}
 		return _out;
 	}
@@ -448,9 +448,9 @@ public class Xeveler2 : MonoBehaviour {
 		// Without a comma IndexOf is -1, so the whole string is parsed: "3" gives min and max 3,
 		// and "2,5" gives 2 and 5.
 		if (commaIndex != 0) {
-			_out = Convert.ToSingle(_in.Substring(commaIndex + 1).Trim(), CultureInfo.InvariantCulture);
+			_out = ScriptUtils.float_Parse(_in.Substring(commaIndex + 1));
 		} else {
-			_out = Convert.ToSingle(_in.Trim(), CultureInfo.InvariantCulture);
+			_out = ScriptUtils.float_Parse(_in);
 		}
 		return _out;
 	}
@@ -466,13 +466,13 @@ public class Xeveler2 : MonoBehaviour {
 		int commaIndex3 = _in.IndexOf(",", commaIndex2 + 1);
 		if (commaIndex1 > 0 && commaIndex2 > 0 && commaIndex3 > 0) {
 			string x = _in.Substring(0, commaIndex1);
-			_out.x = Convert.ToSingle(x.Trim(), CultureInfo.InvariantCulture);
+			_out.x = ScriptUtils.float_Parse(x);
 			string y = _in.Substring(commaIndex1+1, commaIndex2 - commaIndex1-1);
-			_out.y = Convert.ToSingle(y.Trim(), CultureInfo.InvariantCulture);
+			_out.y = ScriptUtils.float_Parse(y);
 			string z = _in.Substring(commaIndex2+1, commaIndex3 - commaIndex2-1);
-			_out.z = Convert.ToSingle(z.Trim(), CultureInfo.InvariantCulture);
+			_out.z = ScriptUtils.float_Parse(z);
 			string w = _in.Substring(commaIndex3+1);
-			_out.w = Convert.ToSingle(w.Trim(), CultureInfo.InvariantCulture);
+			_out.w = ScriptUtils.float_Parse(w);
 		}
 
 		return _out;

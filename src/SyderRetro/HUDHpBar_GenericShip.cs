@@ -37,8 +37,6 @@ namespace SyderRetro
 			label.setSkin("karnivore16Top");
 			
 			instanceNameCounter++;
-			// Counts the bars showing; their rows are in usedRows.
-			instanceCounter++;
 			
 			
 			Easing.easeFloat(posXFrom,-100 - 3,1f,EasingType.InOutCubic).setOnEasingProgressFloat(delegate(Easing es, float val){
@@ -56,7 +54,6 @@ namespace SyderRetro
 			});
 		}
 		
-		private static int instanceCounter;
 		private static int instanceNameCounter = 0;
 		private static System.Collections.Generic.List<int> usedRows = new System.Collections.Generic.List<int>();
 		protected int _row;
@@ -68,7 +65,6 @@ namespace SyderRetro
 		public override void Destroy ()
 		{
 			// Frees this row for the next bar, and stops following the ship's health.
-			instanceCounter--;
 			usedRows.Remove(_row);
 			if( _shipHealth != null)
 			{

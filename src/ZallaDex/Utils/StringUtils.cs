@@ -1,4 +1,4 @@
-using System.Globalization;
+using telvaTro.XMLScript;
 using UnityEngine;
 
 namespace ZallaDex.Utils
@@ -7,7 +7,7 @@ namespace ZallaDex.Utils
 	{
 		/// <summary>
 		/// Parses "x,y,z" written with dots, whatever the culture; empty input or a count other than
-		/// three yields zero, but a bad number throws from float.Parse.
+		/// three yields zero, but a bad number throws.
 		/// </summary>
 		public static Vector3 stringToVector3(string v)
 		{
@@ -19,7 +19,7 @@ namespace ZallaDex.Utils
 			if (coordinates.Length != 3)	
 				return Vector3.zero;
 				
-			return new Vector3( float.Parse(coordinates[0], CultureInfo.InvariantCulture), float.Parse(coordinates[1], CultureInfo.InvariantCulture), float.Parse(coordinates[2], CultureInfo.InvariantCulture) );
+			return new Vector3( ScriptUtils.float_Parse(coordinates[0]), ScriptUtils.float_Parse(coordinates[1]), ScriptUtils.float_Parse(coordinates[2]) );
 		}
 	}
 }
