@@ -89,7 +89,7 @@ public class CPUMover : MonoBehaviour, IMover
 
         customFlipRect = formation.wave.customFlipRect;
         // Read every frame because the wave rect is rebuilt here and cleared to zero by bounces.
-        customFlipRectSet = (customFlipRect.width == 0) ? false : true;
+        customFlipRectSet = customFlipRect.width != 0;
 
 
         EdgeBounceUpdate();
@@ -116,7 +116,7 @@ public class CPUMover : MonoBehaviour, IMover
 
       public void FireEventToParentWave(string message)
     {
-        IEventManager events = ApplicationManager.Services.Get<IEventManager>() as IEventManager;
+        IEventManager events = ApplicationManager.Services.Get<IEventManager>();
         events.WriteEvent(this.formation.wave.logic, message);
     }
 
@@ -380,8 +380,8 @@ public class CPUMover : MonoBehaviour, IMover
         // The ray vector is already scaled by DodgeRayDistance, so x is scaled by it twice here.
         float xplus = moveVector.x * _dodgeRayDistance;
 
-        Vector3 tarVec = new Vector3((float) xplus, (float) 0, zOffset);
-        Vector2 tar2D = new Vector2((float) xplus, zOffset).normalized;
+        Vector3 tarVec = new Vector3(xplus, 0, zOffset);
+        Vector2 tar2D = new Vector2(xplus, zOffset).normalized;
 
         //This offset is because the shipView.horizontal is not a [1,0], is a [1,1]
         float offRad = Vector2.Angle(Vector3.right * formation.shipView.horizontalDirection, tar2D) * Mathf.Deg2Rad;

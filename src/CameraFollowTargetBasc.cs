@@ -41,7 +41,6 @@ public class CameraFollowTargetBasc : MonoBehaviour
 	void Update () {
 		// Adds a lead ahead of the target proportional to its x velocity, then smooths x over 0.5
 		// s.
-		Vector2 pos = Camera.main.WorldToScreenPoint(target.position);
 		Vector2 vpos = Camera.main.WorldToViewportPoint(target.position); // squish vpos.x tra 0 e 1 in -1 e +1 -> basta fare (n-0.5)*2
 		// Viewport x 0..1 is remapped to -1..1, so 0.75 gives 0.5; height rises as the target
 		// nears either edge.

@@ -74,7 +74,6 @@ public class CameraWalkerMultiTarget:MonoBehaviour {
 					// The int Range excludes the upper bound, so every index of lookatObjects can
 					// be chosen.
 					currentObj = UnityEngine.Random.Range(0,lookatObjects.Length);
-					Vector3 ptogoto = lookatObjects[currentObj].position;
 					oldlook = newlook;
 					newlook = lookatObjects[currentObj].transform.position;
 					positioning = true;

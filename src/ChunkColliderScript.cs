@@ -31,7 +31,7 @@ public class ChunkColliderScript : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		_eventManager = ApplicationManager.Services.Get<IEventManager>() as IEventManager;
+		_eventManager = ApplicationManager.Services.Get<IEventManager>();
 	}
 	
 	// Update is called once per frame

@@ -30,7 +30,7 @@ public class FormationScript_Grid : FormationScript {
         myFormationPosition = new Vector3(offsetx + (fdx * dy), 0, offsety + (fdy * dx - (colSize * fdy / 2)));
 
         float FormationRandomDX = float.Parse(GetTemplateParam("FormationRandomDX", "0"));
-        float FormationRandomDY = float.Parse(GetTemplateParam("FormationRandomDY", "0"));;
+        float FormationRandomDY = float.Parse(GetTemplateParam("FormationRandomDY", "0"));
 
         // Jitter is drawn once per setup, so a ship keeps the same offset for its whole life.
         randomDelta = new Vector3(UnityEngine.Random.Range(-FormationRandomDX, FormationRandomDX), 0, UnityEngine.Random.Range(-FormationRandomDY, FormationRandomDY));
@@ -39,10 +39,8 @@ public class FormationScript_Grid : FormationScript {
     Vector3 myFormationPosition = Vector3.zero;
 
     public override Vector3 GetMyPosition() {
-        Vector3 w = GetPositionLookUp() + mover.GetStartOffset()
+        return GetPositionLookUp() + mover.GetStartOffset()
                     + verticalOffset + randomDelta ;
-
-        return w;
     }
 
     public override Vector3 GetPositionLookUp() {

@@ -20,7 +20,7 @@ public class FormationScript_HorizontalLine : FormationScript {
         myFormationPosition = new Vector3(offset + distance * index, 0, 0);
 
         float FormationRandomDX = float.Parse(GetTemplateParam("FormationRandomDX", "0"));
-        float FormationRandomDY = float.Parse(GetTemplateParam("FormationRandomDY", "0"));;
+        float FormationRandomDY = float.Parse(GetTemplateParam("FormationRandomDY", "0"));
 
         // Unlike the grid and line formations, the random range here is halved: FormationRandomDX
         // 4 gives jitter in -2..2.

@@ -24,7 +24,7 @@ public class FormationScript_Line : FormationScript {
         myFormationPosition = new Vector3(offsetx + fdx * index, 0, offsety + fdy * index);
 
         float FormationRandomDX = float.Parse(GetTemplateParam("FormationRandomDX", "0"));
-        float FormationRandomDY = float.Parse(GetTemplateParam("FormationRandomDY", "0"));;
+        float FormationRandomDY = float.Parse(GetTemplateParam("FormationRandomDY", "0"));
 
         // Full-range jitter: FormationRandomDX 4 gives -4..4, picked once at setup.
         randomDelta = new Vector3(UnityEngine.Random.Range(-FormationRandomDX, FormationRandomDX), 0, UnityEngine.Random.Range(-FormationRandomDY, FormationRandomDY));
@@ -36,10 +36,8 @@ public class FormationScript_Line : FormationScript {
     Vector3 myFormationPosition = Vector3.zero;
 
     public override Vector3 GetMyPosition() {
-        Vector3 w = GetPositionLookUp() + mover.GetStartOffset()
+        return GetPositionLookUp() + mover.GetStartOffset()
                     + verticalOffset + randomDelta;
-
-        return w;
     }
 
     public override Vector3 GetPositionLookUp() {

@@ -20,7 +20,7 @@ public class LookAtScript : ShipScript
 
     public override void Start()
     {
-        this._eventManager = ApplicationManager.Services.Get<IEventManager>() as IEventManager;
+        this._eventManager = ApplicationManager.Services.Get<IEventManager>();
 
         // Event to fire when is done
         if (this.end_event_source == null)

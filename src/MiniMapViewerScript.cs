@@ -256,7 +256,7 @@ public class MiniMapViewerScript : ShipScript
 
 				// Screen Y is flipped from bottom-origin to top-origin and clamped, then centred
 				// on the 32-pixel icon.
-				int posY = (int)(Screen.height - Mathf.RoundToInt(Mathf.Clamp(shipView.pos2D.y, 0, Screen.height))) - halfSize;
+				int posY = Screen.height - Mathf.RoundToInt(Mathf.Clamp(shipView.pos2D.y, 0, Screen.height)) - halfSize;
 
 				int posX = Mathf.RoundToInt(Mathf.Clamp( shipView.pos2D.x, 0, Screen.width));
 
@@ -293,7 +293,7 @@ public class MiniMapViewerScript : ShipScript
 					targetImage.x = posX;
 
 					// Adds a bobbing offset driven by time; the sign depends on the arrow's width.
-					targetImage.x -= (int) (Mathf.Sin((float)(targetImage.w))*Mathf.Abs(Mathf.Cos(Time.time*5.0f)*120.0f));
+					targetImage.x -= (int) (Mathf.Sin(targetImage.w)*Mathf.Abs(Mathf.Cos(Time.time*5.0f)*120.0f));
 
 					targetImage.y = posY;
 

@@ -25,7 +25,7 @@ public class MoveToChunkScript : ShipScript
     
     public override void Start()
     {
-        this._eventManager = ApplicationManager.Services.Get<IEventManager>() as IEventManager;
+        this._eventManager = ApplicationManager.Services.Get<IEventManager>();
         // Offset y goes into world z; depth goes into world y.
         this._targetPosition = LevelView.current.GetChunkPositionByID(target_chunkID) + new Vector3(target_chunkID_offsetX, target_chunkID_depth, target_chunkID_offsetY);
 

@@ -16,7 +16,7 @@ public class PlayAnimScript : ShipScript
 
     public override void Start()
     {
-        this._eventManager = ApplicationManager.Services.Get<IEventManager>() as IEventManager;
+        this._eventManager = ApplicationManager.Services.Get<IEventManager>();
 
         if (this.end_event_source == null)
         {

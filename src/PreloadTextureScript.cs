@@ -42,7 +42,7 @@ public class PreloadTextureScript : MonoBehaviour {
 			mats.AddRange(new List<Material>(go.renderer.materials));
 		}
 		if(go.GetComponent<ParticleRenderer>() != null){
-			mats.AddRange(new List<Material>((go.GetComponent<ParticleRenderer>() as ParticleRenderer).materials));
+			mats.AddRange(new List<Material>(go.GetComponent<ParticleRenderer>().materials));
 		}
 		if(mats.Count > 0){
 			foreach(Material mat in mats){

@@ -25,7 +25,7 @@ public class RotateToScript : ShipScript
 
     public override void Start()
     {
-        _eventManager = ApplicationManager.Services.Get<IEventManager>() as IEventManager;
+        _eventManager = ApplicationManager.Services.Get<IEventManager>();
         // The three strings must parse as floats, or Start throws.
         _targetRotation = Quaternion.Euler(float.Parse(pitchString), float.Parse(yawString), float.Parse(rollString));
 
@@ -49,8 +49,7 @@ public class RotateToScript : ShipScript
         }
         _time+=Time.deltaTime;
         // Lerp factor grows with elapsed time, so the turn accelerates toward the target.
-        float _RT = _time/duration;
-        gameObject.transform.rotation = Quaternion.Lerp( gameObject.transform.rotation, _targetRotation, _RT * Time.deltaTime );
+        gameObject.transform.rotation = Quaternion.Lerp( gameObject.transform.rotation, _targetRotation, _time/duration * Time.deltaTime );
 
         // Waits one extra second past duration so the lerp can settle before ending.
         if (_time>( duration+1f ))

@@ -80,7 +80,7 @@ public class StateScriptableObjectLogic : telvaTro.States.Stateable
 		CreateStateFromDef(stateDef);
 		
 		// START is written after the change, so it refers to the newly created state.
-		IEventManager eventManager = ApplicationManager.Services.Get<IEventManager>() as IEventManager;
+		IEventManager eventManager = ApplicationManager.Services.Get<IEventManager>();
 		eventManager.WriteEvent(StateManager.Current, "START");
 	}
 	

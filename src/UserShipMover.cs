@@ -67,11 +67,11 @@ public class UserShipMover : ShipScript, IMover
     public override void Start()
     {
         base.Start();
-        this._input = ApplicationManager.Services.Get<ISyderInputManager>() as ISyderInputManager;
+        this._input = ApplicationManager.Services.Get<ISyderInputManager>();
         this._input.OnChangeDirection += hChangeDirection;
         // Screen-space window from 14% to 99% of screen width, e.g. 140 to 990 pixels on a
         // 1000-pixel screen.
-        this.innerEdges = (new Vector2(.14f, .99f)) * (float)Screen.width;
+        this.innerEdges = (new Vector2(.14f, .99f)) * Screen.width;
         this.innerEdgesReal = this.innerEdges;
         UserShipMover.current = this;
 
@@ -196,7 +196,7 @@ public class UserShipMover : ShipScript, IMover
         {
             // Boost grows by hyperSpeedAcceleration per second in the facing direction, and is
             // held within plus or minus maxExtraSpeed below.
-            extraSpeedVect += new Vector3(0f, (hyperSpeedAcceleration * Time.deltaTime) * (float)shipView.horizontalDirection, 0f);
+            extraSpeedVect += new Vector3(0f, (hyperSpeedAcceleration * Time.deltaTime) * shipView.horizontalDirection, 0f);
             extraSpeedOn = shipView.extraSpeedOn = true;
         }
         else
@@ -253,7 +253,6 @@ public class UserShipMover : ShipScript, IMover
                     Mathf.Clamp(gameObject.transform.position.z, clampFrame.y, clampFrame.y + clampFrame.height)
             );
 
-        Vector3 screenPos = Camera.main.WorldToScreenPoint(gameObject.transform.position);
         targetWindow = innerEdges;
         if (shipView.horizontalDirection < 0)
         {

@@ -57,11 +57,11 @@ public class UserShipMover_selveza : ShipScript, IMover
     public override void Start()
     {
         base.Start();
-        this._input = ApplicationManager.Services.Get<ISyderInputManager>() as ISyderInputManager;
+        this._input = ApplicationManager.Services.Get<ISyderInputManager>();
         this._input.OnChangeDirection += hChangeDirection;
         // Screen-space window from 14% to 99% of screen width, e.g. 140 to 990 pixels on a
         // 1000-pixel screen.
-        this.innerEdges = (new Vector2(.14f, .99f)) * (float)Screen.width;
+        this.innerEdges = (new Vector2(.14f, .99f)) * Screen.width;
         this.innerEdgesReal = this.innerEdges;
         UserShipMover_selveza.current = this;
 

@@ -18,7 +18,7 @@ public class UserShipShooter : ShipScript
     public override void Start()
     {
         base.Start();
-        this._input = ApplicationManager.Services.Get<ISyderInputManager>() as ISyderInputManager;
+        this._input = ApplicationManager.Services.Get<ISyderInputManager>();
     }
 
     /// <summary>

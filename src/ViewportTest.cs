@@ -24,7 +24,6 @@ public class ViewportTest : MonoBehaviour {
 		Vector3 pt2 = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 1, maxZ));
 		Vector3 pt3 = Camera.main.ViewportToWorldPoint(new Vector3(0, 0.5f, maxZ));
 		Vector3 pt4 = Camera.main.ViewportToWorldPoint(new Vector3(1, 0.5f, maxZ));
-		Vector3 camPos = Camera.main.transform.position;
 		Vector3 planeP = Camera.main.transform.position;
 		Vector3 int1 = intersectPlane(planeP, pt1, Vector3.zero, Vector3.up);
 		Vector3 int2 = intersectPlane(planeP, pt2, Vector3.zero, Vector3.up);

@@ -168,7 +168,7 @@ public class Xeveler2 : MonoBehaviour {
 			// rotations and scales lists.
 			if (level.doNotCombinePrefabs.Contains(entry.Key.ToUpper().Trim()) ) {
 				for (int i = 0; i < entry.Value.positions.Count; i  ++) {
-					GameObject t = (GameObject)Instantiate(go) as GameObject;
+					GameObject t = Instantiate(go) as GameObject;
 					
 					t.transform.position = entry.Value.positions[i];
 					t.transform.rotation = entry.Value.rotations[i];
@@ -199,7 +199,7 @@ public class Xeveler2 : MonoBehaviour {
 		RenderSettings.fogEndDistance = level.fogEnd;
 		RenderSettings.fogStartDistance = level.fogStart;
 		// Only the exact value 1 turns fog on.
-		RenderSettings.fog = (level.fogEnabled == 1) ? true : false;
+		RenderSettings.fog = level.fogEnabled == 1;
 		
 		GlowEffect tempGlow = myCam.GetComponent<GlowEffect>();
 		if (tempGlow != null) {
@@ -220,7 +220,7 @@ public class Xeveler2 : MonoBehaviour {
 		
 		ColorCorrectionCurves tempColCur = myCamTransform.GetComponent<ColorCorrectionCurves>();
 		if (tempColCur != null) {
-			tempColCur.enabled = (level.colcor_enabled == 1) ? true : false;
+			tempColCur.enabled = level.colcor_enabled == 1;
 		}
 	}
 	
