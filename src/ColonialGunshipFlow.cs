@@ -15,7 +15,7 @@ public class ColonialGunshipFlow : MonoBehaviour {
 	// Possibil start delay
 	public float startDelay = .0f;
 	
-	private Transform[] myTrans;
+	private Transform[] waypoints;
 	private bool again;
 	
 	private Vector3 restPosition = new Vector3(-10000, 0, 10000);
@@ -25,28 +25,28 @@ public class ColonialGunshipFlow : MonoBehaviour {
 		// leave it where it is.
 		Transform flow = Instantiate(originWaypointTransform, originWaypointTransform.position + deltaPos, originWaypointTransform.rotation) as Transform;
 		flow.parent = originWaypointTransform.parent;
-		myTrans = new Transform[flow.GetChildCount()];
+		waypoints = new Transform[flow.GetChildCount()];
 		
 		for(int it=0; it<flow.GetChildCount();it++){
-			myTrans[it] = flow.GetChild(it);
+			waypoints[it] = flow.GetChild(it);
 		}
 	
-		GO();
+		Fly();
 	}
 	
 	/// <summary>
 	/// On completion or removal, the object is parked at restPosition and again is set. FixedUpdate
 	/// then restarts the path on the next step.
 	/// </summary>
-	private void GO(){
+	private void Fly(){
 		again = false;
-		Easing.easePath(transform, myTrans, sceneDurationInSec,"BATTLE_FLOW")
-			.alignPathWithSpeed(true).setDelay(startDelay).alignPathWithSpeed(true)
+		Easing.easePath(transform, waypoints, sceneDurationInSec,"BATTLE_FLOW")
+			.alignPathWithSpeed(true).setDelay(startDelay)
 			.setOnEasingComplete(() => {
 				again = true;
 				transform.position = restPosition;
 			})
-			.setOnEasingremoved((Easing es) => { 
+			.setOnEasingRemoved((Easing es) => { 
 				again = true;
 				transform.position = restPosition;
 			});
@@ -54,7 +54,7 @@ public class ColonialGunshipFlow : MonoBehaviour {
 	
 	private void FixedUpdate(){
 		if (again){
-			GO();
+			Fly();
 		}
 	}
 	

@@ -84,7 +84,7 @@ public class Easing
 		return this;
 	}
 	
-	public Easing setOnEasingremoved(Removed handler)
+	public Easing setOnEasingRemoved(Removed handler)
 	{
 		onEasingRemoved += handler;
 		return this;

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class EasingCameraHelper : MonoBehaviour {
 	
-	private void Fixedpdate(){
+	private void FixedUpdate(){
 		
 	}
 	

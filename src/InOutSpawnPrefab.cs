@@ -39,7 +39,7 @@ public class InOutSpawnPrefab : InOutScript {
     CPUMover myMover;
 
 
-    int t = 0;
+    int stepsDone = 0;
     bool firstTime = true;
 
     // Use this for initialization
@@ -100,7 +100,7 @@ public class InOutSpawnPrefab : InOutScript {
         if (elapsed >= prefabTimeout && !prefabSet) {
             Destroy(inOutPrefab);
             prefabSet = true;
-            t++;
+            stepsDone++;
         }
 
         if (elapsed >= invisibleTimeout && !rendSet) {
@@ -108,26 +108,26 @@ public class InOutSpawnPrefab : InOutScript {
             rendSet = true;
             // The mover is turned back on even when ShutdownMover is false.
             myMover.enabled = true;
-            t++;
+            stepsDone++;
         }
 
         // Ghost mode (no collisions) stays on until GhostTime, which may run past the show time.
         if (elapsed >= ghostTimeout && !ghostSet) {
             shipView.logic.ghostMode = false;
             ghostSet = true;
-            t++;
+            stepsDone++;
         }
 
         if (elapsed >= reGhostTimeout && !reGhostSet) {
             if (reGhostTimeout != -1)
                 shipView.logic.ghostMode = true;
             reGhostSet = true;
-            t++;
+            stepsDone++;
         }
 
         // All four steps have fired once each; DestroyOnEnd then removes the whole ship, not just
         // this effect.
-        if (t == 4) {
+        if (stepsDone == 4) {
             if (destroyOnEnd) {
                 shipView.Destroy();
             }

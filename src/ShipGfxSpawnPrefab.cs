@@ -22,7 +22,7 @@ public class ShipGfxSpawnPrefab : ShipGfxScript {
 	bool rendSet = false;
 	bool prefabSet = false;
 
-	int t = 0;
+	int stepsDone = 0;
 	bool firstTime = true;
 
 	// Use this for initialization
@@ -65,18 +65,18 @@ public class ShipGfxSpawnPrefab : ShipGfxScript {
 		if (elapsed >= prefabTimeout && !prefabSet) {
 			Destroy(inOutPrefab);
 			prefabSet = true;
-			t++;
+			stepsDone++;
 		}
 
 		if (elapsed >= invisibleTimeout && !rendSet) {
 			GameObjectFactory.SetGameObjectRendererRecursive(this.gameObject, true);
 
 			rendSet = true;
-			t++;
+			stepsDone++;
 		}
 
-		// t reaches 2 only after both the prefab and visibility steps have fired once each.
-		if (t == 2) {
+		// stepsDone reaches 2 only after both the prefab and visibility steps have fired once each.
+		if (stepsDone == 2) {
 			shipView.logic.ghostMode = false;
 			Destroy(this);
 		}

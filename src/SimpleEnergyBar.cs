@@ -33,9 +33,9 @@ public class SimpleEnergyBar : TalriNoComponent {
 		
 		// The frame is 32 pixels wider than the bar and its zorder is raised by 5 so it draws over
 		// the fill.
-		TalriNoPanel plb=TalriNoPanel.create (name + "_energyBar_Frame",0, 0, TalriNoPlayerStatus.barSize+32,64 , c.energyBarBG,Align.Middle,Align.Middle);
-		plb.setSkin ("BarFrameSimple");
-		plb.zorder+=5;
+		TalriNoPanel frame=TalriNoPanel.create (name + "_energyBar_Frame",0, 0, TalriNoPlayerStatus.barSize+32,64 , c.energyBarBG,Align.Middle,Align.Middle);
+		frame.setSkin ("BarFrameSimple");
+		frame.zorder+=5;
 		c.energyBarBG.setSkin ("HealthBar_BG_enemy");
 		c.energyBar.setSkin ("HealthBar_enemy");
 		

@@ -70,8 +70,8 @@ public class StateScriptableObjectState : telvaTro.States.State, telvaTro.XMLScr
 			return false;
 		}
 		
-		float delai = ScriptUtils.float_Parse(val);
-		if(_stateTime > delai)
+		float delay = ScriptUtils.float_Parse(val);
+		if(_stateTime > delay)
 		{
 			_alreadyProcessed[val] = true;
 			return true; 

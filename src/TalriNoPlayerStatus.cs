@@ -39,14 +39,14 @@ public class TalriNoPlayerStatus : TalriNoComponent {
 		c.energyBar = TalriNoPanel.create (name + "_energyBar",0, 0, barSize, 64, c.energyBarBG);
 		// The frame is 40 pixels wider than the bar and its zorder is raised by 5 so it stays over
 		// the fill.
-		TalriNoPanel plb=TalriNoPanel.create (name + "_energyBar_Frame",0, 0, barSize+40, 128, c.energyBarBG,Align.Middle,Align.Middle);
-		plb.setSkin ("BarFrame");
-		plb.zorder+=5;
+		TalriNoPanel energyFrame=TalriNoPanel.create (name + "_energyBar_Frame",0, 0, barSize+40, 128, c.energyBarBG,Align.Middle,Align.Middle);
+		energyFrame.setSkin ("BarFrame");
+		energyFrame.zorder+=5;
 		c.healthBarBG = TalriNoPanel.create (name + "_healthBarBG",0, 0, barSize, 64, c);
 		c.healthBar = TalriNoPanel.create (name + "_healthBar",0, 0, barSize, 64, c.healthBarBG);
-		TalriNoPanel phb=TalriNoPanel.create (name + "_healthBar_Frame",0, 0, barSize+40, 128, c.healthBarBG,Align.Middle,Align.Middle);
-		phb.setSkin ("BarFrame");
-		phb.zorder+=5;
+		TalriNoPanel healthFrame=TalriNoPanel.create (name + "_healthBar_Frame",0, 0, barSize+40, 128, c.healthBarBG,Align.Middle,Align.Middle);
+		healthFrame.setSkin ("BarFrame");
+		healthFrame.zorder+=5;
 		c.healthBarBG.setSkin ("HealthBar_BG");
 		c.healthBar.setSkin ("HealthBar");
 		c.energyBarBG.setSkin ("PowerBar_BG");

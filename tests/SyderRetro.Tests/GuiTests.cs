@@ -70,7 +70,7 @@ public class GuiTests
         float last = -1;
         Easing.easeFloat(0, 10, 0.5f, EasingType.InOutCubic).setOnEasingProgressFloat((e, v) => last = v).setOnEasingComplete(() => completed++);
         Easing.easeFloat(0, 1, 0.1f).loopMe(EasingLoopType.Loop).setOnEasingComplete(() => looped++);
-        Easing.easeFloat(0, 1, 9f, EasingType.Linear, "G").setOnEasingremoved(e => removed++);
+        Easing.easeFloat(0, 1, 9f, EasingType.Linear, "G").setOnEasingRemoved(e => removed++);
         Host.Run("wait 60");
         EasingManager.removeEasingGroup("G");
         Assert.True(ApplicationManager.PAUSE_PROCESSES);
