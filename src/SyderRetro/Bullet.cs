@@ -369,7 +369,7 @@ namespace SyderRetro {
 		{
 			if(_bulletRenderer != null)
 			{
-				_bulletRenderer.enabled = false;;
+				_bulletRenderer.enabled = false;
 			}
 			if(_gfxRenderer != null)
 			{

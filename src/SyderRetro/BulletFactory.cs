@@ -38,7 +38,7 @@ namespace SyderRetro
 			
 			Pool<T> pool = (Pool<T>)_pools[type];
 			
-			return (T)pool.GetOne();
+			return pool.GetOne();
 		}
 		
 		public IBullet GetBullet(Type type)

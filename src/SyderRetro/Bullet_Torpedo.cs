@@ -50,7 +50,6 @@ namespace SyderRetro
 			{
 				_colliderScript = _bulletGO.AddComponent<ColliderScript>();
 				_colliderScript.collidable = this;
-				return;
 			}
 		}
 		

@@ -46,7 +46,6 @@ namespace SyderRetro
 			{
 				_colliderScript = _bulletGO.AddComponent<ColliderScript>();
 				_colliderScript.collidable = this;
-				return;
 			}
 		}
 		

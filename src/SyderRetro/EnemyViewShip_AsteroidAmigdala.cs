@@ -24,7 +24,7 @@ namespace SyderRetro
             base.SetUpLogic();
            
             _coreGo = _shipGameObject.transform.FindChild("shipPartsContainer");
-            _coreGo.transform.localRotation = Quaternion.Euler( (float)UnityEngine.Random.Range( 0, 360 ), (float)UnityEngine.Random.Range( 0, 360 ),(float)UnityEngine.Random.Range( 0, 360 ) );
+            _coreGo.transform.localRotation = Quaternion.Euler( UnityEngine.Random.Range( 0, 360 ), UnityEngine.Random.Range( 0, 360 ),UnityEngine.Random.Range( 0, 360 ) );
 
             // Integer Random.Range gives -10..9 degrees per second per axis.
             rotSpeedX = UnityEngine.Random.Range( -10,10 );

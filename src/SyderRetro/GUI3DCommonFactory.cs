@@ -59,8 +59,7 @@ public class GUI3DCommonFactory
 
 	public static telvaTro.GUI3D.GUI3DTextPrefab Title(string msg)
 	{
-		telvaTro.GUI3D.GUI3DTextPrefab title = Title(msg, 0.0f);
-		return title;
+		return Title(msg, 0.0f);
 	}
 
 	/// <summary>

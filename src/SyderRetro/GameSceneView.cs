@@ -25,7 +25,7 @@ public class GameSceneView : ISyderRetroView
 		_current = this;
 		// Requires that the active view state is a SyderRetroViewState, since the cast throws
 		// otherwise.
-		SyderRetroViewState gameScene = (SyderRetroViewState)(object)SyderRetroGame.current.view.StateManager.Current;
+		SyderRetroViewState gameScene = (SyderRetroViewState)SyderRetroGame.current.view.StateManager.Current;
 		_sceneContainer = gameScene.viewContainer;
 	}
 	
@@ -33,9 +33,7 @@ public class GameSceneView : ISyderRetroView
 	
 	public static GameSceneView Create()
 	{
-		GameSceneView view = new GameSceneView();
-		
-		return view;
+		return new GameSceneView();
 	}
 	
 	public static GameSceneView current

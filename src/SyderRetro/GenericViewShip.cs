@@ -998,7 +998,7 @@ namespace SyderRetro{
                     shipGameObject.transform.position = new Vector3(shipGameObject.transform.position.x,shipGameObject.transform.position.y,val);
                 }
             }).setOnEasingComplete(()=>{
-                IEventManager evManager = ApplicationManager.Services.Get<IEventManager>() as IEventManager;
+                IEventManager evManager = ApplicationManager.Services.Get<IEventManager>();
                 Debug.Log("Stop");
                 evManager.WriteEvent(logic, "MOVETO_ENDED");
             });
@@ -1036,7 +1036,7 @@ namespace SyderRetro{
                     shipGameObject.transform.rotation = Quaternion.Euler(shipGameObject.transform.rotation.eulerAngles.x,shipGameObject.transform.rotation.eulerAngles.y,val);
                 }									
             }).setOnEasingComplete(()=>{
-                IEventManager evManager = ApplicationManager.Services.Get<IEventManager>() as IEventManager;
+                IEventManager evManager = ApplicationManager.Services.Get<IEventManager>();
                 evManager.WriteEvent(logic, "ROTATETO_ENDED");
             });
         }
