@@ -240,17 +240,17 @@ namespace SyderRetro
 			return currentModifierVal;
 		}
 
-		protected AttributeLogic __damageAttributeLogic;
+		protected AttributeLogic _damageAttributeLogic;
 		public void DamageReductionFilter( )
 		{
-			if ( __damageAttributeLogic == null )
+			if ( _damageAttributeLogic == null )
 			{
-				__damageAttributeLogic = parentShip.attributes.GetAttribute( "DamageReduction" );
+				_damageAttributeLogic = parentShip.attributes.GetAttribute( "DamageReduction" );
 			}
 
-			if ( __damageAttributeLogic != null )
+			if ( _damageAttributeLogic != null )
 			{
-				float damageReduction = __damageAttributeLogic.floatValue;
+				float damageReduction = _damageAttributeLogic.floatValue;
 				if ( damageReduction > 100 ) { damageReduction = 100; }
 
 				// Example: damage 20 with reduction 25 gives 20 - 5 = 15. Reduction is capped at

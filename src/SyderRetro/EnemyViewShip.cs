@@ -30,7 +30,7 @@ namespace SyderRetro
             // SyderRetro.EnemyViewShip_MagTurret.
             string _classname = "SyderRetro." + enemyShipLogic.GetType().Name.Replace( typeof(EnemyLogicShip).Name,typeof(EnemyViewShip).Name );
 
-            System.Type _TYPE = ReflectionUtils.GetTypeUsingAssembly( _classname, new SyderRetroLocator() ) as System.Type;
+            System.Type _TYPE = ReflectionUtils.GetTypeUsingAssembly( _classname, new SyderRetroLocator() );
 
             // A logic class with no matching view yields null.
             if ( _TYPE == null )
@@ -73,10 +73,10 @@ namespace SyderRetro
 
                 // Blinks every 1/15 s: the remaining time times 15, truncated, toggles visibility
                 // on even values.
-                var _vv = (int)(fxAttribute.floatValue * 15f);
+                var _blinkStep = (int)(fxAttribute.floatValue * 15f);
 
-                bool _a = (_vv%2)==0;
-                GameObjectFactory.SetGameObjectRendererRecursive(shipGameObject, _a );
+                bool _visible = (_blinkStep%2)==0;
+                GameObjectFactory.SetGameObjectRendererRecursive(shipGameObject, _visible );
             }
             else if (fxFlash)
             {
@@ -121,8 +121,7 @@ namespace SyderRetro
 
         public override bool IsOnScreen()
         {
-            bool _isOnScreen = base.IsOnScreen();
-            return _isOnScreen;
+            return base.IsOnScreen();
         }
 
         protected override void hCollisionEnterWithBullet( Bullet otherCollisableBullet )

@@ -259,9 +259,9 @@ public class GameCameraViewOLD : ICollidable, ISyderRetroView, telvaTro.Services
 	/// </summary>
 	public void SetScrollSpeed(string val)
 	{
-		float num = telvaTro.XMLScript.ScriptUtils.float_Parse(val);
-		_scrollSpeed = num;
-		_lastScrollSpeed = num;
+		float speed = telvaTro.XMLScript.ScriptUtils.float_Parse(val);
+		_scrollSpeed = speed;
+		_lastScrollSpeed = speed;
 	}
 	
 	/// <summary>
@@ -270,8 +270,7 @@ public class GameCameraViewOLD : ICollidable, ISyderRetroView, telvaTro.Services
 	/// </summary>
 	public void SetTempScrollSpeed(string val)
 	{
-		float num = telvaTro.XMLScript.ScriptUtils.float_Parse(val);
-		_scrollSpeed = num;
+		_scrollSpeed = telvaTro.XMLScript.ScriptUtils.float_Parse(val);
 	}
 	
 }

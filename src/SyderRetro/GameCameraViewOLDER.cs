@@ -136,8 +136,7 @@ public class GameCameraViewOLDER : ICollidable, ISyderRetroView, telvaTro.Servic
 	
 	public void SetScrollSpeed(string val)
 	{
-		float num = telvaTro.XMLScript.ScriptUtils.float_Parse(val);
-		_scrollSpeed = num;
+		_scrollSpeed = telvaTro.XMLScript.ScriptUtils.float_Parse(val);
 	}
 }
 }

@@ -167,15 +167,14 @@ public class GameCameraViewSelveza : ICollidable, ISyderRetroView, telvaTro.Serv
 	
 	public void SetScrollSpeed(string val)
 	{
-		float num = telvaTro.XMLScript.ScriptUtils.float_Parse(val);
-		_scrollSpeed = num;
-		_lastScrollSpeed = num;
+		float speed = telvaTro.XMLScript.ScriptUtils.float_Parse(val);
+		_scrollSpeed = speed;
+		_lastScrollSpeed = speed;
 	}
 	
 	public void SetTempScrollSpeed(string val)
 	{
-		float num = telvaTro.XMLScript.ScriptUtils.float_Parse(val);
-		_scrollSpeed = num;
+		_scrollSpeed = telvaTro.XMLScript.ScriptUtils.float_Parse(val);
 	}
 
 	/// <summary>
