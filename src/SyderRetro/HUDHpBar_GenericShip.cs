@@ -46,7 +46,7 @@ namespace SyderRetro
 					this._guiBar.x = (int)val;
 				}
 			});
-			Easing.easeFloat((float)posXTo,100 - 21,1f,EasingType.InOutCubic).setOnEasingProgressFloat(delegate(Easing es, float val){
+			Easing.easeFloat(posXTo,100 - 21,1f,EasingType.InOutCubic).setOnEasingProgressFloat(delegate(Easing es, float val){
 				if(this.label != null)
 				{
 					this.label.x = (int)val;

@@ -108,7 +108,7 @@ namespace SyderRetro
 		/// <summary>
 		/// Starts at int.MaxValue so the first real value always updates the text.
 		/// </summary>
-		protected int _lastInt = 2147483647;
+		protected int _lastInt = int.MaxValue;
 		private void SetText(int val)
 		{
 			if( _lastInt == val)

@@ -68,7 +68,7 @@ namespace SyderRetro {
 				_playerHealthMax = telvaTro.XMLScript.ScriptUtils.float_Parse(_playerHealth.def.valueString);
 				_playerHealth.OnValueChange += hHealthValueChanged;
 
-				_playerLifeNumber = (SyderRetroGame.current.logic.player.ship as GenericLogicShip).attributes.GetAttribute("LifeNumber");
+				_playerLifeNumber = SyderRetroGame.current.logic.player.ship.attributes.GetAttribute("LifeNumber");
 				_playerLifeNumber.OnValueChange += hLifeValueChanged;
 
 				_playerBomb = _playerShipLogic.attributes.GetAttribute("BombCharge");

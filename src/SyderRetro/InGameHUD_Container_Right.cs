@@ -78,8 +78,7 @@ namespace SyderRetro {
 
 			if (this._lastPoints != playerPoints) {
 
-				string s = this.levelScoreString;
-				this._levelScore.setText(s);
+				this._levelScore.setText(this.levelScoreString);
 				this._lastPoints = this._playerPoints.floatValue;
 				this._scoreLabel.setText(this.globalScoreString);
 
@@ -125,8 +124,6 @@ namespace SyderRetro {
 		}
 
 		protected void InitPlayerScorePointers() {
-
-			PlayerLogicShip player = SyderRetroGame.current.logic.player.ship;
 
 			if (this._playerPoints == null) {
 				this._playerPoints = SyderRetroStats.Self.GetLevelStat("Points");

@@ -96,8 +96,8 @@ public class ModalDialogueBox2
 		opt1Text.GameObject.renderer.material.renderQueue = _backGround.GameObject.renderer.material.renderQueue + 1;
 		opt2Text.GameObject.renderer.material.renderQueue = _backGround.GameObject.renderer.material.renderQueue + 1;
 
-		opt1Button = opt1Text.GameObject.AddComponent<SyderButtonScript>() as SyderButtonScript;
-		opt2Button = opt2Text.GameObject.AddComponent<SyderButtonScript>() as SyderButtonScript;
+		opt1Button = opt1Text.GameObject.AddComponent<SyderButtonScript>();
+		opt2Button = opt2Text.GameObject.AddComponent<SyderButtonScript>();
 
 		// Starts keyboard or pad focus on the first option.
 		opt1Button.firstSelected = true;

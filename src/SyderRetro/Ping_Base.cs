@@ -75,8 +75,7 @@ namespace SyderRetro
 		
 		public override string ToString()
 		{
-			string str = "Ping\n";
-			return str;
+			return "Ping\n";
 		}
 		
 	}

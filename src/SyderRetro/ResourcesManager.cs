@@ -243,7 +243,7 @@ namespace SyderRetro
         public GameObject LoatTextMesh(string prefabName)
         {
             // This is not cached, and when the prefab is missing it passes null to Instantiate.
-            return Object.Instantiate((Resources.Load(PREFAB_SUBFOLDER + TEXT_PREFAB_SUBFOLDER + prefabName) as GameObject)) as GameObject;
+            return Object.Instantiate(Resources.Load(PREFAB_SUBFOLDER + TEXT_PREFAB_SUBFOLDER + prefabName)) as GameObject;
         }
 
         // *********************************************

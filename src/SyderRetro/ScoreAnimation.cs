@@ -54,10 +54,6 @@ namespace SyderRetro
 
         public void Update()
         {
-            if(_currentMultiplierIcon != null) 
-            {
-                ;
-            }
         }
 
         public void Destroy()

@@ -18,10 +18,6 @@ namespace SyderRetro
 		public ShieldLogic_Base( string shieldType_ )
 		{
 			_def = SyderRetroDef.Self.GetShieldDef( shieldType_ );		
-
-			if ( _def == null )
-			{
-			}
 			
 			Initialize(  );
 		}

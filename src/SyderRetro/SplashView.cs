@@ -20,7 +20,7 @@ namespace SyderRetro
 			def.steps = new IntroStep[ 1 ];
 			IntroStep stepDef = new IntroStep();
 			stepDef.ID = "1";
-			stepDef.Mode = "SplashBar";
+			stepDef.Mode = IntroStep.MODE_SPLASH;
 			stepDef.Title = topText;
 			stepDef.Text = bottomText;
 			// time must be a float string, or the constructor throws.

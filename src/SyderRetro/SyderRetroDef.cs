@@ -402,8 +402,7 @@ namespace SyderRetro
 					tmpString = tmpString.Substring(firstTitleOccIndex);
 					int lastTitleOccIndex = tmpString.IndexOf("\"");
 					if ( lastTitleOccIndex > 0){
-						string title = tmpString.Substring(0, lastTitleOccIndex);
-						return title;
+						return tmpString.Substring(0, lastTitleOccIndex);
 					}
 				}
 			}

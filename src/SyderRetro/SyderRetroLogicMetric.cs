@@ -61,7 +61,7 @@ namespace SyderRetro
 			Playtomic.Log.LevelCounterMetric("PlayerDeath", currentLevel);
 			Playtomic.Log.LevelCounterMetric("PlayerDestroyed_" + ship, currentLevel);
 			//log Heatmap for bomb preview
-			Playtomic.Log.Heatmap("PlayerDeath_" + currentLevel, currentLevel, xpos, ypos + Mathf.FloorToInt(60));
+			Playtomic.Log.Heatmap("PlayerDeath_" + currentLevel, currentLevel, xpos, ypos + 60);
 			Playtomic.Log.ForceSend();
 		}
 		

@@ -19,7 +19,7 @@ namespace SyderRetro
 		/// </summary>
 		public static DifficultyLevelDef currentDifficulty{
 			get{
-				return SyderRetroDef.Self.Config.DifficultyLevelsDefs[(int)OptionsManager.difficulty];
+				return SyderRetroDef.Self.Config.DifficultyLevelsDefs[OptionsManager.difficulty];
 			}
 		}
 		#endregion

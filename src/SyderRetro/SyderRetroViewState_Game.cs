@@ -86,19 +86,16 @@ namespace SyderRetro
 		/// </summary>
         public void hFadeInEnd(){
 			
-			IEventManager eventObserver = ApplicationManager.Services.Get<IEventManager>() as IEventManager;
+			IEventManager eventObserver = ApplicationManager.Services.Get<IEventManager>();
 			eventObserver.WriteEvent(LevelLogic.current, "LOADED");
 			
 			// On a lose fade-in the ship intro path is not spawned.
 			if(!GUIGameFadeInScript.IsLose){
-	           	ShipIntroPathScriptController scriptController;
-                // The controller reference is fetched but not stored, so the spawned object lives
-                // on by itself in the scene.
+                // The spawned object lives on by itself in the scene.
                 UnityEngine.Object go = Resources.Load("ShipIntroPathScript");
             	GameObject goscript = UnityEngine.Object.Instantiate(go) as GameObject;
            	        		
     	       	goscript.name = "ShipIntroPathScript";
-    	       	scriptController = goscript.GetComponent<ShipIntroPathScriptController>();
 			}
         
         }

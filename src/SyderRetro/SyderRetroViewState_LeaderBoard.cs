@@ -150,7 +150,7 @@ namespace SyderRetro
 				}).setOnEasingComplete(delegate() {
 					  	// Slides the panel off to the left before destroying it; onGuiDestroy
 					  	// fires only after the GUI is gone.
-					  	Easing.easeFloat(32f,(float)pnWidth,0.2f,EasingType.InOutCubic).setOnEasingProgressFloat(delegate(Easing es,float val) {
+					  	Easing.easeFloat(32f,pnWidth,0.2f,EasingType.InOutCubic).setOnEasingProgressFloat(delegate(Easing es,float val) {
 						mainPanel.x = -Mathf.RoundToInt(val);
 					}).setOnEasingComplete(delegate() {
 						TalriNo.instance().destroyGui(GUINAME);
@@ -308,11 +308,11 @@ namespace SyderRetro
             
             pnBg = TalriNoPanel.create(_guiName+".Background",0, Screen.height, 128,Screen.height, null, TalriNoComponent.Align.Top, TalriNoComponent.Align.Middle);
             pnBg.setSkin("PanelCredits");
-            Easing.easeFloat(32f,(float)pnWidth,1f,EasingType.InOutCubic).onEasingProgressFloat += delegate(Easing es,float val)  {
+            Easing.easeFloat(32f,pnWidth,1f,EasingType.InOutCubic).onEasingProgressFloat += delegate(Easing es,float val)  {
                 pnBg.w = Mathf.RoundToInt(val);
             };
             
-            Easing.easeFloat((float)Screen.height,0.0f,1f,EasingType.InOutCubic).onEasingProgressFloat += delegate(Easing es,float val)	{
+            Easing.easeFloat(Screen.height,0.0f,1f,EasingType.InOutCubic).onEasingProgressFloat += delegate(Easing es,float val)	{
                 pnBg.y = Mathf.RoundToInt(val);
             };
 		}
@@ -479,7 +479,7 @@ namespace SyderRetro
 		{
 		 	// The background slides out after a 0.6 second delay, letting the response GUI's own
 		 	// exit animation run first.
-		 	Easing.easeFloat(32f,(float)pnWidth,0.3f,EasingType.InOutCubic).setOnEasingProgressFloat(delegate(Easing es,float val) {
+		 	Easing.easeFloat(32f,pnWidth,0.3f,EasingType.InOutCubic).setOnEasingProgressFloat(delegate(Easing es,float val) {
                 pnBg.x = -(Mathf.RoundToInt(val));
             }).setOnEasingComplete(delegate() {
 				TalriNo.instance().destroyGui("LeaderBoardMain");

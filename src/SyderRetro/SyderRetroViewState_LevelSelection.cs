@@ -130,7 +130,7 @@ namespace SyderRetro
 			Texture2D thumb = ResourcesManager.Self.LoadTexture("Textures/LevelThumbs/"+ sssss);
 			
 			levelImg = TalriNoImage.create("levelGUI.levelImg",
-            thumb, 0,0, 1920,1200,(TalriNoComponent) innerEvilPanel ,
+            thumb, 0,0, 1920,1200,innerEvilPanel ,
                 TalriNoComponent.Align.Middle, TalriNoComponent.Align.Middle);
 			
 			TalriNoPanel frames = TalriNoPanel.create("levelGUI.frame",panelX -5, panelY-6,width ,height);

@@ -122,8 +122,6 @@ public class SyderRetroViewState_SendScore : SyderRetroViewState
 		
 		CreateConnectingFeedback();
 
-		string LevelName = SyderRetroLogicState_Game.LEVELNAME;
-		
 		LeaderBoardScore lbs = new LeaderBoardScore();
 		lbs.playerName = this._insertNameTextField.getText().Trim();
 		lbs.table = this.GetLeaderBoardName();

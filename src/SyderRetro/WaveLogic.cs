@@ -147,15 +147,12 @@ namespace SyderRetro
 		
 		public int GetNumberOfShips()
 		{
-			int qty = (int)waveDef.info.shipRef.qty.GetCurrentValue();
-			return qty;
+			return (int)waveDef.info.shipRef.qty.GetCurrentValue();
 		}
 		
 		public bool AreAllShipDestroyed()
 		{
-			bool allShipsAreDestroyed = _shipsLogics.Count == 0;
-			
-			return allShipsAreDestroyed;
+			return _shipsLogics.Count == 0;
 		}
 		
 		public void SetFormation(string formationName)
@@ -213,7 +210,7 @@ namespace SyderRetro
 		
 		public void FireWaveEvent(string eventName)
 		{
-			IEventManager em = ApplicationManager.Services.Get<IEventManager>() as IEventManager;
+			IEventManager em = ApplicationManager.Services.Get<IEventManager>();
 			foreach(GenericLogicShip shipLogic in _shipsLogics)
 			{
 				em.WriteEvent(shipLogic,eventName);

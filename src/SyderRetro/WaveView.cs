@@ -80,7 +80,7 @@ namespace SyderRetro {
 				if (logicShip is FriendlyLogicShip) {
 					shipView = FriendlyViewShip.CreateFromLogic((FriendlyLogicShip)logicShip);
 				} else {
-					shipView = EnemyViewShip.CreateFromLogic((EnemyLogicShip)logicShip);;
+					shipView = EnemyViewShip.CreateFromLogic((EnemyLogicShip)logicShip);
 				}
 				
 				// Ships stay inactive until the first SetFormation call activates them.
@@ -131,7 +131,7 @@ namespace SyderRetro {
 						
 						// The wave only counts as on screen after 100 updates, while
 						// viewedFromPlayer is set at the first sighting.
-						IsOnScreenFlag = true && updateCount > 100;
+						IsOnScreenFlag = updateCount > 100;
 					}
 				}
 			}

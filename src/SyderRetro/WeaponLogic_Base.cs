@@ -20,9 +20,6 @@ namespace SyderRetro
 		public WeaponLogic_Base( string weaponType_ )
 		{
 			_def = SyderRetroDef.Self.GetWeaponDef( weaponType_ );	
-			if ( _def == null )
-			{
-			}
 			
 			Initialize(  );
 		}

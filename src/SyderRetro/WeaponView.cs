@@ -109,7 +109,6 @@ namespace SyderRetro {
 		/// </summary>
 		protected virtual bool CheckFire()
 		{
-			bool fire = true;
 			//check
 			if (def.fireCheck != null){
 				if (def.fireCheck.targetRange > 0){
@@ -151,7 +150,7 @@ namespace SyderRetro {
 					}
 				}
 			}
-			return fire;
+			return true;
 		}
 
 		
@@ -239,7 +238,6 @@ namespace SyderRetro {
 			if (ownerShip == null) return null;
 			if (ownerShip.shipGameObject == null) return null;
 
-			WeaponTarget target = WeaponTarget.NULL;
 			GameObject closestGameObject = null;
 			
 			
@@ -277,8 +275,7 @@ namespace SyderRetro {
 				}
 			}
 			
-			target = new WeaponTarget(ownerShip.shipGameObject, closestGameObject);
-			return target;
+			return new WeaponTarget(ownerShip.shipGameObject, closestGameObject);
 		}
 	}
 	

@@ -17,7 +17,6 @@ namespace SyderRetro
 			
 			if (!CheckFire()) return;
 			
-			int i = -1;
 			foreach (BulletShooterView bullet_s in _bulletShooters){
 				Bullet bullet = bullet_s.Fire();
 				if (bullet == null) continue;
@@ -26,8 +25,6 @@ namespace SyderRetro
 				Quaternion rotation = bullet_s.transform.rotation;
 				bullet.SetStartRotation(rotation);
 				bullet.MuzzleFlash();
-				
-				i++;
 			}
 		}
 	}

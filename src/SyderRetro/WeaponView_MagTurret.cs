@@ -69,7 +69,6 @@ namespace SyderRetro
 					_cameraTwirlPP.radius = _cameraAspectFactor * _particles2Animator.sizeGrow / 60f;
 			}
 			
-			int i = -1;
 			foreach (BulletShooterView bullet_s in _bulletShooters){
 				if (_particlesAnimator == null){
 					//particles
@@ -111,8 +110,6 @@ namespace SyderRetro
 				Quaternion rotation = bullet_s.transform.rotation;
 				bullet.SetStartRotation(rotation);
 				bullet.MuzzleFlash();
-				
-				i++;
 			}
 			if (_goToRecoil != null){
 				_goToRecoil.transform.localPosition = Vector3.Lerp(_goToRecoil.transform.localPosition, _goToRecoilOriginalPos, 2 * Time.deltaTime);

@@ -21,8 +21,6 @@ namespace SyderRetro
 			
 			if (!CheckFire()) return;
 			
-			bool fired = false;
-			
 			foreach (BulletShooterView bullet_s in _bulletShooters){
 				Bullet bullet = bullet_s.Fire();
 				if (bullet == null) continue;
@@ -30,8 +28,6 @@ namespace SyderRetro
 				bullet.SetStartPosition(bullet_s.transform.position);
 				// Shots leave along the mount rotation; the bullets do their own homing.
 				bullet.SetStartRotation(bullet_s.transform.rotation);
-				
-				fired = true;
 			}
 		}
 	}
