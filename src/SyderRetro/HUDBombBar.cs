@@ -26,25 +26,25 @@ namespace SyderRetro
 			// CALCULATE POSITION AND SCALE
 			float nWidth = InGameHUD_Container_Left.WIDTH/3.5f;
 			float nHeight = InGameHUD_Container_Left.HEIGHT-13;
-			// Despite the name this is the horizontal offset: half the container width plus a
-			// fifth-and-a-half, placing the bar right of the hull bar.
-			float posY = InGameHUD_Container_Left.WIDTH/2+InGameHUD_Container_Left.WIDTH/5.5f;
+			// Half the container width plus a fifth-and-a-half, placing the bar right of the hull
+			// bar.
+			float posX = InGameHUD_Container_Left.WIDTH/2+InGameHUD_Container_Left.WIDTH/5.5f;
 			
 			this.Set2DScale(new Vector2(nWidth,nHeight)/3); 
-			this.Set2DPosition(new Vector2(posY,10));
+			this.Set2DPosition(new Vector2(posX,10));
 			
 			// Reassigning the same scale forces the image position to be recalculated after the 2D
 			// scale and position change.
 			_backGround.Scale = _backGround.Scale; // Solo per ricalcolare la posizione dell'immagine
 			_foreGround.Scale = _foreGround.Scale;
 			
-			_nBombText = GUI3DCommonFactory.TextCenter(posY - 12,InGameHUD_Container_Left.HEIGHT/2 + 4,12,string.Empty);
+			_nBombText = GUI3DCommonFactory.TextCenter(posX - 12,InGameHUD_Container_Left.HEIGHT/2 + 4,12,string.Empty);
 			_nBombText.DeleteBorder();
 			
 			_icon = CreateImage("starIcon",ResourcesManager.Self.LoadGUITexture("stellina"),Vector3.zero,Vector3.zero,Vector3.one,null);
 			_icon.GameObject.transform.parent = GUI3DGadget.CURRENT_GUI_LAYER.transform;
 			_icon.GameObject.transform.localRotation = Quaternion.Euler(0,0,0);
-			_icon.Set2DRect(new Rect(posY - InGameHUD_Container_Left.WIDTH/3/3,InGameHUD_Container_Left.HEIGHT/2 + 2,InGameHUD_Container_Left.HEIGHT/2,InGameHUD_Container_Left.HEIGHT/2));
+			_icon.Set2DRect(new Rect(posX - InGameHUD_Container_Left.WIDTH/3/3,InGameHUD_Container_Left.HEIGHT/2 + 2,InGameHUD_Container_Left.HEIGHT/2,InGameHUD_Container_Left.HEIGHT/2));
 		}
 		
 		#region Internal data

@@ -26,10 +26,10 @@ namespace SyderRetro
 			float nWidth = InGameHUD_Container_Left.WIDTH/3.5f;
 			float nHeight = InGameHUD_Container_Left.HEIGHT-13;
 			// Same offset as the player hull bar, so both occupy one slot.
-			float posY = InGameHUD_Container_Left.WIDTH/4.5f;
+			float posX = InGameHUD_Container_Left.WIDTH/4.5f;
 			
 			this.Set2DScale(new Vector2(nWidth,nHeight)/3); 
-			this.Set2DPosition(new Vector2(posY,10));
+			this.Set2DPosition(new Vector2(posX,10));
 			
 			// Reassigning the scale forces the image position to be recalculated after layout.
 			_backGround.Scale = _backGround.Scale; // Solo per ricalcolare la posizione dell'immagine
@@ -39,7 +39,7 @@ namespace SyderRetro
 			_icon.GameObject.transform.parent = GUI3DGadget.CURRENT_GUI_LAYER.transform;
 			_icon.GameObject.transform.localRotation = Quaternion.Euler(0,0,0);
 			// The icon sits left of the bar, sized to half the container height.
-			_icon.Set2DRect(new Rect(posY - InGameHUD_Container_Left.WIDTH/3/3,InGameHUD_Container_Left.HEIGHT/2 + 2,InGameHUD_Container_Left.HEIGHT/2,InGameHUD_Container_Left.HEIGHT/2));
+			_icon.Set2DRect(new Rect(posX - InGameHUD_Container_Left.WIDTH/3/3,InGameHUD_Container_Left.HEIGHT/2 + 2,InGameHUD_Container_Left.HEIGHT/2,InGameHUD_Container_Left.HEIGHT/2));
 		}
 		
 		#region Internal data

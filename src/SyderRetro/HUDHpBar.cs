@@ -26,16 +26,16 @@ namespace SyderRetro
 			// CALCULATE POSITION AND SCALE
 			float nWidth = InGameHUD_Container_Left.WIDTH/3.5f;
 			float nHeight = InGameHUD_Container_Left.HEIGHT-13;
-			float posY = InGameHUD_Container_Left.WIDTH/4.5f;
+			float posX = InGameHUD_Container_Left.WIDTH/4.5f;
 			
 			this.Set2DScale(new Vector2(nWidth,nHeight)/3); 
-			this.Set2DPosition(new Vector2(posY,10));
+			this.Set2DPosition(new Vector2(posX,10));
 			
 			// Reassigning the scale forces the image position to be recalculated after layout.
 			_backGround.Scale = _backGround.Scale; // Solo per ricalcolare la posizione dell'immagine
 			_foreGround.Scale = _foreGround.Scale;
 			
-			_nLifeText = GUI3DCommonFactory.TextCenter(posY - 12,InGameHUD_Container_Left.HEIGHT/2 + 4,12,string.Empty);
+			_nLifeText = GUI3DCommonFactory.TextCenter(posX - 12,InGameHUD_Container_Left.HEIGHT/2 + 4,12,string.Empty);
 			_nLifeText.DeleteBorder();
 			
 			// Lives are hooked in the constructor, so the player ship must already exist when this
@@ -48,7 +48,7 @@ namespace SyderRetro
 			_icon = CreateImage("starIcon",ResourcesManager.Self.LoadGUITexture("stellina"),Vector3.zero,Vector3.zero,Vector3.one,null);
 			_icon.GameObject.transform.parent = GUI3DGadget.CURRENT_GUI_LAYER.transform;
 			_icon.GameObject.transform.localRotation = Quaternion.Euler(0,0,0);
-			_icon.Set2DRect(new Rect(posY - InGameHUD_Container_Left.WIDTH/3/3,InGameHUD_Container_Left.HEIGHT/2 + 2,InGameHUD_Container_Left.HEIGHT/2,InGameHUD_Container_Left.HEIGHT/2));
+			_icon.Set2DRect(new Rect(posX - InGameHUD_Container_Left.WIDTH/3/3,InGameHUD_Container_Left.HEIGHT/2 + 2,InGameHUD_Container_Left.HEIGHT/2,InGameHUD_Container_Left.HEIGHT/2));
 		}
 		
 		#region Internal data

@@ -165,9 +165,9 @@ namespace SyderRetro
 		/// </summary>
 		public void SpawnWaveAtRelativeChunkWithPowerUp( string waveFilename, string deltaString, string powerUpToSpawnOnDestroy )
 		{
-			int deltaInt = GetRealativeChunk( deltaString );
+			int chunk = GetRealativeChunk( deltaString );
 
-			SpawnWavePolymorph( waveFilename, string.Empty + deltaInt, powerUpToSpawnOnDestroy );
+			SpawnWavePolymorph( waveFilename, string.Empty + chunk, powerUpToSpawnOnDestroy );
 
 		}
 
@@ -217,15 +217,15 @@ namespace SyderRetro
 			Dictionary <string,string> parameters = CommonUtils.GetKeyValueFromQueryString( queryString );
 			
 			// chunk?
-			string chunk1 = string.Empty;
+			string chunkID = string.Empty;
 			if ( parameters.ContainsKey( WaveDef.ABSOLUTECHUNK ) )
 			{
-				chunk1 = parameters[WaveDef.ABSOLUTECHUNK];
+				chunkID = parameters[WaveDef.ABSOLUTECHUNK];
 			}
 			// A relative chunk overrides an absolute one when both are given.
 			if ( parameters.ContainsKey( WaveDef.RELATIVECHUNK ) )
 			{
-				chunk1 = string.Empty + GetRealativeChunk( parameters[WaveDef.RELATIVECHUNK] );
+				chunkID = string.Empty + GetRealativeChunk( parameters[WaveDef.RELATIVECHUNK] );
 			}
 
 			// powerup?			
@@ -235,7 +235,7 @@ namespace SyderRetro
 				powerUpString = parameters[WaveDef.POWERUP];
 			}
 
-			WaveView waveView = SpawnWavePolymorph( parameters[WaveDef.WAVEDEFNAME], chunk1, powerUpString );
+			WaveView waveView = SpawnWavePolymorph( parameters[WaveDef.WAVEDEFNAME], chunkID, powerUpString );
 			
 
 			if ( waveView != null )
@@ -313,15 +313,15 @@ namespace SyderRetro
 		/// </summary>
 		private int GetRealativeChunk(string deltaString)
 		{
-			float currentPlayerHeight = 1;
+			float currentPlayerChunk = 1;
 			if ( ChunkColliderScript.CurrentPlayerChunk != null )
 			{
-				currentPlayerHeight = float.Parse( ChunkColliderScript.CurrentPlayerChunk.Def.ID );
+				currentPlayerChunk = float.Parse( ChunkColliderScript.CurrentPlayerChunk.Def.ID );
 			}
-			float chunkID = float.Parse( deltaString );
-			int deltaInt = (int)( currentPlayerHeight + chunkID );
-			deltaInt = Mathf.Clamp( deltaInt, 0, levelDef.chunks.Length - 1 ); 
-			return deltaInt;
+			float delta = float.Parse( deltaString );
+			int chunk = (int)( currentPlayerChunk + delta );
+			chunk = Mathf.Clamp( chunk, 0, levelDef.chunks.Length - 1 ); 
+			return chunk;
 		}
 
 		
@@ -529,12 +529,11 @@ namespace SyderRetro
 		}
 
 
-		public float timeMultiplier
+		public float timeLeft
 		{
 			get
 			{
-				// Despite the name, this is the time left before the level TimeLimit, and it goes
-				// negative once the limit passes.
+				// The time left before the level TimeLimit; it goes negative once the limit passes.
 				return _level.levelDef.TimeLimit - _time;
 			}
 		}

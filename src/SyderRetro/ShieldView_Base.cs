@@ -54,9 +54,9 @@ namespace SyderRetro
             base.Initialize();
 
             var dict = def.viewClassParams;
-            string _SPREFAB = dict.ContainsKey(PREFAB) ? dict[PREFAB] : "Shield01";
+            string prefabName = dict.ContainsKey(PREFAB) ? dict[PREFAB] : "Shield01";
 
-            _shieldGO = ResourcesManager.Self.LoadCommonPreafab( _SPREFAB );
+            _shieldGO = ResourcesManager.Self.LoadCommonPreafab( prefabName );
             // Parented to the ship and centred, so the shield follows the ship.
             _shieldGO.transform.parent = _genericShip.shipGameObject.transform;
             _shieldGO.transform.localPosition = Vector3.zero;

@@ -21,20 +21,20 @@ namespace SyderRetro
 
             var dict = def.viewClassParams;
             // ShieldPrefab is required here; a missing key throws.
-            string _SPREFAB = dict[ PREFAB ];
+            string prefabName = dict[ PREFAB ];
 
-			_shieldGO = ResourcesManager.Self.LoadCommonPreafab( _SPREFAB );
+			_shieldGO = ResourcesManager.Self.LoadCommonPreafab( prefabName );
 			_shieldGO.transform.parent = _genericShip.shipGameObject.transform;
 
-			float _D = 0f;
+			float distance = 0f;
             if ( dict.ContainsKey( DISTANCE ) )
             {
-            	_D = telvaTro.XMLScript.ScriptUtils.float_Parse( dict[DISTANCE] );
+            	distance = telvaTro.XMLScript.ScriptUtils.float_Parse( dict[DISTANCE] );
             }
 
             // Distance offsets the shield along local X; without the key it sits at the ship's
             // origin.
-            _shieldGO.transform.localPosition = new Vector3( _D,0f,0f );
+            _shieldGO.transform.localPosition = new Vector3( distance,0f,0f );
 
             ColliderScript colliderScript = _shieldGO.AddComponent<ColliderScript>();
             colliderScript.collidable = this;
@@ -45,7 +45,7 @@ namespace SyderRetro
             if ( dict.ContainsKey( CHILDNAME ) )
             {
                 _shieldGO.transform.parent = _genericShip.shipGameObject.transform.Find( dict[CHILDNAME] );
-                _shieldGO.transform.localPosition = new Vector3( _D,0f,0f );
+                _shieldGO.transform.localPosition = new Vector3( distance,0f,0f );
             }
 
             if( dict.ContainsKey( ROTY ) )

@@ -76,10 +76,7 @@ namespace SyderRetro
             base.Back();
         }
 
-        /// <summary>
-        /// Despite its name, this returns to level selection.
-        /// </summary>
-        public void BackToMainMenu()
+        public void BackToLevelSelection()
         {
             Change(new SyderRetroLogicState_LevelSelection(_parentGamelogic));
         }

@@ -133,11 +133,11 @@ namespace SyderRetro
             // this from the left.
             widt = widt * 2;
             
-            const int barHeght = 128 ;
+            const int barHeight = 128 ;
             
             redBar = TalriNoImage.create(_guiName + ".OutroBarRed",
                 ResourcesManager.Self.LoadGUITexture("score_bar_top"), (int)widt, 122,
-                2048, barHeght,
+                2048, barHeight,
                 null,
                 TalriNoComponent.Align.Middle, TalriNoComponent.Align.Middle
                 );
@@ -146,12 +146,12 @@ namespace SyderRetro
             // while the bar moves.
             redBarL = TalriNoImage.create(_guiName + ".OutrBarRedL",
                 ResourcesManager.Self.LoadGUITexture("score_bar_top"), 2048, 0,
-                    2048,barHeght,
+                    2048,barHeight,
                     redBar );
 
             redBarR = TalriNoImage.create(_guiName + ".OutrBarRedR",
                 ResourcesManager.Self.LoadGUITexture("score_bar_top"),- 2048, 0,
-                    2048, barHeght,
+                    2048, barHeight,
                     redBar );
             
             redBar.setColor(new Color(1, 1, 1, 0));
@@ -188,7 +188,7 @@ namespace SyderRetro
             
             blueBar = TalriNoImage.create(_guiName + ".OutroBarBlue",
                 ResourcesManager.Self.LoadGUITexture("score_bar_bot"), (int)close + 4, 220,
-                1024,128,
+                1024,barHeight,
                 null,
                 TalriNoComponent.Align.Middle, TalriNoComponent.Align.Middle
                 );
@@ -294,14 +294,14 @@ namespace SyderRetro
             
             // A full-screen black panel at zorder 1000 is left behind to cover the switch to the
             // next state.
-            TalriNoPanel talrino = TalriNoPanel.create("LevelOutroTransition" + ".planeOutro",
+            TalriNoPanel planeOutro = TalriNoPanel.create("LevelOutroTransition" + ".planeOutro",
                                                - 4, -20, Screen.width + 8, Screen.height + 20);
 				
-            talrino.setSkin("IntroFadeIn");
-            talrino.setColor(Color.black);
-            talrino.zorder = 1000;
+            planeOutro.setSkin("IntroFadeIn");
+            planeOutro.setColor(Color.black);
+            planeOutro.zorder = 1000;
             // Updated once at once so it is drawn on the first frame.
-            talrino.Update();
+            planeOutro.Update();
             
 		}
         protected virtual void CheckNext(){}

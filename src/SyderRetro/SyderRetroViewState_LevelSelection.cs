@@ -125,9 +125,9 @@ namespace SyderRetro
 			// Clips the 1920x1200 thumbnail to the panel.
 			innerEvilPanel.setClipArea(0,0,innerEvilPanel.w,innerEvilPanel.h) ;
 			
-			string sssss =SyderRetroDef.Self.GetLevelFolder()+"/"+levelName;
+			string levelPath =SyderRetroDef.Self.GetLevelFolder()+"/"+levelName;
 
-			Texture2D thumb = ResourcesManager.Self.LoadTexture("Textures/LevelThumbs/"+ sssss);
+			Texture2D thumb = ResourcesManager.Self.LoadTexture("Textures/LevelThumbs/"+ levelPath);
 			
 			levelImg = TalriNoImage.create("levelGUI.levelImg",
             thumb, 0,0, 1920,1200,innerEvilPanel ,
@@ -150,9 +150,9 @@ namespace SyderRetro
 			descLabel.setSkin("geo24");
 			
 			
-			string titleToUpper = Localization.Self.Get(levelDef.Title);
+			string title = Localization.Self.Get(levelDef.Title);
 			
-			TalriNoLabel titleLabel = TalriNoLabel.create("levelGUI.levelTitle",titleToUpper ,16,16,desc);
+			TalriNoLabel titleLabel = TalriNoLabel.create("levelGUI.levelTitle",title ,16,16,desc);
 			titleLabel.setSkin("karnivore28");
 			
             

@@ -14,7 +14,7 @@ public class SyderRetroViewState_MainMenu : SyderRetroViewState
 	
 	
 	
-	protected ModalDialogueBox2NEWGUI 	_backToMenuModal;
+	protected ModalDialogueBox2NEWGUI 	_sureToQuitModal;
 	
 	protected ITalriNoDefaultMenu menu;
 	
@@ -197,10 +197,10 @@ public class SyderRetroViewState_MainMenu : SyderRetroViewState
 	protected void CreateSureToQuitModal() {
 		
 		
-		if(_backToMenuModal != null) {
-			_backToMenuModal.Destroy();
+		if(_sureToQuitModal != null) {
+			_sureToQuitModal.Destroy();
 			logic.Change(new SyderRetroLogicState_MainMenu(SyderRetroGame.current.logic));
-			_backToMenuModal = null;
+			_sureToQuitModal = null;
 			SyderRetroGame.current.Resume();
 			return;
 		}
@@ -217,19 +217,19 @@ public class SyderRetroViewState_MainMenu : SyderRetroViewState
 		// Pausing here is undone by Resume in hModalNo or in the close branch above.
 		SyderRetroGame.current.Pause_Resume();		
 
-		_backToMenuModal = new ModalDialogueBox2NEWGUI(Localization.Self.Get("Modal_SureToQuit_msg"), Localization.Self.Get("Modal_SureToQuit_yes"), Localization.Self.Get("Modal_SureToQuit_no"));
+		_sureToQuitModal = new ModalDialogueBox2NEWGUI(Localization.Self.Get("Modal_SureToQuit_msg"), Localization.Self.Get("Modal_SureToQuit_yes"), Localization.Self.Get("Modal_SureToQuit_no"));
 		
-		_backToMenuModal.opt1Button.registerDelegate("onMouseUp",new TalriNoComponent.TalriNoEvent(this.hModalYes));
-		_backToMenuModal.opt2Button.registerDelegate("onMouseUp",new TalriNoComponent.TalriNoEvent(this.hModalNo));
+		_sureToQuitModal.opt1Button.registerDelegate("onMouseUp",new TalriNoComponent.TalriNoEvent(this.hModalYes));
+		_sureToQuitModal.opt2Button.registerDelegate("onMouseUp",new TalriNoComponent.TalriNoEvent(this.hModalNo));
 	}
 	
 	public void hModalYes(Vector3 coords, TalriNoComponent cmp) {
-		_backToMenuModal.Destroy();
+		_sureToQuitModal.Destroy();
 		Application.Quit();
 	}
 	
 	public void hModalNo(Vector3 coords, TalriNoComponent cmp) {
-		_backToMenuModal.Destroy();
+		_sureToQuitModal.Destroy();
 		SyderRetroGame.current.Resume();
 		// Changing to a fresh main menu state rebuilds the buttons the modal left behind.
 		logic.Change(new SyderRetroLogicState_MainMenu(SyderRetroGame.current.logic));

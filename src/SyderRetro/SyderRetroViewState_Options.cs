@@ -296,9 +296,9 @@ public class SyderRetroViewState_Options : SyderRetroViewState
 		if(selectedQuality>=availableQuality.Count) {
 			selectedQuality = 0;
 		}
-		string resName = "quality: "+availableQuality[selectedQuality];
+		string qualityName = "quality: "+availableQuality[selectedQuality];
 				
-		((TalriNoButton)cmp).labelScript.setText(resName);
+		((TalriNoButton)cmp).labelScript.setText(qualityName);
 	}
 	
 	public void hQualityCallbackLeft(Vector3 coords , TalriNoComponent cmp)

@@ -102,7 +102,7 @@ public class SyderRetroViewState_SendScore : SyderRetroViewState
 			
 		}
 		
-		CreateSureToQuitModal();
+		CreateSendScoreModal();
 		
 		
 		// Slides the panel up by a third of the screen, revealing the confirmation modal beneath
@@ -169,7 +169,7 @@ public class SyderRetroViewState_SendScore : SyderRetroViewState
 	
 	
 	
-	protected void CreateSureToQuitModal() {
+	protected void CreateSendScoreModal() {
 				
 		if(_sendScoreModal != null) {
 			_sendScoreModal.Destroy();

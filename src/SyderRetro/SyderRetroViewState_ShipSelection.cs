@@ -70,7 +70,7 @@ public class SyderRetroViewState_ShipSelection : SyderRetroViewState
 		base.Update();
 		if(Input.GetKeyDown(KeyCode.Escape) || Input.GetButtonDown("Back"))
 		{
-			shipSelection.BackToMainMenu();
+			shipSelection.BackToLevelSelection();
 		}
 	}
 	
@@ -88,7 +88,7 @@ public class SyderRetroViewState_ShipSelection : SyderRetroViewState
 	
 	public void hBackNEWGUI(Vector3 coords, TalriNoComponent cmp)
 	{
-		shipSelection.BackToMainMenu();
+		shipSelection.BackToLevelSelection();
 	}
 	
 	/// <summary>

@@ -161,8 +161,8 @@ namespace SyderRetro {
 				
 			}
 			
-			foreach (GenericViewShip ship1 in _shipsViews) {
-				ship1.FadeOut();
+			foreach (GenericViewShip shipView in _shipsViews) {
+				shipView.FadeOut();
 			}
 		}
 		

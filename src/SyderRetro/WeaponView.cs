@@ -159,25 +159,25 @@ namespace SyderRetro {
 		/// beyond targetRange becomes NULL.
 		/// </summary>
 		protected virtual WeaponTarget GetTarget(){
-			WeaponTarget tRet = WeaponTarget.NULL;
+			WeaponTarget target = WeaponTarget.NULL;
 			if (ownerShip is FriendlyViewShip){
-				tRet = GetEnemyTargetPosition();
+				target = GetEnemyTargetPosition();
 			}
 			else{
-				tRet = GetPlayerAndFriendAsTargetPosition();
+				target = GetPlayerAndFriendAsTargetPosition();
 			}
-			if (tRet == null){
+			if (target == null){
 				return WeaponTarget.NULL;
 			}
 			//check distance
 			if (def.fireCheck.targetRange > 0){
-				float dist = tRet.distance;
+				float dist = target.distance;
 				if (dist > def.fireCheck.targetRange){
-					tRet = WeaponTarget.NULL;
+					target = WeaponTarget.NULL;
 				}
 			}
 
-			return tRet;
+			return target;
 		}
 		
 		//General target position for player, friendship and enemyds

@@ -29,7 +29,7 @@ namespace SyderRetro
 			if (!CheckFire()) return;
 			
 			int i = -1;
-			bool playerHasShield = false;
+			bool fired = false;
 			foreach (BulletShooterView bullet_s in _bulletShooters){
 				Bullet bullet = bullet_s.Fire();
 				if (bullet == null) continue;
@@ -41,10 +41,10 @@ namespace SyderRetro
 				bullet.MuzzleFlash();
 				
 				i++;
-				playerHasShield = true;
+				fired = true;
 			}
 			
-			if (playerHasShield && ownerShip is PlayerViewShip){
+			if (fired && ownerShip is PlayerViewShip){
 				// A new shield is added only when the player has none, so repeated firing does not
 				// stack shields.
 				if (!ownerShip.HasShields()){
