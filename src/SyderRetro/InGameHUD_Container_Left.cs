@@ -8,7 +8,7 @@ namespace SyderRetro {
 	/// </summary>
 	public class InGameHUD_Container_Left : GUI3DContainer {
 
-		#region DAL _backGround, _playerShipLogic, _playerStatus
+		#region DAL
 		protected IGUIScale9 _backGround;
 		protected GenericLogicShip _playerShipLogic;
 		protected TalriNoPlayerStatus  _playerStatus;
@@ -17,11 +17,11 @@ namespace SyderRetro {
 		#region Constructors
 		public InGameHUD_Container_Left()                     {}
 		#endregion Constructors	
-		#region Public CONST WIDTH = Mathf.Clamp(288,100,400), HEIGHT = Mathf.Clamp(36,32,64);
+		#region Public
 		public static float WIDTH  = Mathf.Clamp(288, 100, 400);
 		public static float HEIGHT = Mathf.Clamp(36, 32, 64);
 		#endregion Public
-		#region Public Initialize()
+		#region Public
 		public void Initialize() {
 
 			// Parenting to the current GUI layer must happen before any widget is created, so the
@@ -46,7 +46,7 @@ namespace SyderRetro {
 
 		}
 		#endregion Public
-		#region Protected _playerHealth, _playerHealthMax, _playerLifeNumber, _playerBomb, _playerBombMax, _playerBombNumber
+		#region Protected
 		protected AttributeLogic _playerHealth;
 		protected float _playerHealthMax;
 		protected AttributeLogic _playerLifeNumber;
@@ -54,7 +54,7 @@ namespace SyderRetro {
 		protected float _playerBombMax;
 		protected AttributeLogic _playerBombNumber;	
 		#endregion Protected
-		#region Protected InitPlayerPointers()
+		#region Protected
 		/// <summary>
 		/// Guarded by the health attribute, so a second call never adds the handlers twice.
 		/// </summary>
@@ -82,7 +82,7 @@ namespace SyderRetro {
 
 		}
 		#endregion Protected
-		#region Public hHealthValueChanged(oldValue, currentValue), hLifeValueChanged(oldValue, currentValue), hBombValueChanged(oldValue, currentValue), hBombNumberChanged(oldValue, currentValue)
+		#region Public
 		/// <summary>
 		/// Shows health as a fraction of max, e.g. 30 of 120 gives 0.25. Any drop in value counts
 		/// as a hit.
@@ -137,7 +137,7 @@ namespace SyderRetro {
 
 		}
 		#endregion Public
-		#region Public SetUp()
+		#region Public
 		public void SetUp() {
 
 			GameObject.transform.parent        = GUI3DGadget.CURRENT_GUI_LAYER.transform;
@@ -147,7 +147,7 @@ namespace SyderRetro {
 
 		}
 		#endregion Public
-		#region Public Destroy()
+		#region Public
 		/// <summary>
 		/// Unsubscribes every handler so the attributes, which outlive this HUD, stop calling into
 		/// a destroyed container.

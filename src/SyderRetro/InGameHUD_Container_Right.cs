@@ -28,7 +28,7 @@ namespace SyderRetro {
 		}
 		#endregion Constructors
 
-		#region Public Initialize()
+		#region Public
 
 		public void Initialize() {
 
@@ -65,7 +65,7 @@ namespace SyderRetro {
 
 		#endregion Public
 
-		#region Public Update()
+		#region Public
 		/// <summary>
 		/// Polls instead of subscribing; both score labels are rewritten only when the level points
 		/// change, and the multiplier label only when its text differs.
@@ -104,7 +104,7 @@ namespace SyderRetro {
 		}
 		#endregion Public
 
-		#region Protected globalScoreString, levelScoreString, Destroy(), InitPlayerScorePointers()
+		#region Protected
 		protected string globalScoreString { 
 			get {
 				// Eight-digit zero padding, e.g. 1234 becomes "score 00001234".

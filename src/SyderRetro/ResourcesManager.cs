@@ -184,7 +184,7 @@ namespace SyderRetro
                 return (GameObject)Object.Instantiate(_cache[prefabPath]);
             }
 
-            // The null check on line 147 only protects the cache branch. A null path reaches
+            // The null check above only protects the cache branch. A null path reaches
             // Resources.Load and is then used as a dictionary key.
             GameObject newGameObject = (Resources.Load(prefabPath) as GameObject);
             // The result is stored even when it is null, so the missing path is remembered.

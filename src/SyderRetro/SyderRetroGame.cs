@@ -194,8 +194,7 @@ namespace SyderRetro
             // point sees null.
             ApplicationManager.Run(new ScriptManager("Assets/Resources/Alias.xml"));
 
-            // This is registered under "SR", which is presumably how scripts reach Pause, Resume
-            // and the other methods.
+            // Scripts reach Pause, Resume and the other methods through "SR", the GAME alias.
             ApplicationManager.Services.Add("SR", this);
             // The texts are in the language the config names.
             Localization.Self.Initialize(SyderRetroDef.Self.Config.Options.TextLanguageID.Value, Localization.DEFAULT_DICTIONARY_ID);

@@ -37,7 +37,7 @@ namespace SyderRetro
         
         }
         /// <summary>
-        /// Easing the credit.
+        /// Fades the next credit in.
         /// </summary>
         public void easeCredit(){
         	// Stops the credit cycle once every entry has been shown; nothing restarts it, so the
@@ -58,7 +58,7 @@ namespace SyderRetro
         }
         
         /// <summary>
-        /// Waits the credits.
+        /// Holds the credit on screen.
         /// </summary>
         public void waitCredits(){
 	    		// The eased value is ignored; the 0-to-1 ease only serves as a 2.5 second timer.
@@ -68,7 +68,7 @@ namespace SyderRetro
         
         }
         /// <summary>
-        /// Fadeouts the credits.
+        /// Fades the credit out.
         /// </summary>
         public void fadeoutCredits(){
     		Easing.easeFloat(1,0,0.8f,EasingType.InOutQuintic,"EndScreen").setOnEasingProgressFloat(delegate(Easing es,float val) {
@@ -79,7 +79,7 @@ namespace SyderRetro
         
         }
         /// <summary>
-        /// Wait2s the credits.
+        /// Waits before the next credit.
         /// </summary>
          public void wait2Credits(){
 	    		// Also a plain timer: a 1.5 second gap before the next credit is shown.
@@ -213,7 +213,7 @@ namespace SyderRetro
         
         
 		/// <summary>
-		/// Hs the intro end.
+		/// Runs when the intro ends.
 		/// </summary>
         public void hIntroEnd()
         {
@@ -221,7 +221,7 @@ namespace SyderRetro
         }
         
 		/// <summary>
-		/// Gos to next state.
+		/// Fades to black, then goes on to sending the score.
 		/// </summary>
     	protected void GoToNextState()
         {

@@ -64,7 +64,7 @@ namespace SyderRetro
         }
         
 		/// <summary>
-		/// Initializes do.
+		/// Builds the scene, the player's ship, its camera and the HUD.
 		/// </summary>
         protected void InitializeDo(){
         		
@@ -82,7 +82,7 @@ namespace SyderRetro
         }
         
 		/// <summary>
-		/// Hs the fade in end.
+		/// Runs when the loading fade-in ends: the level hears it is loaded.
 		/// </summary>
         public void hFadeInEnd(){
 			
@@ -264,7 +264,7 @@ namespace SyderRetro
         }
         
 		/// <summary>
-		/// Hs the modal yes.
+		/// Leaves the mission for level selection.
 		/// </summary>
 		public void hModalYes(Vector3 coords, TalriNoComponent cmp){
             // Setting lives to zero before leaving ends this run.
@@ -280,7 +280,7 @@ namespace SyderRetro
 		}
         
 		/// <summary>
-		/// Hs the modal no.
+		/// Closes the modal and plays on.
 		/// </summary>
 		public void hModalNo(Vector3 coords, TalriNoComponent cmp){
 			_backToMenuModal.Destroy();

@@ -182,7 +182,7 @@ namespace SyderRetro
 			/// <summary>
 			/// Initializes a new instance of the <see cref="SyderRetro.SyderRetroViewState_LeaderBoard+LeaderBoardRowGUI"/> class.
 			/// </summary>
-			/// <param name="parentGUI">Parent GU.</param>
+			/// <param name="parentGUI">Parent GUI.</param>
 			/// <param name="lbrs">Lbrs.</param>
 	public LeaderBoardRowGUI (LeaderBoardGUI parentGUI, LeaderBoardScore lbrs,int index)
 			{
@@ -341,7 +341,7 @@ namespace SyderRetro
 		}
 
 		/// <summary>
-		/// Raises the left event.
+		/// Shows the previous table of the ring.
 		/// </summary>
 		protected void OnLeft()
 		{
@@ -445,7 +445,7 @@ namespace SyderRetro
 		}
 		
 		/// <summary>
-		/// Responses the leader board list.
+		/// Shows the table the list request answered.
 		/// </summary>
 		/// <param name="lbr">Lbr.</param>
 		public void ResponseLeaderBoardList(LeaderBoardResponse lbr)
@@ -499,7 +499,7 @@ namespace SyderRetro
 		}
 		
 		/// <summary>
-		/// Hs the test call back.
+		/// Logs a test click.
 		/// </summary>
 		public void hTestCallBack(Vector3 coords, TalriNoComponent cmp){
 			Debug.Log("TEST");

@@ -84,7 +84,7 @@ namespace SyderRetro
 		}
 		
 		/// <summary>
-		/// Hs the intro end.
+		/// Runs when the intro ends: the game starts.
 		/// </summary>
         public void hIntroEnd()
         {
