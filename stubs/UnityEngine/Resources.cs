@@ -116,7 +116,7 @@ namespace UnityEngine
         public static Object[] LoadAll(string folder) { return LoadAll(folder, typeof(Object)); }
         public static Object[] LoadAll(string folder, Type type)
         {
-            return Files(folder, true).Where(f => type == null || type == typeof(Object) ? true : type.IsAssignableFrom(TypeOfFile(f)))
+            return Files(folder, true).Where(f => type == null || type == typeof(Object) || type.IsAssignableFrom(TypeOfFile(f)))
                 .Select(f => LoadFile(f, type)).ToArray();
         }
 
